@@ -691,9 +691,9 @@ public static class GameDataScript
 		}
 		
 		public static int getCurrentTimeSec(){
-			// This is not real seconds. Each day counts 24*120 and each hour 120, and it resets
-			// each month. Stored regen times compare only with values from this same function.
-			return   (DateTime.Now.Day*24*120) + (DateTime.Now.Hour * 120) + (DateTime.Now.Minute*60) + DateTime.Now.Second ;
+			// Real seconds within the month, counted as LifeDisplayScript counts them, since the
+			// regen stamps saved here are compared there.
+			return   (DateTime.Now.Day*24*3600) + (DateTime.Now.Hour * 3600) + (DateTime.Now.Minute*60) + DateTime.Now.Second ;
 		}
 
 		public static int getTotalArmor(int armor){
@@ -1178,7 +1178,7 @@ public static class GameDataScript
 			
 			// This key list and its order must match the one in ParseCloudData, because values are
 			// restored by position.
-			string[] freeAwardedKeys = new string[]{"FacebookLike", "GameRating", "RacerOffRoad"};
+			string[] freeAwardedKeys = new string[]{"FacebookLike", "NewGameRating", "TwitterFollow"};
 			foreach (string key in freeAwardedKeys) {
 				acquired+=PlayerPrefs.GetInt("FreeTPAcquired_"+key,0 ).ToString()+",";
 			}
@@ -1326,7 +1326,7 @@ public static class GameDataScript
 			}
 			
 			string[] freePointsAcquired = cloudData[44].Split(new char[] {','} );
-			string[] freeAwardedKeys = new string[]{"FacebookLike", "GameRating", "RacerOffRoad"};
+			string[] freeAwardedKeys = new string[]{"FacebookLike", "NewGameRating", "TwitterFollow"};
 			k=0;
 			foreach (var key in freeAwardedKeys) {
 				PlayerPrefs.SetInt("FreeTPAcquired_"+key, int.Parse(freePointsAcquired[k]));

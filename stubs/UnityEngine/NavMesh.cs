@@ -1,0 +1,49 @@
+// Stand-in for the Unity 4 engine: NavMeshAgent without a mesh. SetDestination moves the object
+// straight toward the point at speed each frame until within stoppingDistance.
+namespace UnityEngine
+{
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float stoppingDistance;
+		public float height = 2f;
+		public bool updatePosition = true;
+		public bool updateRotation = true;
+		Vector3 destination;
+		bool moving;
+
+		public Vector3 velocity { get; private set; }
+		public float remainingDistance { get { return moving ? Vector3.Distance(transform.position, destination) : 0f; } }
+
+		public bool SetDestination(Vector3 target)
+		{
+			destination = target;
+			moving = true;
+			return true;
+		}
+
+		public void Stop()
+		{
+			moving = false;
+			velocity = Vector3.zero;
+		}
+
+		internal static void MoveAll()
+		{
+			foreach (NavMeshAgent agent in Engine.All<NavMeshAgent>()) {
+				agent.velocity = Vector3.zero;
+				if (!agent.enabled || !agent.moving) continue;
+				Vector3 toTarget = agent.destination - agent.transform.position;
+				float distance = toTarget.magnitude;
+				if (distance <= agent.stoppingDistance || distance < 0.01f) continue;
+				float step = Mathf.Clamp(agent.speed * Time.deltaTime, 0f, distance - agent.stoppingDistance);
+				agent.velocity = toTarget.normalized * agent.speed;
+				if (agent.updatePosition) agent.transform.position = agent.transform.position + toTarget.normalized * step;
+				if (agent.updateRotation && (toTarget.x != 0 || toTarget.z != 0))
+					agent.transform.rotation = Quaternion.LookRotation(new Vector3(toTarget.x, 0, toTarget.z));
+			}
+		}
+	}
+
+	public class NavMeshObstacle : Behaviour { }
+}
