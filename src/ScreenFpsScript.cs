@@ -26,6 +26,14 @@ public class ScreenFpsScript : MonoBehaviour {
 		GameDataScript.InitPlayStats();
 		byte[] allData = GameDataScript.GetAllPrefsData();
         GameDataScript.ParseCloudData(allData);
+		GameDataScript.GetMusic();
+		GameDataScript.GetSound();
+
+		// The first launch signs in to Play Games once; later ones leave it to the player.
+		if(!GameDataScript.getGplayAutoLoginOnceFlag()){
+			GameManager.Instance.Authenticate();
+			GameDataScript.setGplayAutoLoginOnceFlag();
+		}
 
 		if ( fpsTextMesh != null) fpsTextMesh.text = string.Empty ; 	
 		timeleft = updateInterval;

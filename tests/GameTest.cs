@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +18,32 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-		Engine.Reset();
+		Restart();
 		GooglePlayGames.PlayGamesPlatform.Cloud.Clear();
+		Scenes.Register();
+	}
+
+	/// <summary>The game's static fields as a fresh start has them.</summary>
+	static readonly List<(FieldInfo field, object value)> pristine = typeof(GameDataScript).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, Copy(f.GetValue(null)))).ToList();
+
+	static object Copy(object value)
+	{
+		if (value is IList list && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), list);
+		if (value != null && value.GetType().Assembly == typeof(GameDataScript).Assembly && value.GetType().IsClass)
+			return Activator.CreateInstance(value.GetType(), true);
+		return value;
 	}
 
 	/// <summary>Quits and starts the app again: what was not saved is lost.</summary>
-	protected static void Restart() { Engine.Reset(); }
+	protected static void Restart()
+	{
+		Engine.Reset();
+		foreach (var (field, value) in pristine) field.SetValue(null, Copy(value));
+	}
 
 	/// <summary>Runs frames for the given seconds of game time.</summary>
 	protected static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }

@@ -24,6 +24,7 @@ public class SaveDataTests : GameTest
 		PlayerPrefs.Save();
 
 		Restart();
+		GameDataScript.selectedMissionString = "Mission_2";
 
 		Assert.Equal(2500, GameDataScript.getRemainingTechPoints());
 		Assert.Equal(3500, GameDataScript.getOverallTechPoints());

@@ -28,6 +28,7 @@ namespace UnityEngine
 		/// <summary>Errors the game logged (Debug.LogError and exceptions thrown by scripts).</summary>
 		public static readonly List<string> Errors = new List<string>();
 		internal static event Action Resetting;
+		internal static event Action FrameStarting;
 
 		/// <summary>Registers the builder that Application.LoadLevel calls for a scene name.</summary>
 		public static void Scene(string name, Action builder) { scenes[name] = builder; }
@@ -73,6 +74,7 @@ namespace UnityEngine
 			time = fixedTime = 0; frame = 0; pendingLevel = null; pendingOperation = null;
 			Time.timeScale = 1; Time.deltaTime = 0; Time.timeSinceLevelLoad = 0;
 			Application.loadedLevelName = "";
+			Screen.width = 1280; Screen.height = 720;
 			AudioListener.pause = false;
 			Random.source = new System.Random(0);
 			PlayerPrefs.Forget();
@@ -90,6 +92,7 @@ namespace UnityEngine
 		static void Frame()
 		{
 			frame++;
+			FrameStarting?.Invoke();
 			Time.deltaTime = FixedStep * Time.timeScale;
 			time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;

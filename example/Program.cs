@@ -1,0 +1,64 @@
+using System;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the host's part (loads the scenes with the real scripts, steps frames, taps
+/// buttons as a player would) and prints what the game shows.
+/// </summary>
+public static class Program
+{
+	static void Say(string line) { Console.WriteLine(">> " + line); }
+
+	static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }
+
+	public static void Main()
+	{
+		Scenes.Register();
+
+		Engine.LoadScene("MainScene");
+		Seconds(1.5f);
+		Say("Launched " + Application.loadedLevelName + ": " + Screen.width + "x" + Screen.height + " at " + Application.targetFrameRate + " fps");
+		Say("Android: " + string.Join("; ", AndroidJavaObject.Calls));
+		Say("Ads: rectangle loaded and " + (BannerView.Latest.Shown ? "shown" : "hidden") + ", interstitial " + (InterstitialAd.Latest.IsLoaded() ? "loaded" : "not loaded"));
+		Say("Play Games: " + (PlayGamesPlatform.Instance.authenticated ? "signed in" : "signed out") + ", cloud copy " + (PlayGamesPlatform.Cloud.Count > 0 ? "saved" : "none"));
+		Say("Music " + (GameDataScript.isMusicOn ? "on" : "off") + ", menu music " + (GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>().isPlaying ? "playing" : "silent"));
+		Say("TP: " + GameDataScript.getRemainingTechPoints() + ", play time so far " + GameDataScript.getSavedTotalPlaytime());
+
+		// The main menu's Play handler is not among the scripts: the host opens the chapters.
+		Application.LoadLevel("ChaptersScene");
+		Seconds(2f);
+		Say("Scene " + Application.loadedLevelName);
+		Kit.Tap("/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/ChapterPanel4");
+		Say("Tapped the locked chapter 4: selected " + GameDataScript.selectedChapterString);
+		Kit.Tap("/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/ChapterPanel2");
+		Engine.Step();
+		Say("Tapped chapter 2: selected " + GameDataScript.selectedChapterString + ", its panel is "
+			+ (Kit.Get("/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/ChapterPanel2/bg").GetComponent<SpriteRenderer>().color == Color.green ? "green" : "grey"));
+		Kit.Tap("/Main Camera/HUDCamera/NextButton");
+		Seconds(1.2f);
+		Say("Next: scene " + Application.loadedLevelName);
+
+		// The mission list is not in the build yet: the host goes on to the loadout screen.
+		GameDataScript.selectedChapterString = "Training";
+		GameDataScript.selectedMissionString = "Training_1";
+		Application.LoadLevel("CharacterScene");
+		Engine.Step(2);
+		Say("Scene " + Application.loadedLevelName);
+		Kit.Tap("/Main Camera/HUDCamera/BackButton");
+		Engine.Step();
+		Say("Back: scene " + Application.loadedLevelName);
+		Kit.Tap("/Main Camera/HUDCamera/BackButton");
+		Engine.Step();
+		Say("Back: scene " + Application.loadedLevelName);
+
+		Application.LoadLevel("CharacterScene");
+		Engine.Step(2);
+		Kit.Tap("/Main Camera/HUDCamera/StartButton");
+		MenuMusicScript music = GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>();
+		Say("Start: menu music " + (music.isPlaying ? "playing" : "stopped") + ", jingle " + music.audio.OneShots.Count + ", saved at " + GameDataScript.getSavedTimeStamp());
+		Engine.Step();
+		Say("Stops here: the mission scenes' scripts are not in the build yet (" + Application.loadedLevelName + ")");
+	}
+}
