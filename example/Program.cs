@@ -1,6 +1,7 @@
 using System;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
+using TeamUtility.IO;
 using UnityEngine;
 
 /// <summary>
@@ -13,8 +14,21 @@ public static class Program
 
 	static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }
 
+	/// <summary>A key of the gamepad or keyboard pressed for a frame.</summary>
+	static void Key(KeyCode key)
+	{
+		InputManager.SetKey(key, true);
+		Engine.Step(2);
+		InputManager.SetKey(key, false);
+		Seconds(0.5f);
+	}
+
 	public static void Main()
 	{
+		// A fresh device each run, unless GAME_DATA_DIR names one.
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-example-" + Guid.NewGuid().ToString("N")));
+		Say("Saves go to " + Application.persistentDataPath);
 		Scenes.Register();
 
 		Engine.LoadScene("MainScene");
@@ -36,9 +50,30 @@ public static class Program
 		Engine.Step();
 		Say("Tapped chapter 2: selected " + GameDataScript.selectedChapterString + ", its panel is "
 			+ (Kit.Get("/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/ChapterPanel2/bg").GetComponent<SpriteRenderer>().color == Color.green ? "green" : "grey"));
+		Key(KeyCode.RightArrow);
+		Key(KeyCode.RightArrow);
+		Say("Gamepad: hardware keys " + (KeyControls.isHardwareKeysEnabled ? "on" : "off") + ", cursor on "
+			+ GameObject.Find("KeyCursor").GetComponent<KeyControls>().selectedButton.name);
+		Key(KeyCode.JoystickButton0);
+		Say("Submit: selected " + GameDataScript.selectedChapterString);
 		Kit.Tap("/Main Camera/HUDCamera/NextButton");
 		Seconds(1.2f);
 		Say("Next: scene " + Application.loadedLevelName);
+
+		// The remap screen's settings menu is not among the scripts: the host opens it.
+		Application.LoadLevel("ControllerSetupScene");
+		Engine.Step(2);
+		Kit.Tap("/XControlSetup");
+		Kit.Tap("/XControlSetup/button_Y");
+		Engine.Step(2);
+		Say(Kit.TextOf("/Main Camera/HUDCamera/DialogControlRemap/buttonToMap") + ": " + Kit.TextOf("/Main Camera/HUDCamera/DialogControlRemap/keyPressed"));
+		Key(KeyCode.JoystickButton9);
+		Say("Now " + Kit.TextOf("/Main Camera/HUDCamera/DialogControlRemap/keyPressed") + ", saved to Controller_0/input_config.xml: "
+			+ System.IO.File.Exists(XControlSetup.GetInputSaveFolder(0) + "/input_config.xml"));
+		Kit.Tap("/XControlSetup/button_Y");
+		Engine.Step(2);
+		Key(KeyCode.JoystickButton3);
+		Kit.Tap("/XControlSetup");
 
 		// The mission list is not in the build yet: the host goes on to the loadout screen.
 		GameDataScript.selectedChapterString = "Training";

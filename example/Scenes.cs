@@ -14,6 +14,7 @@ public static class Scenes
 		Engine.Scene("ChaptersScene", ChaptersScene);
 		Engine.Scene("MissionSelectScene", MissionSelectScene);
 		Engine.Scene("CharacterScene", CharacterScene);
+		Engine.Scene("ControllerSetupScene", ControllerSetupScene);
 	}
 
 	/// <summary>The title scene, first at launch: the scripts that set the app up.</summary>
@@ -72,6 +73,46 @@ public static class Scenes
 		GameObject start = Kit.Button(Hud + "/StartButton").At(2f, -1.5f);
 		start.Add<StartButtonScript>();
 		KeyCursor(start, BackButton());
+	}
+
+	/// <summary>
+	/// The gamepad remap screen. No script in the game opens it (its settings menu is not among
+	/// them); the host loads it by this name.
+	/// </summary>
+	static void ControllerSetupScene()
+	{
+		MenuHud();
+		GameObject pad = Kit.Obj("/XControlSetup");
+		pad.Add<Collider>().size = new Vector3(8f, 4f, 0.1f);
+		pad.Add<tk2dUIItem>();
+		XControlSetup setup = pad.Add<XControlSetup>();
+		GameObject Remap(string name, float x, float y)
+		{
+			GameObject button = Kit.Button("/XControlSetup/" + name).At(x, y, -0.5f);
+			button.Add<RemapButtonScript>();
+			return button;
+		}
+		setup.buttonA = Remap("button_A", 2.5f, -0.5f);
+		setup.buttonB = Remap("button_B", 3f, 0f);
+		setup.buttonX = Remap("button_X", 2f, 0f);
+		setup.buttonY = Remap("button_Y", 2.5f, 0.5f);
+		setup.buttonLB = Remap("button_LB", -2.5f, 1.5f);
+		setup.buttonRB = Remap("button_RB", 2.5f, 1.5f);
+		setup.buttonBACK = Remap("button_BACK", -0.5f, 0f);
+		setup.buttonSTART = Remap("button_START", 0.5f, 0f);
+		setup.buttonLEFT = Remap("button_HAT_LEFT", -3f, -1f);
+		setup.buttonRIGHT = Remap("button_HAT_RIGHT", -2f, -1f);
+		setup.buttonUP = Remap("button_HAT_UP", -2.5f, -0.5f);
+		setup.buttonDOWN = Remap("button_HAT_DOWN", -2.5f, -1.5f);
+		setup.buttonAL_H = Remap("button_AL_H", -2.5f, 0.5f);
+		setup.buttonAL_V = Remap("button_AL_V", -1.5f, 0.5f);
+		setup.buttonAR_H = Remap("button_AR_H", 0.5f, -1f);
+		setup.buttonAR_V = Remap("button_AR_V", 1.5f, -1f);
+		setup.buttonANALOG_L = Kit.Obj("/XControlSetup/analog_L").At(-2f, 0f);
+		setup.buttonANALOG_R = Kit.Obj("/XControlSetup/analog_R").At(1f, -1f);
+		setup.dialog = Kit.Obj(Hud + "/DialogControlRemap").At(9f, -6f, -0.78f).Add<DialogControlRemap>();
+		setup.dialog.buttonToMapText = Kit.Text(Hud + "/DialogControlRemap/buttonToMap");
+		setup.dialog.keyPressedText = Kit.Text(Hud + "/DialogControlRemap/keyPressed");
 	}
 
 	/// <summary>What every menu scene has: the cameras and the loading screen.</summary>

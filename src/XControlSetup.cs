@@ -53,6 +53,12 @@ public class XControlSetup : MonoBehaviour {
 
 		analogLOrigPos = buttonANALOG_L.transform.position;
 		analogROrigPos = buttonANALOG_R.transform.position;
+
+		// A tap on the pad switches between the live preview and remap mode.
+		tk2dUIItem padItem = GetComponent<tk2dUIItem>();
+		if(padItem != null) {
+			padItem.OnClickUIItem += (item) => SetButtonColliders(!isRemapMode);
+		}
 	}
 	
 	void Start() {
@@ -60,10 +66,11 @@ public class XControlSetup : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only 12 face and shoulder buttons get colliders and a scale reset; the stick axis objects
-	/// are shown or hidden instead.
+	/// Turns remap mode on or off. Only 12 face and shoulder buttons get colliders and a scale
+	/// reset; the stick axis objects are shown or hidden instead.
 	/// </summary>
 	public void SetButtonColliders(bool set) {
+		isRemapMode = set;
 		buttonA.collider.enabled = set;
 		buttonB.collider.enabled = set;
 		buttonX.collider.enabled = set;
@@ -345,6 +352,7 @@ public class XControlSetup : MonoBehaviour {
 		else {
 			dialog.keyPressedText.text = "Scan timeout";
 		}
+		SaveControlSettings();
 		dialog.hideDialog(1.0f);
 		return true;
 	}
@@ -358,6 +366,7 @@ public class XControlSetup : MonoBehaviour {
 		else {
 			dialog.keyPressedText.text = "Scan timeout";
 		}
+		SaveControlSettings();
 		dialog.hideDialog(1.0f);
 		return true;
 	}
