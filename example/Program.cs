@@ -10,6 +10,8 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+	const string Hud = "/Main Camera/HUDCamera";
+
 	static void Say(string line) { Console.WriteLine(">> " + line); }
 
 	static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }
@@ -79,8 +81,23 @@ public static class Program
 		GameDataScript.selectedChapterString = "Training";
 		GameDataScript.selectedMissionString = "Training_1";
 		Application.LoadLevel("CharacterScene");
-		Engine.Step(2);
-		Say("Scene " + Application.loadedLevelName);
+		Seconds(2.5f);
+		Say("Scene " + Application.loadedLevelName + ", " + Kit.TextOf(Hud + "/TechPointsText"));
+		Kit.Tap(Hud + "/UpgradesButton");
+		Kit.Tap(Hud + "/WeaponsUpgrades/buttons_Gun1");
+		Say("Upgrade dialog: " + Kit.TextOf(Hud + "/UpgradeDialog/title") + ", " + Kit.TextOf(Hud + "/UpgradeDialog/cost"));
+		Kit.Tap(Hud + "/UpgradeDialog/OKButton");
+		Seconds(1f);
+		Say("OK: " + Kit.TextOf(Hud + "/TechPointsText") + ", MK22 rounds " + GameDataScript.getGUN1_TotalAmmo());
+		Kit.Tap(Hud + "/AmmoButton");
+		Seconds(1f);
+		Kit.Tap(Hud + "/AmmoSelection/GetGun1AmmoButton");
+		Say("Bought a round for " + Kit.TextOf(Hud + "/AmmoSelection/GetGun1AmmoButton/cost") + ": " + Kit.TextOf(Hud + "/AmmoSelection/GetGun1AmmoButton/remaining")
+			+ " of " + Kit.TextOf(Hud + "/AmmoSelection/GetGun1AmmoButton/max") + ", " + Kit.TextOf(Hud + "/TechPointsText"));
+		Kit.Tap(Hud + "/MoreTPButton");
+		Kit.Tap(Hud + "/MoreTechPoints/freeOffer_1");
+		Kit.Tap(Hud + "/MoreTechPoints/ItemOffer_1");
+		Say("Store: daily free points taken (" + Kit.TextOf(Hud + "/MoreTechPoints/freeOffer_1/price") + "), the 50k pack unpaid: " + Kit.TextOf(Hud + "/TechPointsText"));
 		Kit.Tap("/Main Camera/HUDCamera/BackButton");
 		Engine.Step();
 		Say("Back: scene " + Application.loadedLevelName);
@@ -89,7 +106,7 @@ public static class Program
 		Say("Back: scene " + Application.loadedLevelName);
 
 		Application.LoadLevel("CharacterScene");
-		Engine.Step(2);
+		Seconds(2.5f);
 		Kit.Tap("/Main Camera/HUDCamera/StartButton");
 		MenuMusicScript music = GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>();
 		Say("Start: menu music " + (music.isPlaying ? "playing" : "stopped") + ", jingle " + music.audio.OneShots.Count + ", saved at " + GameDataScript.getSavedTimeStamp());

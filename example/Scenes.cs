@@ -66,13 +66,115 @@ public static class Scenes
 		KeyCursor(BackButton());
 	}
 
-	/// <summary>The loadout screen.</summary>
+	/// <summary>The loadout screen: panes of weapons, ammo, upgrades, life and battery, slots and the store.</summary>
 	static void CharacterScene()
 	{
 		MenuHud();
-		GameObject start = Kit.Button(Hud + "/StartButton").At(2f, -1.5f);
-		start.Add<StartButtonScript>();
-		KeyCursor(start, BackButton());
+		GameObject lockIcon = Engine.Prefab("lockIcon"), upgradeIcon = Engine.Prefab("upgradeIcon");
+		Kit.Obj("/OpenIAB").Add<EG_OpenIAB>();
+		Kit.Obj("/MainPlayer").At(0, -1f, 2f).Add<MovePlayerModelOnScreenSize>();
+		Kit.Obj("/CirclePlane");
+		GameObject rotateZone = Kit.Obj(Hud + "/RotateZone");
+		rotateZone.Add<TouchController>();
+		rotateZone.Add<CFRotateCharScript>();
+		TechPoints(Hud + "/TechPointsText");
+
+		// Items to equip, in a pane hidden to the left, and the slots they go into.
+		string weapons = Hud + "/WeaponsSelection";
+		Kit.Obj(weapons).At(-7.6f, 0);
+		foreach (string item in new[] { "guns/buttons_Gun1", "guns/buttons_Gun2", "guns/buttons_Gun3",
+			"gearsPanel2_B1/buttons_Gun1_Bullet1", "gearsPanel2_B1/buttons_Gun1_Bullet2", "gearsPanel2_B1/buttons_Gun1_Bullet3",
+			"gearsPanel2_B2/buttons_Gun2_Bullet1", "gearsPanel2_B2/buttons_Gun2_Bullet2", "gearsPanel2_B2/buttons_Gun2_Bullet3",
+			"gearsPanel2_B3/buttons_Gun3_Bullet1", "gearsPanel2_B3/buttons_Gun3_Bullet2", "gearsPanel2_B3/buttons_Gun3_Bullet3",
+			"specialGears/buttons_Gear1", "specialGears/buttons_Gear2", "specialGears/buttons_Gear3", "buttons_Bomb1" }) {
+			GameObject button = Kit.Button(weapons + "/" + item);
+			Kit.Text(weapons + "/" + item + "/count");
+			button.Add<AddItemsToSlot>().lockIconPrefab = lockIcon;
+		}
+		Kit.Button(weapons + "/closeButton").Add<HideWeaponsPanel>();
+		for (int i = 0; i < 16; i++) Kit.Button(Hud + "/gearsPanel/Slots/Slot" + i).At(3f + i % 4 * 0.6f, 1f - i / 4 * 0.6f).Add<RemoveItemsFromSlot>();
+		Kit.Obj("/ButtonSignalEffect").Add<ParticleSystem>();
+
+		// Ammo and bombs to buy, in a pane hidden to the left.
+		string ammo = Hud + "/AmmoSelection";
+		Kit.Obj(ammo).At(-7.6f, 0);
+		foreach (var pair in new[] { ("GetGun1AmmoButton", 50), ("GetTranq1AmmoButton", 100), ("GetGun2AmmoButton", 80),
+			("GetGun3AmmoButton", 120), ("GetBomb1AmmoButton", 2000) }) {
+			string path = ammo + "/" + pair.Item1;
+			GetAmmoButtonScript buy = Kit.Button(path).Add<GetAmmoButtonScript>();
+			buy.maxAmmoText = Kit.Text(path + "/max");
+			buy.remainingAmmoText = Kit.Text(path + "/remaining");
+			buy.costText = Kit.Text(path + "/cost", "TP COST: " + pair.Item2);
+			buy.remainingTPText = Kit.Text(path + "/tp");
+		}
+
+		// Upgrades bought with tech points, and their dialog, hidden off screen.
+		GameObject dialog = Kit.Obj(Hud + "/UpgradeDialog").At(9, -6, -0.78f);
+		UpgradeDialogScript dialogScript = dialog.Add<UpgradeDialogScript>();
+		dialogScript.techPointsText = TechPoints(Hud + "/UpgradeDialog/TechPointsTextDialog");
+		dialogScript.titleText = Kit.Text(Hud + "/UpgradeDialog/title");
+		dialogScript.costText = Kit.Text(Hud + "/UpgradeDialog/cost");
+		dialogScript.descriptionText = Kit.Text(Hud + "/UpgradeDialog/description");
+		SpriteRenderer icon = Kit.Obj(Hud + "/UpgradeDialog/icon").Add<SpriteRenderer>();
+		foreach (string name in new[] { "OKButton", "CancelButton" }) {
+			UpgradeDialogOkCancel okCancel = Kit.Button(Hud + "/UpgradeDialog/" + name).Add<UpgradeDialogOkCancel>();
+			okCancel.upgradePane = Kit.Obj(Hud + "/WeaponsUpgrades");
+			okCancel.techPointsText = dialogScript.techPointsText;
+			okCancel.costText = dialogScript.costText;
+		}
+		Kit.Obj(Hud + "/WeaponsUpgrades").At(0, -6f);
+		foreach (string name in new[] { "buttons_Gun1", "buttons_Gun1_Bullet1", "buttons_Gun1_Bullet2", "buttons_Gun1_Bullet1_UP1",
+			"buttons_Gun1_Bullet1_UP2", "buttons_Gun1_Bullet3", "buttons_Gun1_Bullet1_UP3", "buttons_Gun2", "buttons_Gun2_UP1",
+			"buttons_Gun2_Bullet1", "buttons_Gun2_UP2", "buttons_Gun2_Bullet2", "buttons_Gun2_UP3", "buttons_Gun2_Bullet3",
+			"buttons_Gun3", "buttons_Gun3_Bullet1", "buttons_Gun3_UP1", "buttons_Gun3_Bullet2", "buttons_Gun3_UP2", "buttons_Gun3_UP3",
+			"buttons_Gun3_Bullet3", "buttons_Bomb1", "buttons_Bomb1_UP1", "buttons_Bomb1_UP2", "buttons_Armor1", "buttons_Armor2",
+			"buttons_Armor3", "buttons_Gear1", "buttons_Gear2", "buttons_Gear3" }) {
+			GameObject button = Kit.Button(Hud + "/WeaponsUpgrades/" + name);
+			button.GetComponent<SpriteRenderer>().sprite = Kit.Sprite(name);
+			UpgradeButton upgrade = button.Add<UpgradeButton>();
+			upgrade.updateIconPrefab = upgradeIcon;
+			upgrade.lockIconPrefab = lockIcon;
+			upgrade.upgradeDialog = dialog;
+			upgrade.iconSlotSprite = icon;
+		}
+
+		// Life and battery refills, in a dialog hidden to the right.
+		Kit.Obj(Hud + "/LifeBattDialog").At(9, 0);
+		Kit.Button(Hud + "/LifeBattDialog/healButton").Add<RecoverHealthBattScript>();
+		Kit.Button(Hud + "/LifeBattDialog/chargeButton").Add<RecoverHealthBattScript>();
+
+		// The store of tech points, hidden off screen.
+		Kit.Obj(Hud + "/MoreTechPoints").At(-8.47f, -5.98f, -0.75f);
+		foreach (string offer in new[] { "ItemOffer_1", "ItemOffer_2", "ItemOffer_3", "ItemOffer_4", "ItemOffer_5",
+			"freeOffer_1", "freeOffer_2", "freeOffer_3", "freeOffer_4" })
+			Kit.Button(Hud + "/MoreTechPoints/" + offer).Add<TechPointsPurchaseButton>().priceText = Kit.Text(Hud + "/MoreTechPoints/" + offer + "/price", "Buy");
+		Kit.Button(Hud + "/MoreTechPoints/closeButton").Add<MoreTechPointsButton>();
+
+		CharacterSceneEffects effects = Kit.Obj(Hud).Add<CharacterSceneEffects>();
+		effects.mainCamera = Kit.Obj("/Main Camera");
+		effects.titleText = Kit.Text(Hud + "/title", "LOADOUT").gameObject;
+		effects.playerStats = Kit.Obj(Hud + "/playerStats");
+		effects.baseArmorPanel = Kit.Obj(Hud + "/baseArmor");
+		effects.slotsPanel = Kit.Obj(Hud + "/gearsPanel");
+		effects.ammoButton = Kit.Button(Hud + "/AmmoButton").At(-3f, -2f);
+		effects.ammoButton.Add<ShowHideGetAmmoScript>();
+		effects.upgradesButton = Kit.Button(Hud + "/UpgradesButton").At(-2f, -2f);
+		effects.upgradesButton.Add<ShowUpgradesPanelScript>();
+		effects.startButton = Kit.Button(Hud + "/StartButton").At(2f, -2f);
+		effects.startButton.Add<StartButtonScript>();
+		effects.backButton = BackButton();
+		effects.planeObj = Kit.Obj("/plane");
+		effects.truckObk = Kit.Obj("/truck");
+		Kit.Button(Hud + "/LifeBattButton").At(3f, -2f).Add<LifeBattDialogScript>();
+		Kit.Button(Hud + "/MoreTPButton").At(0f, 2f).Add<MoreTechPointsButton>();
+		KeyCursor(effects.startButton, effects.backButton, effects.ammoButton, effects.upgradesButton);
+	}
+
+	static tk2dTextMesh TechPoints(string path)
+	{
+		tk2dTextMesh text = Kit.Text(path);
+		text.gameObject.Add<UpdateTechPointsDisplay>();
+		return text;
 	}
 
 	/// <summary>
@@ -135,7 +237,7 @@ public static class Scenes
 
 	static GameObject BackButton()
 	{
-		GameObject back = Kit.Button(Hud + "/BackButton").At(-2f, -1.5f);
+		GameObject back = Kit.Button(Hud + "/BackButton").At(-2f, -1.6f);
 		back.Add<SquareBackButton>();
 		return back;
 	}

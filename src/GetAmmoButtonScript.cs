@@ -99,11 +99,13 @@ public class GetAmmoButtonScript : MonoBehaviour {
 	void GetAmmo()
 	{
 		// The text must read as three space-separated words, with the number third, for example
-		// "COST: 50 TP" gives 50. The max text must be "MAX: n". Any other format throws in
+		// "TP COST: 50" gives 50. The max text must be "MAX: n". Any other format throws in
 		// int.Parse or in the array index.
 		int cost = int.Parse (costText.text.Split (' ')[2]);
 		int maxAmmo = int.Parse (maxAmmoText.text.Split (' ')[1]);
 		int iTotalTP = GameDataScript.getRemainingTechPoints ();
+		// The round is given only once the debit below succeeds.
+		System.Action addRound = null;
 		
 		// Names that match none of these branches fall through with no ammo added but still reach
 		// the debit below.
@@ -115,7 +117,7 @@ public class GetAmmoButtonScript : MonoBehaviour {
 				springRemainingAmmo();
 				return;
 			}
-			GameDataScript.addGUN1_TotalAmmo(1);
+			addRound = () => GameDataScript.addGUN1_TotalAmmo(1);
 		}else if(name.Equals("GetTranq1AmmoButton"))
 		{
 			if(maxAmmo == GameDataScript.getGUN1_Tranq_TotalAmmo())
@@ -123,7 +125,7 @@ public class GetAmmoButtonScript : MonoBehaviour {
 				springRemainingAmmo();
 				return;
 			}
-			GameDataScript.addGUN1_Tranq_TotalAmmo(1);
+			addRound = () => GameDataScript.addGUN1_Tranq_TotalAmmo(1);
 		}else if(name.Equals("GetGun2AmmoButton"))
 		{
 			if(maxAmmo == GameDataScript.getGUN2_TotalAmmo())
@@ -131,7 +133,7 @@ public class GetAmmoButtonScript : MonoBehaviour {
 				springRemainingAmmo();
 				return;
 			}
-			GameDataScript.addGUN2_TotalAmmo(1);
+			addRound = () => GameDataScript.addGUN2_TotalAmmo(1);
 		}else if(name.Equals("GetGun3AmmoButton"))
 		{
 			if(maxAmmo == GameDataScript.getGUN3_TotalAmmo())
@@ -139,7 +141,7 @@ public class GetAmmoButtonScript : MonoBehaviour {
 				springRemainingAmmo();
 				return;
 			}
-			GameDataScript.addGUN3_TotalAmmo(1);
+			addRound = () => GameDataScript.addGUN3_TotalAmmo(1);
 		}else if(name.Equals("GetBomb1AmmoButton"))
 		{
 			if(maxAmmo == GameDataScript.getTotalBombs())
@@ -147,13 +149,14 @@ public class GetAmmoButtonScript : MonoBehaviour {
 				springRemainingAmmo();
 				return;
 			}
-			GameDataScript.addTotalBombs(1);
+			addRound = () => GameDataScript.addTotalBombs(1);
 		}
 		
 		// A failed debit turns the TP text red and shakes it. A successful debit turns it white
 		// again.
 		if ( GameDataScript.debitTechPoints  (cost)) {
 			remainingTPText.color = Color.white;
+			if(addRound != null) addRound();
 		}else{
 			remainingTPText.color = Color.red;
 			springRemainingTP();

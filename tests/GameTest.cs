@@ -38,10 +38,22 @@ public abstract class GameTest : IDisposable
 		return value;
 	}
 
-	/// <summary>Quits and starts the app again: what was not saved is lost.</summary>
+	/// <summary>The app is killed and started again: what was not saved is lost.</summary>
 	protected static void Restart()
 	{
 		Engine.Reset();
+		ResetStatics();
+	}
+
+	/// <summary>The player quits the app and starts it again.</summary>
+	protected static void QuitAndRestart()
+	{
+		Engine.Quit();
+		ResetStatics();
+	}
+
+	static void ResetStatics()
+	{
 		foreach (var (field, value) in pristine) field.SetValue(null, Copy(value));
 	}
 

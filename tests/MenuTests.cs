@@ -84,7 +84,7 @@ public class MenuTests : GameTest
 	public void TheBackButtonStepsBackToTheMainScene()
 	{
 		Engine.LoadScene("CharacterScene");
-		Engine.Step();
+		Seconds(2.5f);
 		Kit.Tap(Hud + "/BackButton");
 		Assert.Equal(new[] { "up" }, GameObject.Find(Hud + "/BackButton").GetComponent<tk2dUISoundItem>().Played.ToArray());
 		foreach (string scene in new[] { "MissionSelectScene", "ChaptersScene", "MainScene" }) {
@@ -147,7 +147,7 @@ public class MenuTests : GameTest
 		Engine.Step();
 		MenuMusicScript music = GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>();
 		Engine.LoadScene("CharacterScene");
-		Engine.Step();
+		Seconds(2.5f);
 		Assert.True(music.isPlaying);
 		GameDataScript.selectedChapterString = "Chapter2";
 		GameDataScript.selectedMissionString = "Mission_7";

@@ -81,6 +81,13 @@ namespace UnityEngine
 			Resetting?.Invoke();
 		}
 
+		/// <summary>The player quits the app: PlayerPrefs are written, as Unity does on quit, and all ends.</summary>
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+			Reset();
+		}
+
 		/// <summary>A prefab: an object outside the scene, only to be instantiated.</summary>
 		public static GameObject Prefab(string name)
 		{
