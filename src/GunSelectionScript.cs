@@ -43,6 +43,8 @@ public class GunSelectionScript : MonoBehaviour
 			tranqGunBulletsText=GameObject.Find("/HUDCamera/gearsPanel/gearsPanel2_B1/buttons_Gun1_Bullet1/gun1bulletsCount").GetComponent<tk2dTextMesh>();
 		}
 		playerObject=GetComponent<RpgCharachterScript>();
+		// The gear settings the weapons and the gear panel read are made once, here.
+		GameDataScript.initGearSettings();
 	}
 
 	// Use this for initialization

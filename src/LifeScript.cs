@@ -173,19 +173,7 @@ public class LifeScript : MonoBehaviour {
 
             if (sleepCounter <= 0)
             {
-                // Undo the count added in SleepHit, matched by the same name test.
-                if (name.Contains("AI_Enemy"))
-                {
-                    enemySleepingCount--;
-                }
-                else if (name.Contains("AI_Civilian"))
-                {
-                    civilianSleepingCount--;
-                }
-                else if (name.Contains("AI_WatchDog"))
-                {
-                    dogSleepingCount--;
-                }
+                leaveSleepingCount();
 
                 isSleeping = false;
                 collider.enabled = true;
@@ -548,6 +536,13 @@ public class LifeScript : MonoBehaviour {
         isDead = true;
         isPlayerOnPursuit = false;
 
+        // A sleeper who dies leaves the sleeping count.
+        if (isSleeping)
+        {
+            isSleeping = false;
+            leaveSleepingCount();
+        }
+
         if (collider != null)
         {
             collider.enabled = false;
@@ -590,6 +585,24 @@ public class LifeScript : MonoBehaviour {
         }
 	}
 	
+	/// <summary>
+	/// Undoes the count added in SleepHit, matched by the same name test.
+	/// </summary>
+	private void leaveSleepingCount(){
+        if (name.Contains("AI_Enemy"))
+        {
+            enemySleepingCount--;
+        }
+        else if (name.Contains("AI_Civilian"))
+        {
+            civilianSleepingCount--;
+        }
+        else if (name.Contains("AI_WatchDog"))
+        {
+            dogSleepingCount--;
+        }
+	}
+
 	void OnTriggerEnter(Collider collision){
         if (name.Equals("MainPlayer"))
         {

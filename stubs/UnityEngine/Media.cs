@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object { public float length = 1f; }
 
-	public static class AudioListener { public static bool pause { get; set; } }
+	public class AudioListener : Behaviour { public static bool pause { get; set; } }
 
 	public class AudioSource : Behaviour
 	{

@@ -15,13 +15,16 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		/// <summary>Size of a box collider, turned with its object.</summary>
 		public Vector3 size;
+		/// <summary>Where the shape's centre sits, local to its object.</summary>
+		public Vector3 center;
+		Vector3 Centre { get { return transform.position + transform.rotation * center; } }
 		internal bool live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.isAsset; } }
 
-		Vector3 Local(Vector3 p) { return Quaternion.Inverse(transform.rotation) * (p - transform.position); }
+		Vector3 Local(Vector3 p) { return Quaternion.Inverse(transform.rotation) * (p - Centre); }
 
 		internal bool Contains(Vector3 p)
 		{
-			if (size == Vector3.zero) return Vector3.Distance(p, transform.position) < radius;
+			if (size == Vector3.zero) return Vector3.Distance(p, Centre) < radius;
 			Vector3 l = Local(p);
 			return Mathf.Abs(l.x) < size.x / 2 && Mathf.Abs(l.y) < size.y / 2 && Mathf.Abs(l.z) < size.z / 2;
 		}
@@ -31,7 +34,7 @@ namespace UnityEngine
 		internal float? Intersect(Ray ray)
 		{
 			if (size == Vector3.zero) {
-				Vector3 m = ray.origin - transform.position;
+				Vector3 m = ray.origin - Centre;
 				float b = Vector3.Dot(m, ray.direction), c = m.sqrMagnitude - radius * radius;
 				float disc = b * b - c;
 				if (disc < 0) return null;
@@ -55,12 +58,12 @@ namespace UnityEngine
 		{
 			if (size != Vector3.zero && other.size == Vector3.zero) return other.Overlaps(this);
 			if (other.size != Vector3.zero && size == Vector3.zero) {
-				Vector3 l = other.Local(transform.position);
+				Vector3 l = other.Local(Centre);
 				Vector3 closest = new Vector3(Mathf.Clamp(l.x, -other.size.x / 2, other.size.x / 2),
 					Mathf.Clamp(l.y, -other.size.y / 2, other.size.y / 2), Mathf.Clamp(l.z, -other.size.z / 2, other.size.z / 2));
 				return (l - closest).magnitude < radius;
 			}
-			return Vector3.Distance(transform.position, other.transform.position) < Extent + other.Extent;
+			return Vector3.Distance(Centre, other.Centre) < Extent + other.Extent;
 		}
 	}
 
