@@ -68,6 +68,15 @@ public static class Kit
 		return made.TryGetValue("/" + path.Trim('/'), out go) && go != null ? go : GameObject.Find(path);
 	}
 
+	/// <summary>Makes a child of an object (a prefab's part, say) before its components are added.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		child.transform.localPosition = Vector3.zero;
+		return child;
+	}
+
 	public static void Tap(string path) { Get(path).GetComponent<tk2dUIItem>().Tap(); }
 
 	public static string TextOf(string path) { return Get(path).GetComponent<tk2dTextMesh>().text; }

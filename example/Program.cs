@@ -58,9 +58,17 @@ public static class Program
 			+ GameObject.Find("KeyCursor").GetComponent<KeyControls>().selectedButton.name);
 		Key(KeyCode.JoystickButton0);
 		Say("Submit: selected " + GameDataScript.selectedChapterString);
+		Kit.Tap("/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/ChapterPanel0");
 		Kit.Tap("/Main Camera/HUDCamera/NextButton");
 		Seconds(1.2f);
-		Say("Next: scene " + Application.loadedLevelName);
+		Say("Next: scene " + Application.loadedLevelName + ", chapter " + GameDataScript.selectedChapterString);
+		Seconds(3f);
+		const string Panels = "/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/panel-Training-";
+		Kit.Tap(Panels + "Training_3");
+		Say("Tapped the locked Training 3: " + Kit.Get(Panels + "Training_3").GetComponent<tk2dUISoundItem>().Played[0] + " sound, selected " + GameDataScript.selectedMissionString);
+		Kit.Tap(Panels + "Training_1");
+		Seconds(0.5f);
+		Say("Tapped Training 1: " + Kit.TextOf("/Main Camera/HUDCamera/DesBackground/desText").Split('\n')[0]);
 
 		// The remap screen's settings menu is not among the scripts: the host opens it.
 		Application.LoadLevel("ControllerSetupScene");
@@ -77,9 +85,7 @@ public static class Program
 		Key(KeyCode.JoystickButton3);
 		Kit.Tap("/XControlSetup");
 
-		// The mission list is not in the build yet: the host goes on to the loadout screen.
-		GameDataScript.selectedChapterString = "Training";
-		GameDataScript.selectedMissionString = "Training_1";
+		// The mission list's button to the loadout screen is not among the scripts: the host opens it.
 		Application.LoadLevel("CharacterScene");
 		Seconds(2.5f);
 		Say("Scene " + Application.loadedLevelName + ", " + Kit.TextOf(Hud + "/TechPointsText"));
@@ -110,7 +116,19 @@ public static class Program
 		Kit.Tap("/Main Camera/HUDCamera/StartButton");
 		MenuMusicScript music = GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>();
 		Say("Start: menu music " + (music.isPlaying ? "playing" : "stopped") + ", jingle " + music.audio.OneShots.Count + ", saved at " + GameDataScript.getSavedTimeStamp());
-		Engine.Step();
-		Say("Stops here: the mission scenes' scripts are not in the build yet (" + Application.loadedLevelName + ")");
+		Engine.Step(2);
+		Say("Mission " + Application.loadedLevelName + ": " + GameObject.Find("MissionMonitor").GetComponent<MissionMonitor>().missionDescriptionString.Split('\n')[0]);
+
+		// The pad's left stick walks the player up to the extraction point.
+		InputManager.SetJoystickAxis(1, 1f);
+		Seconds(3.5f);
+		InputManager.SetJoystickAxis(1, 0f);
+		Say("Walked to " + GameDataScript.mainPlayer.transform.position + ": extracted " + ExtractionPointScript.isExtracted + ", timer " + Kit.TextOf("/HUDCamera/topHUD/TimeText"));
+		Seconds(4f);
+		foreach (string line in new[] { "missionNum", "timeBonus", "lifeBonus", "noKillBonus", "stealthBonus", "totalTP" })
+			Say("Result " + line + ": " + Kit.TextOf("/HUDCamera/RESULTDialog/" + line));
+		Key(KeyCode.JoystickButton0);
+		Say("Next: scene " + Application.loadedLevelName + ", " + GameDataScript.getRemainingTechPoints() + " TP, Training 2 "
+			+ (GameDataScript.getLockedMission("Training", "Training_2") ? "locked" : "unlocked") + ", best time " + MissionMonitor.getTimerString(GameDataScript.getMissionClearTime("Training", "Training_1")));
 	}
 }

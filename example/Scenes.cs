@@ -15,6 +15,7 @@ public static class Scenes
 		Engine.Scene("MissionSelectScene", MissionSelectScene);
 		Engine.Scene("CharacterScene", CharacterScene);
 		Engine.Scene("ControllerSetupScene", ControllerSetupScene);
+		Missions.Register();
 	}
 
 	/// <summary>The title scene, first at launch: the scripts that set the app up.</summary>
@@ -57,13 +58,43 @@ public static class Scenes
 		effects.achivementsButton = Kit.Button(Hud + "/AchievementsButton").At(0.5f, -1.5f);
 		effects.leaderboardsButton = Kit.Button(Hud + "/LeaderboardsButton").At(-0.5f, -1.5f);
 		effects.circlePlane = Kit.Obj("/CirclePlane");
+		ChapterClearTimes clearTimes = Kit.Obj(Hud + "/ClearTimes").Add<ChapterClearTimes>();
+		clearTimes.clearTime_Training = Kit.Text(Hud + "/ClearTimes/Training");
+		clearTimes.clearTime_Chapter1 = Kit.Text(Hud + "/ClearTimes/Chapter1");
+		clearTimes.clearTime_Chapter2 = Kit.Text(Hud + "/ClearTimes/Chapter2");
+		clearTimes.clearTime_Chapter3 = Kit.Text(Hud + "/ClearTimes/Chapter3");
+		clearTimes.clearTime_Chapter4 = Kit.Text(Hud + "/ClearTimes/Chapter4");
 		KeyCursor(panels[0], panels[1], panels[2], panels[3], panels[4], effects.nextButton, effects.backButton);
 	}
 
+	/// <summary>The list of the chosen chapter's missions, built by MissionSelectionsScript.</summary>
 	static void MissionSelectScene()
 	{
 		MenuHud();
-		KeyCursor(BackButton());
+		string list = Hud + "/ScrollingList/ScrollableArea";
+		MissionSelectionsScript missions = Kit.Obj(Hud + "/MissionList").Add<MissionSelectionsScript>();
+		missions.scrollArea = Kit.Obj(list).Add<tk2dUIScrollableArea>();
+		Kit.Obj(list + "/Content/selectionBubble");
+		Kit.Text(Hud + "/DesBackground/desText");
+
+		GameObject panel = Engine.Prefab("missionPanel");
+		panel.Add<Collider>().size = new Vector3(2.5f, 0.6f, 0.2f);
+		panel.Add<SpriteRenderer>();
+		panel.Add<tk2dUIItem>();
+		panel.Add<tk2dUISoundItem>();
+		GameObject lockImage = Kit.Child(panel, "lock"), circle = Kit.Child(panel, "Circle"), check = Kit.Child(panel, "check"), title = Kit.Child(panel, "title");
+		check.Add<Renderer>();
+		missionPanelButton script = panel.Add<missionPanelButton>();
+		script.lockImage = lockImage;
+		script.circleImage = circle;
+		script.checkImage = check;
+		script.titleText = title.Add<tk2dTextMesh>();
+		missions.missionPanelPrefab = panel;
+
+		GameObject back = BackButton();
+		GameObject[] keys = new GameObject[21];
+		for (int i = 0; i < keys.Length; i++) keys[i] = back;
+		KeyCursor(keys);
 	}
 
 	/// <summary>The loadout screen: panes of weapons, ammo, upgrades, life and battery, slots and the store.</summary>
@@ -226,12 +257,18 @@ public static class Scenes
 		camera.Add<HudCameraRedraw>();
 		Kit.Obj(Hud).At(0, 0, 10).Add<Camera>();
 		Kit.Obj(Hud + "/topHUD").Add<HudScript>();
-		GameObject loading = Kit.Obj(Hud + "/LoadingScreen");
+		LoadingScreen(Hud);
+	}
+
+	/// <summary>The loading screen under a HUD, with its truck and plane images and its text.</summary>
+	public static void LoadingScreen(string hud)
+	{
+		GameObject loading = Kit.Obj(hud + "/LoadingScreen");
 		loading.Add<SpriteRenderer>();
 		LoadingScreen screen = loading.Add<LoadingScreen>();
 		screen.truckLoadingImage = Kit.Sprite("truckLoading");
 		screen.planeLoadingImage = Kit.Sprite("planeLoading");
-		screen.loadingText = Kit.Text(Hud + "/LoadingScreen/LoadingText", "LOADING");
+		screen.loadingText = Kit.Text(hud + "/LoadingScreen/LoadingText", "LOADING");
 		screen.loadingText.gameObject.Off();
 	}
 

@@ -29,6 +29,7 @@ public class C2_Mission_9_Rules : MonoBehaviour {
 	private MissionMonitor missMonitor;
 	
 	private string statusString1 = "Intel acquired, go back to complete the mission.";
+	private string statusString2 = "Civilians have died.\n Mission failed.";
 	public static string panelString = "Mission 9\nMecha Tech Base";
 	public static string descriptionStringMain = "Mission 9 - Mecha Tech Base\n\n" +
 		"     We found the location of a base specializing in mechanized weapons. " + 
@@ -82,11 +83,11 @@ public class C2_Mission_9_Rules : MonoBehaviour {
 	
 	void Update ()
 	{
-		// On a civilian death, statusString1 is shown and document and music checks stop.
+		// On a civilian death, the failure text is shown and document and music checks stop.
 		if(LifeScript.civilianDeadCount >= 1)
 		{
 			// Change the objective to 
-			missionMonitor.missionStatString = statusString1;
+			missionMonitor.missionStatString = statusString2;
 		}
 		else
 		{

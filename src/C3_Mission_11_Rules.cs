@@ -42,7 +42,7 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 	private string statusString1 = "Mission Complete!";
 	private string statusString2 = "The truck got away.\n Mission Failed!";
 	public static string panelString = "Mission 11\nLow Fly Zone";
-	public static string descriptionStringMain = "Mission 11 - Air Traffic Control\n\n" +
+	public static string descriptionStringMain = "Mission 11 - Low Fly Zone\n\n" +
 		"     Shoot down an incoming cargo plane in a Low fly zone area. They fly low due to the lack of ATC you destroyed. Get into good position then use power shots to destroy the planes engines." +
 			"\n\n" +
 			"\n\n";

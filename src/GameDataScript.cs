@@ -274,7 +274,8 @@ public static class GameDataScript
 			PlayerPrefs.SetString("LastSelectedMission", (chapterName+missionName));
 		}
 		public static string getLastSelectedMission(){
-			return (PlayerPrefs.GetString("LastSelectedMission", defaultMissionString));
+			// Stored as chapter and mission joined, as setLastSelectedMission writes it.
+			return (PlayerPrefs.GetString("LastSelectedMission", "Training" + defaultMissionString));
 		}
 		
 		public static string getMissionString(){
@@ -1083,7 +1084,7 @@ public static class GameDataScript
 			}
 			cloudDataVars[7] = chapterTotalPlaytime.TrimEnd(new char[] { '-' });
 
-			cloudDataVars[8]= PlayerPrefs.GetString("LastSelectedMission", defaultMissionString);
+			cloudDataVars[8]= getLastSelectedMission();
 			// Field 9 uses the same layout as field 7, but holds the best clear times in seconds.
 			cloudDataVars[9]= totalPlaytime.TrimEnd(new char[] { '-' });
 			cloudDataVars[10]=PlayerPrefs.GetInt("EnemyAgentSleep", 0).ToString();

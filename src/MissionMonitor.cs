@@ -86,6 +86,8 @@ public class MissionMonitor : MonoBehaviour {
 		TZombieAgentScript.playerSeenCount = 0;
 		BigCatAgentScript.playerSeenCount = 0;
 		DemonAgentScript.playerSeenCount = 0;
+		FatJoeZombieScript.playerSeenCount = 0;
+		LifeScript.isPlayerOnPursuit = false;
 		C4EBombScript.gazTankExplosionsCount = 0;
 
 
@@ -390,8 +392,8 @@ public class MissionMonitor : MonoBehaviour {
 
 	/// <summary>
 	/// Returns the tech points earned by achievements newly unlocked in this call. Each achievement
-	/// is locally marked as unlocked, so its points are credited only once. The caller also adds
-	/// the returned sum to its own credit.
+	/// is locally marked as unlocked, so its points are credited only once, here. The caller only
+	/// shows the returned sum.
 	/// </summary>
 	public int CheckAchievements()
 	{

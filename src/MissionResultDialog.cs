@@ -60,16 +60,13 @@ public class MissionResultDialog : MonoBehaviour {
 		stealthBonusText.text = totalStealth.ToString() + " TP";
 
 
-		// CheckAchievements credits its own points. The sum it returns is credited again through
-		// the total below.
+		// CheckAchievements credits its own points; the sum it returns is only shown here.
 		int tpAchievement = missionMonitor.CheckAchievements ();
 		if (tpAchievement > 0) {
 			totalTPtext.text =  totalTechPoints.ToString() + " + " + tpAchievement + "(ACHV)";
 		} else {
 			totalTPtext.text = totalTechPoints.ToString() + "  TP";
 		}
-
-		totalTechPoints += tpAchievement;
 
 		GameDataScript.creditTechPoints (totalTechPoints);
 

@@ -73,10 +73,9 @@ public class Training_19_Rules : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The bonus only changes the local timeBonusTP; the monitor was given its value in Start
-		// and this later change is never passed to it.
+		// The bonus goes to the monitor's timeBonusTP, which the result dialog pays.
 		if (ExtractionPointScript.isExtracted && MissionMonitor.playerGunShots == 0 && !isBonusAccuired) {
-			timeBonusTP +=techPointBonus;
+			missionMonitor.timeBonusTP +=techPointBonus;
 			Debug.Log("Bonus Acquired");
 			isBonusAccuired=true;
 		} else if(MissionMonitor.playerGunShots > 0) {

@@ -57,6 +57,16 @@ public abstract class GameTest : IDisposable
 		foreach (var (field, value) in pristine) field.SetValue(null, Copy(value));
 	}
 
+	/// <summary>Loads a mission as the loading screen does, and runs its first frames.</summary>
+	protected static MissionMonitor PlayMission(string chapter, string mission)
+	{
+		GameDataScript.selectedChapterString = chapter;
+		GameDataScript.selectedMissionString = mission;
+		GameDataScript.loadMission();
+		Engine.Step(2);
+		return GameObject.Find("MissionMonitor").GetComponent<MissionMonitor>();
+	}
+
 	/// <summary>Runs frames for the given seconds of game time.</summary>
 	protected static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }
 

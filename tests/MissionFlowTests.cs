@@ -1,0 +1,375 @@
+using System;
+using System.Linq;
+using TeamUtility.IO;
+using UnityEngine;
+using Xunit;
+
+public class MissionSelectTests : GameTest
+{
+	const string Content = "/Main Camera/HUDCamera/ScrollingList/ScrollableArea/Content/";
+
+	[Fact]
+	public void TheChaptersPanelsSelectUnlockedMissionsAndRememberTheLastOne()
+	{
+		GameDataScript.selectedChapterString = "Training";
+		GameDataScript.setUnlockMission("Training", "Training_2");
+		PlayerPrefs.SetFloat("MissionClearTime_TrainingTraining_2", 65.5f);
+		Engine.LoadScene("MissionSelectScene");
+		Seconds(3.5f);
+
+		Assert.Equal(20, Kit.Get(Content).transform.Cast<Transform>().Count(t => t.name.StartsWith("panel-Training-Training_")));
+		Assert.NotNull(Kit.Get(Content + "panel-Training-Training_1/Circle/selectionBubble"));
+		Assert.EndsWith("Time Completed: ( --:--.- )", Kit.TextOf("/Main Camera/HUDCamera/DesBackground/desText"));
+
+		Kit.Tap(Content + "panel-Training-Training_3");
+		Assert.Equal("error", Kit.Get(Content + "panel-Training-Training_3").GetComponent<tk2dUISoundItem>().Played.Last());
+		Assert.Equal("Training_1", GameDataScript.selectedMissionString);
+
+		Kit.Tap(Content + "panel-Training-Training_2");
+		Seconds(0.5f);
+		Assert.Equal("Training_2", GameDataScript.selectedMissionString);
+		Assert.StartsWith(Training_2_Rules.descriptionString, Kit.TextOf("/Main Camera/HUDCamera/DesBackground/desText"));
+		Assert.EndsWith("Time Completed: ( 01:05.5 )", Kit.TextOf("/Main Camera/HUDCamera/DesBackground/desText"));
+
+		QuitAndRestart();
+		GameDataScript.selectedChapterString = "Training";
+		Engine.LoadScene("MissionSelectScene");
+		Engine.Step();
+		Assert.NotNull(GameObject.Find(Content + "panel-Training-Training_2/Circle/selectionBubble"));
+	}
+}
+
+public class MissionMonitorTests : GameTest
+{
+	const string Hud = "/HUDCamera";
+
+	static GameObject Player { get { return GameDataScript.mainPlayer; } }
+
+	[Fact]
+	public void ExtractionEndsTheMissionWithItsResultsAndSavesThem()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		MissionMonitor monitor = PlayMission("Training", "Training_1");
+		MissionMonitor.cutsceneTime = 2f;
+		Seconds(4f);
+		Assert.Equal(2f, monitor.elapsedTime, 1);
+		Assert.Equal("00:02.0", Kit.TextOf(Hud + "/topHUD/TimeText"));
+
+		Player.transform.position = new Vector3(0, 0, 13);
+		Engine.Step(2);
+		Assert.True(ExtractionPointScript.isExtracted);
+		Engine.Step(15);
+		Assert.False(GameDataScript.isEndGame);
+		Engine.Step(6);
+		Assert.True(GameDataScript.isEndGame);
+		Assert.False(GameDataScript.getLockedMission("Training", "Training_2"));
+		Seconds(1.1f);
+		Assert.False(GameObject.Find(Hud + "/topHUD") != null);
+		Seconds(2f);
+		Assert.True(Kit.Get(Hud + "/RESULTDialog").activeSelf);
+		Assert.Equal("TRAINING 01", Kit.TextOf(Hud + "/RESULTDialog/missionNum"));
+		Assert.StartsWith("(BEST TIME) (00:02.", Kit.TextOf(Hud + "/RESULTDialog/timeBonus"));
+		Assert.Equal("300  TP", Kit.TextOf(Hud + "/RESULTDialog/totalTP"));
+		Assert.Equal(3300, GameDataScript.getRemainingTechPoints());
+		Assert.InRange(GameDataScript.getMissionClearTime("Training", "Training_1"), 2f, 2.5f);
+		Seconds(5.1f);
+		Assert.Equal(0f, Time.timeScale);
+
+		Kit.Tap(Hud + "/RESULTDialog/NextButton");
+		Engine.Step();
+		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Restart();
+		Assert.InRange(GameDataScript.getMissionClearTime("Training", "Training_1"), 2f, 2.5f);
+	}
+
+	[Fact]
+	public void ThePlayersDeathOrAFailedMissionShowsTheFailedDialog()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Training", "Training_1");
+		Player.SendMessage("MeleeHitStrong", 100000f);
+		Seconds(1.1f);
+		Assert.False(Kit.Get(Hud + "/topHUD").activeSelf);
+		Assert.True(GameDataScript.isControlFunctionsOff);
+		Seconds(3f);
+		Assert.True(Kit.Get(Hud + "/FAILEDDialog").activeSelf);
+		Assert.Equal("heartBeat", GameObject.Find("GameMusic").audio.clip.name);
+		Assert.True(GameDataScript.getLockedMission("Training", "Training_2"));
+
+		MissionMonitor monitor = PlayMission("Training", "Training_1");
+		monitor.isMissionFail = true;
+		Seconds(4.1f);
+		Assert.True(Kit.Get(Hud + "/FAILEDDialog").activeSelf);
+		Assert.True(GameDataScript.isEndGame);
+	}
+
+	[Fact]
+	public void EnemiesDownOpenExtractionBeingSeenClosesItAndAReplayAddsTheExtraEnemy()
+	{
+		PlayerPrefs.SetFloat("MissionClearTime_Chapter1Mission_1", 100f);
+		MissionMonitor monitor = PlayMission("Chapter1", "Mission_1");
+		Assert.True(((GameObject)typeof(Mission_1_Rules).GetField("extraEnemy1").GetValue(monitor.GetComponent<Mission_1_Rules>())).activeSelf);
+		AgentNavMeshScript.playerSeenCount = 1;
+		Engine.Step();
+		Assert.Equal("chaseMusic", GameObject.Find("GameMusic").audio.clip.name);
+		Player.transform.position = new Vector3(0, 0, 13);
+		Seconds(0.5f);
+		Assert.False(ExtractionPointScript.isExtracted);
+
+		for (int i = 0; i < 3; i++) {
+			AgentNavMeshScript soldier = Mission.Soldier("AI_Enemy_" + i, new Vector3(-20 - 2 * i, 0, 0));
+			Engine.Step();
+			soldier.gameObject.SendMessage(i == 0 ? "SleepHit" : "MeleeHitStrong", i == 0 ? 1f : 1000f);
+			Engine.Step();
+			Assert.Equal(i < 2, AgentNavMeshScript.playerSeenCount == 1);
+		}
+		Engine.Step(2);
+		Assert.Equal(0, AgentNavMeshScript.playerSeenCount);
+		Assert.True(ExtractionPointScript.isExtracted);
+	}
+
+	[Fact]
+	public void ACiviliansDeathFailsAndAPickupPays()
+	{
+		MissionMonitor monitor = PlayMission("Chapter1", "Mission_4");
+		Mission_4_Rules rules = monitor.GetComponent<Mission_4_Rules>();
+		GameObject pickup = (GameObject)typeof(Mission_4_Rules).GetField("techPoint1000").GetValue(rules);
+		pickup.SetActive(false);
+		Engine.Step();
+		Assert.Equal(4000, GameDataScript.getRemainingTechPoints());
+
+		AgentNavMeshScript civilian = Mission.Soldier("AI_Civilian_1", new Vector3(-20, 0, 0));
+		Engine.Step();
+		civilian.gameObject.SendMessage("MeleeHitStrong", 1000f);
+		Engine.Step();
+		Assert.Contains("Mission Failed", monitor.missionStatString, StringComparison.OrdinalIgnoreCase);
+	}
+
+	[Fact]
+	public void EveryRulesClassSetsItsMissionAndUnlocksTheNext()
+	{
+		foreach (string chapter in new[] { "Training", "Chapter1", "Chapter2", "Chapter3" })
+			for (int n = 1; n <= 20; n++) {
+				string prefix = chapter == "Training" ? "Training_" : "Mission_";
+				MissionMonitor monitor = PlayMission(chapter, prefix + n);
+				string label = chapter + " " + n;
+				Assert.True(chapter == GameDataScript.selectedChapterString, label);
+				Assert.True(prefix + n == GameDataScript.selectedMissionString, label);
+				Assert.True(monitor.missionDescriptionString.Length > 10, label);
+				Assert.True(monitor.timeSecBonusLimit > 0, label);
+
+				monitor.SendMessage("MsgUnlockNextStage", 0);
+				string[] expected = n < 20 ? new[] { chapter + prefix + (n + 1) } : new[] {
+					chapter == "Training" ? "ChallengesChallenge_1" : "Chapter" + (chapter[7] - '0' + 1) + "Mission_1" };
+				if (chapter == "Training" && n == 6) expected = new[] { "TrainingTraining_7", "Chapter1Mission_1" };
+				if (chapter == "Training" && n == 12) expected = new[] { "TrainingTraining_13", "TrainingTraining_14" };
+				if (chapter == "Training" && n == 13) expected = new string[0];
+				foreach (string key in expected) Assert.True(PlayerPrefs.GetInt("MissionUnlocked_" + key, 0) == 1, label + " " + key);
+				if (n < 19) Assert.True(PlayerPrefs.GetInt("MissionUnlocked_" + chapter + prefix + (n + 2), 0) == 0 || (chapter == "Training" && n == 12), label);
+				Restart();
+			}
+	}
+}
+
+public class MissionHudTests : GameTest
+{
+	const string Hud = "/HUDCamera";
+
+	static void Extract()
+	{
+		GameDataScript.mainPlayer.transform.position = new Vector3(0, 0, 13);
+		Seconds(3.6f);
+	}
+
+	[Fact]
+	public void BonusesFollowTheirTiersAndAchievementsArePaidOnce()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		GameDataScript.addNumOfMeleeStuns(9);
+		MissionMonitor monitor = PlayMission("Chapter1", "Mission_3");
+		MissionMonitor.playerMeleeSleepHits = 1;
+		MissionMonitor.playerTotalSeenCount = 1;
+		for (int i = 0; i < 4; i++) {
+			AgentNavMeshScript soldier = Mission.Soldier("AI_Enemy_" + i, new Vector3(-20 - 2 * i, 0, 0));
+			Engine.Step();
+			soldier.gameObject.SendMessage(i == 0 ? "MeleeHitStrong" : "SleepHit", i == 0 ? 1000f : 1f);
+		}
+		GameDataScript.mainPlayer.GetComponent<LifeScript>().remainingLife = 300;
+		GameObject document = (GameObject)typeof(Mission_3_Rules).GetField("document").GetValue(monitor.GetComponent<Mission_3_Rules>());
+		document.SetActive(false);
+		Seconds(1f);
+		Extract();
+
+		Assert.StartsWith("(4/3)  400 TP", Kit.TextOf(Hud + "/RESULTDialog/noKillBonus"));
+		Assert.Equal("400 TP", Kit.TextOf(Hud + "/RESULTDialog/stealthBonus"));
+		Assert.EndsWith("100 TP", Kit.TextOf(Hud + "/RESULTDialog/lifeBonus"));
+		Assert.EndsWith(")  800 TP", Kit.TextOf(Hud + "/RESULTDialog/timeBonus"));
+		Assert.Equal("1700 + 1000(ACHV)", Kit.TextOf(Hud + "/RESULTDialog/totalTP"));
+		Assert.Equal(3000 + 1700 + 1000, GameDataScript.getRemainingTechPoints());
+		Assert.True(GameDataScript.getAchievementUnlocked("ACHIEVEMENT_ID_MELEE_STUNS_1"));
+	}
+
+	[Fact]
+	public void AfterAChaptersFinaleNextShowsTheChapterDialogWhichPaysItsBonusOnce()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Training", "Training_6");
+		Extract();
+		int before = GameDataScript.getRemainingTechPoints();
+		Kit.Tap(Hud + "/RESULTDialog/NextButton");
+		Assert.False(Kit.Get(Hud + "/RESULTDialog").activeSelf);
+		Assert.Equal("3000TP", Kit.TextOf("/ChapterCompleteDialog/bonusTP"));
+		Assert.Equal(before + 3000, GameDataScript.getRemainingTechPoints());
+		Assert.False(GameDataScript.getLockedMission("Chapter1", "Mission_1"));
+		Kit.Get(Hud + "/RESULTDialog").SetActive(true);
+		Kit.Tap(Hud + "/RESULTDialog/NextButton");
+		Engine.Step();
+		Assert.Equal(before + 3000, GameDataScript.getRemainingTechPoints());
+		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PausePlayRestartAndMenu()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		Engine.LoadScene("MainScene");
+		Engine.Step();
+		PlayMission("Training", "Training_2");
+		Kit.Tap(Hud + "/topHUD/buttons_pause");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(AudioListener.pause);
+		Assert.True(Kit.Get(Hud + "/pausePanel").activeSelf);
+		Assert.False(Kit.Get("/_GAME_STATE").activeSelf);
+		Assert.True(GoogleMobileAds.Api.BannerView.Latest.Shown);
+		Seconds(1.1f);
+		Assert.Equal(3.8f, Kit.Get(Hud + "/pausePanel").transform.localPosition.x, 3);
+
+		Kit.Tap(Hud + "/pausePanel/buttons_play");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Kit.Get(Hud + "/topHUD").activeSelf);
+		Assert.False(GoogleMobileAds.Api.BannerView.Latest.Shown);
+
+		Kit.Tap(Hud + "/topHUD/buttons_pause");
+		Kit.Tap(Hud + "/pausePanel/buttons_restart");
+		Engine.Step();
+		Assert.Equal("Training_2", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Step();
+
+		Kit.Tap(Hud + "/topHUD/buttons_pause");
+		Kit.Tap(Hud + "/pausePanel/buttons_menu");
+		Engine.Step();
+		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
+		Assert.True(GameObject.Find("/MenuMusic").GetComponent<MenuMusicScript>().isPlaying);
+	}
+
+	[Fact]
+	public void TheControlsHelpShowsOnAFirstPlayWithoutAPad()
+	{
+		PlayMission("Training", "Training_2");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Kit.Get("/_GAME_STATE/controls").activeSelf);
+		Assert.False(Kit.Get("/_GAME_STATE").GetComponent<TouchController>().ControllerEnabled);
+		Kit.Tap(Hud + "/ControlsHelp/closeButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Kit.Get("/_GAME_STATE/controls").activeSelf);
+		Assert.False(Kit.Get(Hud + "/ControlsHelp").activeSelf);
+
+		// The touch sticks then move the player.
+		TouchZone stick = Kit.Get("/_GAME_STATE").GetComponent<TouchController>().GetZone(RpgCharacterControlScript.MOVE);
+		stick.Pressed = true;
+		stick.DragDelta = new Vector2(0, 1f);
+		Seconds(1f);
+		Assert.InRange(GameDataScript.mainPlayer.transform.position.z, 4.5f, 5.5f);
+
+		PlayerPrefs.SetFloat("MissionClearTime_TrainingTraining_2", 30f);
+		PlayMission("Training", "Training_2");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Kit.Get(Hud + "/ControlsHelp").activeSelf);
+	}
+
+	[Fact]
+	public void ThePadFiresMeleesPausesAndTapsTheHudButtonUnderTheCursor()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Training", "Training_2");
+		InputManager.SetKey(KeyCode.JoystickButton3, true);
+		Seconds(0.2f);
+		Assert.Equal("Melee01", GameDataScript.mainPlayer.animation.Current);
+		Assert.NotNull(GameObject.Find("MeleeRhand(Clone)"));
+		InputManager.SetKey(KeyCode.JoystickButton3, false);
+		Engine.Step();
+
+		InputManager.SetKey(KeyCode.JoystickButton7, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton7, false);
+		Engine.Step();
+		Assert.True(GameDataScript.isGamePaused);
+		InputManager.SetKey(KeyCode.JoystickButton7, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton7, false);
+		Engine.Step();
+		Assert.False(GameDataScript.isGamePaused);
+
+		InputManager.SetKey(KeyCode.JoystickButton0, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton0, false);
+		Engine.Step();
+		Assert.Equal("Training_2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheHudShowsTheTimerAndTheLifeGaugeAndTheChaptersTheirClearTimes()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Training", "Training_2");
+		Seconds(2f);
+		Assert.StartsWith("00:02.", Kit.TextOf(Hud + "/topHUD/clock/text"));
+		GameDataScript.mainPlayer.SendMessage("MeleeHitStrong", 257f);
+		Seconds(3f);
+		Assert.InRange(Kit.Get(Hud + "/topHUD/lifeLine").transform.localScale.x, 0.49f, 0.51f);
+
+		for (int i = 1; i <= 20; i++) PlayerPrefs.SetFloat("MissionClearTime_Chapter1Mission_" + i, 30f);
+		Engine.LoadScene("ChaptersScene");
+		Engine.Step();
+		Assert.Equal("Completed: 10:00.0", Kit.TextOf("/Main Camera/HUDCamera/ClearTimes/Chapter1"));
+		Assert.Equal("", Kit.TextOf("/Main Camera/HUDCamera/ClearTimes/Training"));
+	}
+}
+
+public class MissionRulesSlipTests : GameTest
+{
+	public MissionRulesSlipTests() { KeyControls.isHardwareKeysEnabled = true; }
+
+	[Fact]
+	public void TheNoShotBonusReachesTheMonitor()
+	{
+		MissionMonitor monitor = PlayMission("Training", "Training_19");
+		ExtractionPointScript.isExtracted = true;
+		Engine.Step();
+		Assert.Equal(2800, monitor.timeBonusTP);
+	}
+
+	[Fact]
+	public void AMissionStartsOutOfChase()
+	{
+		FatJoeZombieScript.playerSeenCount = 3;
+		LifeScript.isPlayerOnPursuit = true;
+		PlayMission("Chapter1", "Mission_18");
+		Assert.Equal(0, FatJoeZombieScript.playerSeenCount);
+		Assert.False(LifeScript.isPlayerOnPursuit);
+	}
+
+	[Fact]
+	public void TextsSayWhatHappened()
+	{
+		MissionMonitor monitor = PlayMission("Chapter2", "Mission_9");
+		AgentNavMeshScript civilian = Mission.Soldier("AI_Civilian_1", new Vector3(-20, 0, 0));
+		Engine.Step();
+		civilian.gameObject.SendMessage("MeleeHitStrong", 1000f);
+		Engine.Step();
+		Assert.Equal("Civilians have died.\n Mission failed.", monitor.missionStatString);
+		Assert.StartsWith("Mission 11 - Low Fly Zone", C3_Mission_11_Rules.descriptionStringMain);
+	}
+}
