@@ -18,7 +18,11 @@ public static class Kit
 		if (made.TryGetValue(path, out go) && go != null) return go;
 		int cut = path.LastIndexOf('/');
 		go = new GameObject(path.Substring(cut + 1));
-		if (cut > 0) go.transform.parent = Obj(path.Substring(0, cut)).transform;
+		if (cut > 0) {
+			go.transform.parent = Obj(path.Substring(0, cut)).transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
+		}
 		made[path] = go;
 		return go;
 	}

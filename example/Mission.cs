@@ -30,8 +30,8 @@ public static class Mission
 		Kit.Text(Hud + "/gearsPanel/gearsPanel1/buttons_Gun3/gun3BulletsCount");
 		Kit.Text(Hud + "/gearsPanel/gearsPanel2_B1/buttons_Gun1_Bullet1/gun1bulletsCount");
 		Kit.Obj(Hud + "/BOMBDEFUSALDialog");
-		Kit.Button(Hud + "/gearsPanel/buttonSlideGun").Tag("GameButton").At(-3f, -1.5f, 10f);
 		Kit.Button(Hud + "/topHUD/buttons_pause").Tag("GameButton").At(3f, 1.5f, 10f);
+		GearPanel();
 	}
 
 	/// <summary>The gamepad's HUD cursor, which also drives the player from the pad.</summary>
@@ -102,7 +102,10 @@ public static class Mission
 		return body;
 	}
 
-	/// <summary>The player, MainPlayer, on layer 10 with the gauges and the melee hands.</summary>
+	/// <summary>
+	/// The player, MainPlayer, on layer 10: the gauges, the melee hands, the attire on its texture,
+	/// the armour with its sphere shield and, in a mission, the special gear.
+	/// </summary>
 	public static GameObject Player(Vector3 at)
 	{
 		GameObject player = Character("MainPlayer", at, "Player", "PlayerHead");
@@ -112,7 +115,108 @@ public static class Mission
 		character.meleeLhandPrefab = MeleeHand("MeleeLhand");
 		player.Add<PlayerLifeGuageScript>();
 		player.Add<PlayerBatteryGuageScript>();
+
+		GameObject texture = Kit.Obj("/MainPlayer/texture");
+		texture.Add<Renderer>();
+		PlayerTexturesScript attire = texture.Add<PlayerTexturesScript>();
+		foreach (var field in typeof(PlayerTexturesScript).GetFields()) {
+			if (field.FieldType == typeof(Texture)) field.SetValue(attire, new Texture { name = field.Name });
+			if (field.FieldType == typeof(GameObject)) {
+				GameObject part = Kit.Obj("/MainPlayer/texture/" + field.Name);
+				part.Add<Renderer>();
+				field.SetValue(attire, part);
+			}
+		}
+		GameObject shield = Kit.Obj("/SphereShield").Tag("Player");
+		shield.Add<Collider>().radius = 1.2f;
+		shield.Add<ObjectBulletHitScript>();
+		player.Add<ArmorSelectionScript>().sphereShield = shield;
+
+		if (Application.loadedLevelName != "CharacterScene") {
+			SGearSelectionScript gear = player.Add<SGearSelectionScript>();
+			gear.lightEffect = Kit.Obj("/MainPlayer/lightEffect");
+			gear.dragonSkin = Kit.Obj("/MainPlayer/dragonSkin");
+			gear.electricEffect = Kit.Obj("/MainPlayer/electricEffect");
+			gear.electricEffect.Add<ParticleSystem>();
+			gear.positionMarkPrefab = Prefab("positionMark").Add<ParticleSystem>();
+		}
 		return player;
+	}
+
+	/// <summary>
+	/// The in-mission gear panel: the slide buttons and, in their panels, the guns, bullets,
+	/// armours and special gear, each with its off light; the bomb button.
+	/// </summary>
+	public static void GearPanel()
+	{
+		string gears = Hud + "/gearsPanel";
+		string[][] panels = {
+			new[] { "buttonSlideGun", "gearsPanel1", "buttons_Gun1", "buttons_Gun2", "buttons_Gun3" },
+			new[] { "buttonSlideBullet", "gearsPanel2_B1", "buttons_Gun1_Bullet1", "buttons_Gun1_Bullet2", "buttons_Gun1_Bullet3" },
+			new[] { "", "gearsPanel2_B2", "buttons_Gun2_Bullet1", "buttons_Gun2_Bullet2", "buttons_Gun2_Bullet3" },
+			new[] { "", "gearsPanel2_B3", "buttons_Gun3_Bullet1", "buttons_Gun3_Bullet2", "buttons_Gun3_Bullet3" },
+			new[] { "buttonSlideArmor", "gearsPanel3", "buttons_Armor1", "buttons_Armor2", "buttons_Armor3", "buttons_Armor0" },
+			new[] { "buttonSlideGear", "gearsPanel4", "buttons_Gear1", "buttons_Gear2", "buttons_Gear3" } };
+		Kit.Obj(gears + "/gearsPanel3/onoff_light_green");
+		Kit.Obj(gears + "/gearsPanel4/onoff_light_red");
+		foreach (string[] panel in panels) {
+			string path = gears + "/" + panel[1];
+			GameObject panelObject = Kit.Obj(path).At(4.95f, 0);
+			GameObject off = Kit.Obj(path + "/offLight");
+			if (panel[0] != "") {
+				GameObject slide = Kit.Button(gears + "/" + panel[0]).Tag("GameButton");
+				GearPanelSlideScript script = slide.Add<GearPanelSlideScript>();
+				script.uiButtonItem = slide.GetComponent<tk2dUIItem>();
+				script.gearPanel = panelObject;
+				script.gearOff = off;
+			}
+			for (int i = 2; i < panel.Length; i++) {
+				GameObject button = Kit.Button(path + "/" + panel[i]).At(-0.98f + 0.6f * (i - 2), 0);
+				Kit.Obj(path + "/" + panel[i] + "/offLight");
+			}
+			for (int i = 2; i < panel.Length; i++) {
+				GunGearsScript script = Kit.Get(path + "/" + panel[i]).Add<GunGearsScript>();
+				script.button2 = Kit.Get(path + "/" + panel[i == 2 ? 3 : 2]);
+				script.button3 = Kit.Get(path + "/" + panel[i == 4 ? 3 : 4]);
+				script.gearPanel = panelObject;
+				script.offLight = Kit.Get(path + "/" + panel[i] + "/offLight");
+				for (int b = 1; b <= 3; b++) {
+					string bullets = gears + "/gearsPanel2_B" + b;
+					typeof(GunGearsScript).GetField("bulletSP" + b + "_panel").SetValue(script, Kit.Obj(bullets));
+					typeof(GunGearsScript).GetField("bulletSP" + b + "_offLight").SetValue(script, Kit.Obj(bullets + "/offLight"));
+				}
+			}
+		}
+		GameObject bomb = Kit.Button(gears + "/buttons_Bomb1").Tag("GameButton");
+		PlaceBombButtonScript placer = bomb.Add<PlaceBombButtonScript>();
+		placer.numOfBombsText = Kit.Text(gears + "/buttons_Bomb1/count");
+		GameObject bombPrefab = Prefab("C3Bomb");
+		bombPrefab.Add<AudioSource>();
+		placer.bombPrefab = bombPrefab.transform;
+	}
+
+	/// <summary>The armour suit's HUD and a suit to walk into: its trigger, on a child, makes its offer.</summary>
+	public static GameObject MechSuit(Vector3 at)
+	{
+		HudArmorPlayerScript hud = Kit.Obj(Hud + "/HUDArmorPlayer").Add<HudArmorPlayerScript>();
+		hud.armorPlayerGUI = Kit.Obj(Hud + "/HUDArmorPlayer/panel");
+		GameObject button = Kit.Button(Hud + "/HUDArmorPlayer/panel/EnterEjectButton");
+		button.GetComponent<tk2dUIItem>().sendMessageTarget = hud.gameObject;
+		button.GetComponent<tk2dUIItem>().SendMessageOnClickMethodName = "EnterEjectButton";
+		hud.buttonText = Kit.Text(Hud + "/HUDArmorPlayer/panel/EnterEjectButton/text");
+		hud.lifeBar = Kit.Obj(Hud + "/HUDArmorPlayer/panel/lifeBar").transform;
+		hud.lifeBar.gameObject.Add<Renderer>();
+
+		GameObject suit = Character("MainPlayer_Armor", at, "Head", "Head");
+		suit.layer = 13;
+		suit.GetComponent<LifeScript>().armor = 40;
+		suit.Add<PlayerBatteryGuageScript>().enabled = false;
+		GameObject trigger = Kit.Obj("/MainPlayer_Armor/entry");
+		Collider area = trigger.Add<Collider>();
+		area.isTrigger = true;
+		area.radius = 1.5f;
+		trigger.Add<PlayerArmorManager>();
+		return suit;
 	}
 
 	static GameObject MeleeHand(string name)

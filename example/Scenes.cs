@@ -103,7 +103,7 @@ public static class Scenes
 		MenuHud();
 		GameObject lockIcon = Engine.Prefab("lockIcon"), upgradeIcon = Engine.Prefab("upgradeIcon");
 		Kit.Obj("/OpenIAB").Add<EG_OpenIAB>();
-		Kit.Obj("/MainPlayer").At(0, -1f, 2f).Add<MovePlayerModelOnScreenSize>();
+		Mission.Player(new Vector3(0, -1f, 2f)).Add<MovePlayerModelOnScreenSize>();
 		Kit.Obj("/CirclePlane");
 		GameObject rotateZone = Kit.Obj(Hud + "/RotateZone");
 		rotateZone.Add<TouchController>();
@@ -121,6 +121,11 @@ public static class Scenes
 			GameObject button = Kit.Button(weapons + "/" + item);
 			Kit.Text(weapons + "/" + item + "/count");
 			button.Add<AddItemsToSlot>().lockIconPrefab = lockIcon;
+			if (item.StartsWith("guns/")) {
+				GunSelectionButtonScript preview = button.Add<GunSelectionButtonScript>();
+				preview.uiButtonItem = button.GetComponent<tk2dUIItem>();
+				preview.playerModel = Kit.Get("/MainPlayer");
+			}
 		}
 		Kit.Button(weapons + "/closeButton").Add<HideWeaponsPanel>();
 		for (int i = 0; i < 16; i++) Kit.Button(Hud + "/gearsPanel/Slots/Slot" + i).At(3f + i % 4 * 0.6f, 1f - i / 4 * 0.6f).Add<RemoveItemsFromSlot>();
@@ -197,6 +202,28 @@ public static class Scenes
 		effects.planeObj = Kit.Obj("/plane");
 		effects.truckObk = Kit.Obj("/truck");
 		Kit.Button(Hud + "/LifeBattButton").At(3f, -2f).Add<LifeBattDialogScript>();
+
+		// Life, armour and battery, and the base armours to choose from.
+		LifeDisplayScript life = effects.playerStats.Add<LifeDisplayScript>();
+		life.lifeLine = Kit.Obj(Hud + "/playerStats/lifeLine");
+		life.extFrame = Kit.Obj(Hud + "/playerStats/extFrame");
+		life.battLine = Kit.Obj(Hud + "/playerStats/battLine");
+		life.lifeText = Kit.Text(Hud + "/playerStats/life");
+		life.armorText = Kit.Text(Hud + "/playerStats/armor");
+		life.batteryText = Kit.Text(Hud + "/playerStats/battery");
+		tk2dTextMesh armorName = Kit.Text(Hud + "/baseArmor/armorName"), slots = Kit.Text(Hud + "/baseArmor/availableSlots");
+		tk2dTextMesh locked = Kit.Text(Hud + "/baseArmor/locked", "LOCKED");
+		for (int i = 0; i < 4; i++) {
+			BaseGearButtonScript armour = Kit.Button(Hud + "/baseArmor/buttons_Armor" + i).At(-1.5f + i, 0).Add<BaseGearButtonScript>();
+			armour.startButton = effects.startButton;
+			armour.selectionArrow = Kit.Obj(Hud + "/baseArmor/arrow").transform;
+			armour.armorText = armorName;
+			armour.availableSlot = slots;
+			armour.lockedText = locked;
+			for (int n = 1; n <= 15; n++)
+				typeof(BaseGearButtonScript).GetField("slot" + n).SetValue(armour, Kit.Get(Hud + "/gearsPanel/Slots/Slot" + n).transform);
+			armour.lifeDisplay = life;
+		}
 		Kit.Button(Hud + "/MoreTPButton").At(0f, 2f).Add<MoreTechPointsButton>();
 		KeyCursor(effects.startButton, effects.backButton, effects.ammoButton, effects.upgradesButton);
 	}

@@ -390,6 +390,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				// never stacks a second copy on top of it.
 				if (itemRemoveInstance.isSlotTaken == true) {
 					Destroy(itemRemoveInstance.slotItem);
+					itemRemoveInstance.isSlotTaken = false;
 				}
 			}
 			

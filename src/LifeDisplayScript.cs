@@ -65,6 +65,11 @@ public class LifeDisplayScript : MonoBehaviour {
 					tmpCount = maxLife;
 					GameDataScript.setRegenStartTime(0);
 				}
+				else
+				{
+					// The time counted here is not counted again by the next catch-up.
+					GameDataScript.setRegenStartTime(getCurrentTimeSec() - deltaTime%4);
+				}
 				GameDataScript.setRemainingLife(tmpCount); 
 				Debug.Log ("regenStartTime " + regenStartTime + " deltaTime " + deltaTime);
 			}
@@ -98,6 +103,10 @@ public class LifeDisplayScript : MonoBehaviour {
 				{
 					tmpCount = maxBattery;
 					GameDataScript.setBattRegenStartTime(0);
+				}
+				else
+				{
+					GameDataScript.setBattRegenStartTime(getCurrentTimeSec() - deltaTime%7);
 				}
 				GameDataScript.setRemainingBattery(tmpCount); 
 				Debug.Log ("battRegenStartTime " + battRegenStartTime + " deltaTime " + deltaTime);
@@ -143,9 +152,9 @@ public class LifeDisplayScript : MonoBehaviour {
 	void Update () {
 		lifeScaleLerpValue = Mathf.Lerp (lifeScaleLerpValue, lifeScaleG, Time.deltaTime * 4);
 		lifeLine.transform.localScale = new Vector3 (lifeScaleLerpValue, 1, 1);
-		if(lifeScaleLerpValue > 500)
+		if(lifeScaleLerpValue > 1)
 		{
-			// Runs only when the scale goes past 500, since the bar scale is normally a 0 to 1
+			// Runs only when life is above its maximum, the bar scale being the life to max life
 			// ratio.
 			extFrame.transform.localPosition = new Vector3 (2.72f * (lifeScaleLerpValue-1) , 0, 0);
 		}

@@ -29,8 +29,8 @@ public class PlaceBombButtonScript : MonoBehaviour {
 	}
 	
 	void FixedUpdate () {
-		// With no bombs left, nothing is counted or placed.
-		if(GameDataScript.gearRemainingBomb == 0){
+		// With no bombs left, nothing is counted or placed, once the last placement has ended.
+		if(GameDataScript.gearRemainingBomb == 0 && isReset){
 			return;
 		}
 		

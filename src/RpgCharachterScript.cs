@@ -65,6 +65,7 @@ public class RpgCharachterScript : MonoBehaviour {
 	private PlayerSFXScript playerSounds;
 	private float fireWait;
 	private bool isAttacking;
+	private bool isMoving;
 	private bool isRightHand = true;
 	private int hitResetCount;
 
@@ -119,11 +120,14 @@ public class RpgCharachterScript : MonoBehaviour {
 		Vector3 move = new Vector3(leftStick.x, 0, leftStick.y);
 		float push = Mathf.Clamp(move.magnitude, 0, 1);
 		if(push <= deadCenterZone){
-			if(!isAttacking && !isManualAiming){
+			// Stopping ends the walk; other animations play on.
+			if(isMoving){
+				isMoving = false;
 				PlayAnim(ANIM_IDLE);
 			}
 			return;
 		}
+		isMoving = true;
 
 		bool isRunning = push >= walkTreshold;
 		transform.position = transform.position + move.normalized * (isRunning ? runSpeed : walkSpeed) * Time.deltaTime;

@@ -67,6 +67,15 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("MissionMonitor").GetComponent<MissionMonitor>();
 	}
 
+	/// <summary>Opens the loadout screen for Mission 1 and waits for its panes.</summary>
+	protected static void OpenLoadout()
+	{
+		GameDataScript.selectedChapterString = "Chapter1";
+		GameDataScript.selectedMissionString = "Mission_1";
+		Engine.LoadScene("CharacterScene");
+		Seconds(2.5f);
+	}
+
 	/// <summary>Runs frames for the given seconds of game time.</summary>
 	protected static void Seconds(float seconds) { Engine.Step((int)Math.Ceiling(seconds / Engine.FixedStep)); }
 

@@ -7,14 +7,6 @@ public class LoadoutTests : GameTest
 {
 	const string Hud = "/Main Camera/HUDCamera";
 
-	static void OpenLoadout()
-	{
-		GameDataScript.selectedChapterString = "Chapter1";
-		GameDataScript.selectedMissionString = "Mission_1";
-		Engine.LoadScene("CharacterScene");
-		Seconds(2.5f);
-	}
-
 	static string[] Sounds(string path) { return Kit.Get(path).GetComponent<tk2dUISoundItem>().Played.ToArray(); }
 
 	[Fact]
@@ -22,7 +14,7 @@ public class LoadoutTests : GameTest
 	{
 		GameDataScript.setUnlockedGun1Addons(1);
 		OpenLoadout();
-		GameDataScript.selectedAvailableSlot = 5;
+		Assert.Equal(5, GameDataScript.selectedAvailableSlot);
 		string gun1 = Hud + "/WeaponsSelection/guns/buttons_Gun1";
 
 		Kit.Tap(Hud + "/gearsPanel/Slots/Slot0");

@@ -74,10 +74,12 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		/// <summary>Kept in Engine.Errors; the console shows the first line of each distinct error once.</summary>
 		public static void LogError(object message)
 		{
+			string line = (message + "").Split('\n')[0];
+			if (!Engine.Errors.Exists(e => e.StartsWith(line))) Console.WriteLine("Error: " + line);
 			Engine.Errors.Add(message + "");
-			Console.WriteLine("Error: " + message);
 		}
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }

@@ -81,6 +81,15 @@ namespace UnityEngine
 			Resetting?.Invoke();
 		}
 
+		/// <summary>The app leaves the screen (false) or comes back to it (true).</summary>
+		public static void Focus(bool focused)
+		{
+			foreach (MonoBehaviour mb in Live()) {
+				Invoke(mb, "OnApplicationPause", !focused);
+				Invoke(mb, "OnApplicationFocus", focused);
+			}
+		}
+
 		/// <summary>The player quits the app: PlayerPrefs are written, as Unity does on quit, and all ends.</summary>
 		public static void Quit()
 		{

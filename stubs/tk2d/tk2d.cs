@@ -9,6 +9,9 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnDown;
 	public event Action OnUp;
 	public event Action<tk2dUIItem> OnClickUIItem;
+	/// <summary>A message sent on click to a target, as set in the Inspector.</summary>
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = "";
 
 	/// <summary>Whether a touch can reach the button: it is active and its collider is on.</summary>
 	public bool Touchable { get { return gameObject.activeInHierarchy && (collider == null || collider.enabled); } }
@@ -25,7 +28,10 @@ public class tk2dUIItem : MonoBehaviour
 	public void Release(bool overButton = true)
 	{
 		if (OnUp != null) OnUp();
-		if (overButton && Touchable && OnClickUIItem != null) OnClickUIItem(this);
+		if (!overButton || !Touchable) return;
+		if (OnClickUIItem != null) OnClickUIItem(this);
+		if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
+			sendMessageTarget.SendMessage(SendMessageOnClickMethodName, SendMessageOptions.DontRequireReceiver);
 	}
 
 	internal override void Copied() { OnDown = null; OnUp = null; OnClickUIItem = null; }
