@@ -29,9 +29,61 @@ public static class Mission
 		Kit.Text(Hud + "/gearsPanel/gearsPanel1/buttons_Gun2/gun2BulletsCount");
 		Kit.Text(Hud + "/gearsPanel/gearsPanel1/buttons_Gun3/gun3BulletsCount");
 		Kit.Text(Hud + "/gearsPanel/gearsPanel2_B1/buttons_Gun1_Bullet1/gun1bulletsCount");
-		Kit.Obj(Hud + "/BOMBDEFUSALDialog");
+		BombDefusalDialog();
 		Kit.Button(Hud + "/topHUD/buttons_pause").Tag("GameButton").At(3f, 1.5f, 10f);
 		GearPanel();
+	}
+
+	/// <summary>The bomb defusal dialog: its panel, hidden, with the countdown and the defuse button.</summary>
+	static void BombDefusalDialog()
+	{
+		string dialog = Hud + "/BOMBDEFUSALDialog";
+		BombDefusalDialog script = Kit.Obj(dialog).Add<BombDefusalDialog>();
+		script.bombDefusalGUI = Kit.Obj(dialog + "/BombDefusal");
+		BombDefusalScript defusal = script.bombDefusalGUI.Add<BombDefusalScript>();
+		defusal.timerText = Kit.Text(dialog + "/BombDefusal/timer");
+		defusal.progressBar = Kit.Obj(dialog + "/BombDefusal/progress").transform;
+		Kit.Button(dialog + "/BombDefusal/Button").Tag("GameButton").Add<BombDefuseButton>();
+		if (GameObject.Find("/MenuMusic") == null) {
+			GameObject music = Kit.Obj("/MenuMusic");
+			music.Add<AudioSource>();
+			music.Add<MenuMusicScript>();
+		}
+		script.bombDefusalGUI.Off();
+	}
+
+	/// <summary>
+	/// A bomb of the C4E kind: a timed bomb, a land mine, a gas tank or a shell. Its blast leaves
+	/// an explosion with a DetonatorForce and a sound tag.
+	/// </summary>
+	public static C4EBombScript Bomb(string name, Vector3 at)
+	{
+		GameObject bomb = Kit.Obj("/" + name).At(at.x, at.y, at.z);
+		bomb.Add<Collider>().radius = 0.3f;
+		bomb.Add<AudioSource>();
+		bomb.Add<Renderer>();
+		bomb.Add<Rigidbody>();
+		bomb.Add<ParticleSystem>();
+		C4EBombScript script = bomb.Add<C4EBombScript>();
+		script.explosionEffectPrefab = Prefab("explosion");
+		script.explosionEffectPrefab.Add<DetonatorForce>();
+		script.ignitorEffectPrefab = script.explosionEffectPrefab;
+		script.soundTagBomb = Prefab("soundTagBomb").transform;
+		return script;
+	}
+
+	/// <summary>A crate: a destructible object, tagged DObjects.</summary>
+	public static ObjectLifeScript Crate(string name, Vector3 at)
+	{
+		GameObject crate = Kit.Obj("/" + name).Tag("DObjects").At(at.x, at.y, at.z);
+		Collider box = crate.Add<Collider>();
+		box.size = new Vector3(1, 1, 1);
+		box.center = new Vector3(0, 0.5f, 0);
+		crate.Add<AudioSource>();
+		crate.Add<Rigidbody>();
+		ObjectLifeScript life = crate.Add<ObjectLifeScript>();
+		life.destroyEffectPrefab = Prefab("crateBreak").Add<ParticleSystem>();
+		return life;
 	}
 
 	/// <summary>The gamepad's HUD cursor, which also drives the player from the pad.</summary>

@@ -369,9 +369,7 @@ public class C4EBombScript : MonoBehaviour
 			float distBetween = Vector3.Distance (retrievedDestructableObject.transform.position, this.transform.position);			
 			
 			if(distBetween <= bombRange){
-				// The ray must hit a root tagged "Player", so an object tagged DObjects counts as
-				// visible only when doRaycast is off.
-				if(isInLineOfSight(retrievedDestructableObject, "Player")){
+				if(isInLineOfSight(retrievedDestructableObject, "DObjects")){
 					retrievedDestructableObject.SendMessage("ObjectBreakHit",bombDamage);
 				}
 			}

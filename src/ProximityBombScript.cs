@@ -243,14 +243,13 @@ public class ProximityBombScript : MonoBehaviour {
 			float distance = Vector3.Distance(enemy.transform.position,transform.position);
 			LifeScript enemyLivesScript = enemy.GetComponent<LifeScript>();
 			if(enemyLivesScript!=null){
-				// With bombRange 10, targets up to 10 away take the full 2000 and up to 20 away
-				// take 1000. The flat 100 applies only when bombRange+7 is more than twice
-				// bombRange, meaning bombRange below 7.
+				// With bombRange 10, targets up to 10 away take the full 2000, up to 12 away 1000,
+				// and up to 17 away a flat 100.
 				if(distance <= bombRange && !enemyLivesScript.isDead){	
 					// SendMessage requires a receiver by default, so every hit object needs a
 					// BulletHitStrong method.
 					enemy.SendMessage("BulletHitStrong",bombDamage);
-				}else if(distance <= (bombRange * 2.0f) && !enemyLivesScript.isDead){
+				}else if(distance <= (bombRange + 2.0f) && !enemyLivesScript.isDead){
 					enemy.SendMessage("BulletHitStrong",(bombDamage/2.0f));
 				}else if(distance <= (bombRange+7.0f) && !enemyLivesScript.isDead){
 					enemy.SendMessage("BulletHitStrong",100);
@@ -267,7 +266,7 @@ public class ProximityBombScript : MonoBehaviour {
 			LifeScript playerLivesScript = player.GetComponent<LifeScript>();
 			if(distance <= bombRange && !playerLivesScript.isDead){	
 				player.SendMessage("BulletHitStrong",bombDamage);
-			}else if(distance <= (bombRange * 2.0f) && !playerLivesScript.isDead){
+			}else if(distance <= (bombRange + 2.0f) && !playerLivesScript.isDead){
 				player.SendMessage("BulletHitStrong",(bombDamage/2.0f));
 			}else if(distance <= (bombRange+7.0f) && !playerLivesScript.isDead){
 				player.SendMessage("BulletHitStrong",100);
