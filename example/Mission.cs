@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -72,6 +73,20 @@ public static class Mission
 		return script;
 	}
 
+	/// <summary>A cannon shell: a timed bomb fired at its target.</summary>
+	static GameObject Shell()
+	{
+		GameObject shell = Prefab("cannonShell");
+		shell.Add<AudioSource>();
+		shell.Add<ParticleSystem>();
+		C4EBombScript bomb = shell.Add<C4EBombScript>();
+		bomb.isTimeBomb = true;
+		bomb.explosionEffectPrefab = Prefab("explosion");
+		bomb.explosionEffectPrefab.Add<DetonatorForce>();
+		bomb.soundTagBomb = Prefab("soundTagBomb").transform;
+		return shell;
+	}
+
 	/// <summary>A crate: a destructible object, tagged DObjects.</summary>
 	public static ObjectLifeScript Crate(string name, Vector3 at)
 	{
@@ -120,18 +135,25 @@ public static class Mission
 		return script;
 	}
 
-	/// <summary>A character: body and head colliders, agent, animation, sound, life, guns and voice.</summary>
-	static GameObject Character(string name, Vector3 at, string tag, string headTag)
+	/// <summary>A body of the given height: its box and head colliders, agent, animation and sound.</summary>
+	static GameObject Body(string name, Vector3 at, string tag, string headTag, float height)
 	{
 		GameObject body = Kit.Obj("/" + name).Tag(tag).At(at.x, at.y, at.z);
 		Collider collider = body.Add<Collider>();
-		collider.size = new Vector3(0.6f, 1.8f, 0.6f);
-		collider.center = new Vector3(0, 0.9f, 0);
+		collider.size = new Vector3(height / 3, height, height / 3);
+		collider.center = new Vector3(0, height / 2, 0);
 		body.Add<NavMeshAgent>();
 		body.Add<Animation>();
 		body.Add<AudioSource>();
-		GameObject head = Kit.Obj("/" + name + "/Head").Tag(headTag).At(0, 1.65f, 0);
-		head.Add<Collider>().radius = 0.15f;
+		Kit.Obj("/" + name + "/Head").Tag(headTag).At(0, height - 0.15f, 0).Add<Collider>().radius = 0.15f;
+		return body;
+	}
+
+	/// <summary>A character: body and head colliders, agent, animation, sound, life, guns and voice.</summary>
+	static GameObject Character(string name, Vector3 at, string tag, string headTag)
+	{
+		GameObject body = Body(name, at, tag, headTag, 1.8f);
+		GameObject head = Kit.Get("/" + name + "/Head");
 
 		LifeScript life = body.Add<LifeScript>();
 		life.headCollider = head.GetComponent<Collider>();
@@ -179,7 +201,7 @@ public static class Mission
 				field.SetValue(attire, part);
 			}
 		}
-		GameObject shield = Kit.Obj("/SphereShield").Tag("Player");
+		GameObject shield = Kit.Obj("/SphereShield").Tag("EnergyShield");
 		shield.Add<Collider>().radius = 1.2f;
 		shield.Add<ObjectBulletHitScript>();
 		player.Add<ArmorSelectionScript>().sphereShield = shield;
@@ -287,16 +309,106 @@ public static class Mission
 		GameObject body = Character(name, at, "Body", "Head");
 		body.GetComponent<RpgCharachterScript>().isAI = true;
 		body.GetComponent<GunSelectionScript>().selectedGunIndex = gun;
-		AI_StateMarksScript marks = body.Add<AI_StateMarksScript>();
-		marks.allertMarkPrefab = Prefab("allertMark");
-		marks.questionMarkPrefab = Prefab("questionMark");
-		marks.sleepingMarkPrefab = Prefab("sleepingMark");
+		Marks(body);
 		AgentNavMeshScript agent = body.Add<AgentNavMeshScript>();
 		agent.meleeHitEffectPrefab = Prefab("meleeHit").Add<ParticleSystem>();
 		agent.showDebugTargetTrail = false;
 		agent.originPatrolPoint = PatrolPoint(name + "_patrol", at);
 		agent.isOnOnePosition = true;
 		return agent;
+	}
+
+	/// <summary>
+	/// An enemy of another kind (dog, big cat, zombie, Fat Joe, tank, truck, turret): a body with
+	/// its head, agent, animation, sound, life, marks and sound flags, the AI script given, and its
+	/// parts as children: points and heads at eye height, machine parts with their own life,
+	/// effects as prefabs.
+	/// </summary>
+	public static T Beast<T>(string name, Vector3 at, string tag = "Body") where T : MonoBehaviour
+	{
+		GameObject body = Body(name, at, tag, "Head", 1.6f);
+		body.Add<Animator>();
+		GameObject head = Kit.Get("/" + name + "/Head");
+		LifeScript life = body.Add<LifeScript>();
+		life.headCollider = head.GetComponent<Collider>();
+		life.bloodPuddlePrefab = Prefab("bloodPuddle");
+		Marks(body);
+		body.Add<SoundSensingFlagsScript>();
+		T ai = body.Add<T>();
+		Parts(ai, tag);
+		// A vehicle's guns turn with its turret and the barrels' muzzles with their guns.
+		foreach (var (child, parent) in new[] { ("gunY", "turretHead"), ("cannonY", "turretHead"), ("gunPoint", "gunY"), ("cannonPoint", "cannonY") }) {
+			Component c = Part(ai, child), p = Part(ai, parent);
+			if (c != null && p != null) c.transform.parent = p.transform;
+		}
+		typeof(T).GetField("showDebugTargetTrail")?.SetValue(ai, false);
+		return ai;
+	}
+
+	/// <summary>
+	/// Gives a script's empty fields the parts its object would have: the patrol origin where it
+	/// stands, points and heads at eye height, machine parts with their own life, effects and
+	/// shells as prefabs, clips, the object's own audio source.
+	/// </summary>
+	public static void Parts(Component ai, string tag = "Body")
+	{
+		string name = ai.name;
+		foreach (var field in ai.GetType().GetFields()) {
+			if (field.IsStatic || field.GetValue(ai) != null) continue;
+			string part = "/" + name + "/" + field.Name;
+			Type type = field.FieldType;
+			object value = null;
+			if (field.Name == "originPatrolPoint") value = PatrolPoint(name + "_patrol", ai.transform.position);
+			else if (type == typeof(Transform) && field.Name != "patrolPoint2" && field.Name != "dogTarget" && field.Name != "targetPlayer")
+				value = field.Name.StartsWith("soundTag") ? Prefab(field.Name).transform : Kit.Obj(part).At(0, 1.2f, 0).transform;
+			else if (field.Name == "cannonShellPrefab") value = Shell();
+			else if (type == typeof(GameObject) && field.Name.Contains("Prefab")) value = Prefab(field.Name);
+			else if (type == typeof(GameObject) && !field.Name.StartsWith("enemyOperator")) value = Kit.Obj(part).At(0, 1.2f, 0);
+			else if (type == typeof(ParticleSystem)) value = Prefab(field.Name).Add<ParticleSystem>();
+			else if (type == typeof(AudioClip)) value = Kit.Clip(field.Name);
+			else if (type == typeof(AudioSource)) value = ai.audio;
+			else if (type == typeof(MachineLifeScript)) {
+				GameObject machinePart = Kit.Obj(part).Tag(tag).At(0, 0.6f, 0);
+				machinePart.Add<Collider>().radius = 0.3f;
+				machinePart.Add<AudioSource>();
+				value = machinePart.Add<MachineLifeScript>();
+			}
+			if (value is GameObject go && go.renderer == null) { go.Add<Renderer>(); go.Add<AudioSource>(); }
+			if (value is GameObject track && field.Name.Contains("Track")) track.Add<Animator>();
+			if (value != null) field.SetValue(ai, value);
+		}
+	}
+
+	/// <summary>A turret of the single barrel kind, with its own life.</summary>
+	public static CSingleBarrelTurretScript Turret(string name, Vector3 at)
+	{
+		GameObject body = Kit.Obj("/" + name).Tag("Body").At(at.x, at.y, at.z);
+		Collider collider = body.Add<Collider>();
+		collider.size = new Vector3(1f, 1f, 1f);
+		collider.center = new Vector3(0, 0.5f, 0);
+		body.Add<AudioSource>();
+		Parts(body.Add<TurretLifeScript>());
+		CSingleBarrelTurretScript turret = body.Add<CSingleBarrelTurretScript>();
+		Parts(turret);
+		// The barrel and the sight turn with the head.
+		turret.gunPoint1.parent = turret.turretHead;
+		turret.headLookPoint.parent = turret.turretHead;
+		return turret;
+	}
+
+	static Component Part(Component ai, string field)
+	{
+		object value = ai.GetType().GetField(field)?.GetValue(ai);
+		return value is GameObject go ? go.transform : value as Component;
+	}
+
+	/// <summary>The "!", "?" and sleeping marks an enemy shows.</summary>
+	public static void Marks(GameObject body)
+	{
+		AI_StateMarksScript marks = body.Add<AI_StateMarksScript>();
+		marks.allertMarkPrefab = Prefab("allertMark");
+		marks.questionMarkPrefab = Prefab("questionMark");
+		marks.sleepingMarkPrefab = Prefab("sleepingMark");
 	}
 
 	public static Transform PatrolPoint(string name, Vector3 at)

@@ -151,6 +151,7 @@ public static class Missions
 		vehicle.Add<AudioSource>();
 		vehicle.Add<Animator>();
 		vehicle.Add<WhiteCat.PathDriver>().path = route;
+		Mission.Marks(vehicle);
 		PlaneAI driver = (PlaneAI)vehicle.AddComponent(ai);
 		driver.showDebugTargetTrail = false;
 		Fill(driver, depth + 1);

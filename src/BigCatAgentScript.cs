@@ -595,7 +595,7 @@ public class BigCatAgentScript : MonoBehaviour {
 			// resets to 20, so a hit lands every 51 calls while in range.
 			if (melleeAttackPauseCount <= -melleAttValue) {			
 				if(melleeAttackPauseCount == -melleAttValue){
-					if(attackSwitch){
+					if(!attackSwitch){
 						targetPlayer.SendMessage("MeleeHitStrong", 80);
 					}else{
 						targetPlayer.SendMessage("MeleeHit", 40);
@@ -741,9 +741,7 @@ public class BigCatAgentScript : MonoBehaviour {
 	public void MeleeAttackHeavyAnim() {
 		
 		animation.wrapMode=WrapMode.Once; 
-		animation[ANIM_BITE].speed =1f;
-		// Sets the speed on the bite clip but crossfades to the second swipe, so the speed set
-		// here does not apply to the clip that plays.
+		animation[ANIM_ATTACK2].speed =1f;
 		animation.CrossFade(ANIM_ATTACK2, 0.3f);
 		soundSenseTag.placetagHGun2(transform.position);
 		if(GameDataScript.isSoundOn){

@@ -161,8 +161,7 @@ public class TZombieAgentScript: MonoBehaviour
 		
 			if(GoToTarget(patrolPoint))	// move to patrol waypoint
 			{
-				// patrolWaitCount is never refilled after a waypoint change, so the 30-tick pause
-				// happens only at the first arrival.
+				// The pause is refilled after each waypoint change, so it happens at every arrival.
 				if(patrolWaitCount <= 0) // back to patrol point
 				{
 					if(isSoundDetected) {
@@ -172,6 +171,7 @@ public class TZombieAgentScript: MonoBehaviour
 					}
 					else if(!isOnOnePosition)
 						patrolPoint = GetNextPatrolPoint().transform;
+					patrolWaitCount = patrolWait;
 				}
 				else
 					patrolWaitCount -= 1;

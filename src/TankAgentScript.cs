@@ -325,7 +325,7 @@ public class TankAgentScript : MonoBehaviour
 						isGlobalAllert = true;
 					}
 					ai_State.showAllertMark(lookPoint.transform);
-					if(!GameDataScript.isSoundOn) {
+					if(GameDataScript.isSoundOn) {
 						audio.PlayOneShot(allertSound);
 					}
 				}

@@ -10,16 +10,8 @@ public class ExplosivesTests : GameTest
 	/// <summary>The mission HUD and the player, 30 units away from the bombs at the origin.</summary>
 	void Field()
 	{
-		GameDataScript.selectedChapterString = "Chapter1";
-		GameDataScript.selectedMissionString = "Mission_5";
-		Engine.Build(() => {
-			Kit.NewScene();
-			Mission.MissionHud();
-			Mission.GameState();
-			Mission.Music();
-			player = Mission.Player(new Vector3(0, 0, 30));
-		});
-		Engine.Step();
+		player = PlayerOnField("Chapter1", "Mission_5", new Vector3(0, 0, 30));
+		KeyControls.isHardwareKeysEnabled = false;
 	}
 
 	static LifeScript Enemy(string name, Vector3 at)

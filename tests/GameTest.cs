@@ -67,6 +67,24 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("MissionMonitor").GetComponent<MissionMonitor>();
 	}
 
+	/// <summary>A field of a mission: its HUD, controls and music, and the player where given.</summary>
+	protected static GameObject PlayerOnField(string chapter, string mission, Vector3 playerAt)
+	{
+		GameDataScript.selectedChapterString = chapter;
+		GameDataScript.selectedMissionString = mission;
+		KeyControls.isHardwareKeysEnabled = true;
+		GameObject player = null;
+		Engine.Build(() => {
+			Kit.NewScene();
+			Mission.MissionHud();
+			Mission.GameState();
+			Mission.Music();
+			player = Mission.Player(playerAt);
+		});
+		Engine.Step();
+		return player;
+	}
+
 	/// <summary>Opens the loadout screen for Mission 1 and waits for its panes.</summary>
 	protected static void OpenLoadout()
 	{

@@ -1,5 +1,6 @@
 // Stand-in for the Unity 4 engine: NavMeshAgent without a mesh. SetDestination moves the object
-// straight toward the point at speed each frame until within stoppingDistance.
+// straight toward the point at speed each frame until within stoppingDistance; like Unity's
+// avoidance, an agent does not step within two radii of another agent.
 namespace UnityEngine
 {
 	public class NavMeshAgent : Behaviour
@@ -7,6 +8,7 @@ namespace UnityEngine
 		public float speed = 3.5f;
 		public float stoppingDistance;
 		public float height = 2f;
+		public float radius = 0.5f;
 		public bool updatePosition = true;
 		public bool updateRotation = true;
 		Vector3 destination;
@@ -28,6 +30,8 @@ namespace UnityEngine
 			velocity = Vector3.zero;
 		}
 
+		static float Flat(Vector3 v) { return new Vector3(v.x, 0, v.z).magnitude; }
+
 		internal static void MoveAll()
 		{
 			foreach (NavMeshAgent agent in Engine.All<NavMeshAgent>()) {
@@ -37,8 +41,15 @@ namespace UnityEngine
 				float distance = toTarget.magnitude;
 				if (distance <= agent.stoppingDistance || distance < 0.01f) continue;
 				float step = Mathf.Clamp(agent.speed * Time.deltaTime, 0f, distance - agent.stoppingDistance);
+				Vector3 next = agent.transform.position + toTarget.normalized * step;
+				bool blocked = false;
+				foreach (NavMeshAgent other in Engine.All<NavMeshAgent>())
+					if (other != agent && other.enabled && Flat(next - other.transform.position) < agent.radius + other.radius
+						&& Flat(next - other.transform.position) < Flat(agent.transform.position - other.transform.position))
+						blocked = true;
+				if (blocked) continue;
 				agent.velocity = toTarget.normalized * agent.speed;
-				if (agent.updatePosition) agent.transform.position = agent.transform.position + toTarget.normalized * step;
+				if (agent.updatePosition) agent.transform.position = next;
 				if (agent.updateRotation && (toTarget.x != 0 || toTarget.z != 0))
 					agent.transform.rotation = Quaternion.LookRotation(new Vector3(toTarget.x, 0, toTarget.z));
 			}

@@ -1,6 +1,7 @@
 // Stand-in for the iTween animation package: moves, scales, fades and turns an object to its target
-// over "time" seconds (scaled time unless "ignoretimescale"), then sends "oncomplete" to it.
-// Easing is linear.
+// over "time" seconds (scaled time unless "ignoretimescale"), then sends "oncomplete" to it. A new
+// tween of the same kind on an object replaces the one running, unless it is the same tween asked
+// for again. Easing is linear.
 using System.Collections;
 using UnityEngine;
 
@@ -28,6 +29,14 @@ public class iTween : MonoBehaviour
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, "fade", args); }
 	public static void RotateAdd(GameObject target, Hashtable args) { Launch(target, "rotate", args); }
 
+	static bool Same(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count) return false;
+		foreach (DictionaryEntry entry in a)
+			if (!b.ContainsKey(entry.Key) || !Equals(b[entry.Key], entry.Value)) return false;
+		return true;
+	}
+
 	static float Arg(Hashtable args, string key, float fallback)
 	{
 		return args.ContainsKey(key) ? System.Convert.ToSingle(args[key]) : fallback;
@@ -40,6 +49,13 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, string kind, Hashtable args)
 	{
+		foreach (iTween running in target.GetComponents<iTween>()) {
+			if (running.kind != kind || !running.enabled) continue;
+			// The same tween asked for again goes on as it is.
+			if (Same(running.args, args)) return;
+			running.enabled = false;
+			Destroy(running);
+		}
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.args = args;
