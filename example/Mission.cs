@@ -120,6 +120,9 @@ public static class Mission
 		controls.controlsView = Kit.Obj("/_GAME_STATE/controls");
 		controls.gameCamera = Kit.Obj("/Main Camera").transform;
 		Kit.Obj("/Main Camera").Add<Camera>();
+		ThirdPersonCamera follow = Kit.Obj("/Main Camera").Add<ThirdPersonCamera>();
+		follow.lookPoint = Kit.Obj("/Main Camera/lookPoint").transform;
+		follow.showDebugTargetTrail = false;
 		return controls;
 	}
 
@@ -169,6 +172,9 @@ public static class Mission
 		guns.gun4Model = Kit.Get("/" + name + "/gun4");
 		guns.gun1LaserModel = Kit.Get("/" + name + "/gun1Laser");
 		guns.gun1SuppModel = Kit.Get("/" + name + "/gun1Supp");
+		LaserPointerScript laser = guns.gun1LaserModel.Add<LaserPointerScript>();
+		laser.laserTrail = guns.gun1LaserModel.Add<LineRenderer>();
+		laser.aimCircle = Kit.Obj("/" + name + "/gun1Laser/aimCircle").At(0, 0, 10).transform;
 		PlayerSFXScript sounds = body.Add<PlayerSFXScript>();
 		foreach (var field in typeof(PlayerSFXScript).GetFields())
 			if (field.FieldType == typeof(AudioClip)) field.SetValue(sounds, Kit.Clip(field.Name));

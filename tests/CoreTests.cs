@@ -148,4 +148,16 @@ public class CoreTests : GameTest
 		Assert.NotNull(soldier.transform.Cast<Transform>().SelectMany(t => t.Cast<Transform>()).FirstOrDefault(t => t.name == "questionMark(Clone)"));
 		Assert.True(soldier.transform.position.x < 12f);
 	}
+
+	[Fact]
+	public void TheCameraFollowsThePlayerAndPullsInWhenTheViewIsBlocked()
+	{
+		Field(false);
+		RpgCharacterControlScript controls = Kit.Get("/_GAME_STATE").GetComponent<RpgCharacterControlScript>();
+		Engine.Step(2);
+		Assert.Equal(player.transform.position + new Vector3(0, 4, -7), Kit.Get("/Main Camera").transform.position);
+		Engine.Build(() => Mission.Wall("wall", player.transform.position + new Vector3(0, 2, -3), new Vector3(4, 4, 0.5f)));
+		Engine.Step(2);
+		Assert.InRange(controls.camCloseDist, -4.1f, -3.9f);
+	}
 }
