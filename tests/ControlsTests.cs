@@ -41,6 +41,35 @@ public class KeyNavigationTests : GameTest
 	}
 }
 
+public class MissionListKeyTests : GameTest
+{
+	[Fact]
+	public void TheMissionListScrollsToFollowTheCursor()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		GameDataScript.selectedChapterString = "Training";
+		for (int i = 2; i <= 20; i++) GameDataScript.setUnlockMission("Training", "Training_" + i);
+		Engine.LoadScene("MissionSelectScene");
+		Seconds(5f);
+		KeyControls cursor = GameObject.Find("KeyCursor").GetComponent<KeyControls>();
+		Assert.Equal("panel-Training-Training_1", cursor.selectedButton.name);
+		for (int i = 0; i < 6; i++) {
+			InputManager.SetKey(KeyCode.DownArrow, true);
+			Engine.Step();
+			InputManager.SetKey(KeyCode.DownArrow, false);
+			Seconds(0.5f);
+		}
+		Assert.Equal("panel-Training-Training_7", cursor.selectedButton.name);
+		Seconds(1f);
+		Assert.Equal(0.068f * 4, Kit.Get("/Main Camera/HUDCamera/ScrollingList/ScrollableArea").GetComponent<tk2dUIScrollableArea>().Value, 2);
+		InputManager.SetKey(KeyCode.JoystickButton0, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton0, false);
+		Engine.Step();
+		Assert.Equal("Training_7", GameDataScript.selectedMissionString);
+	}
+}
+
 public class RemapTests : GameTest
 {
 	const string Pad = "/XControlSetup/";
