@@ -11,11 +11,14 @@ public class MissionSelectTests : GameTest
 	[Fact]
 	public void TheChaptersPanelsSelectUnlockedMissionsAndRememberTheLastOne()
 	{
+		Engine.LoadScene("MainScene");
+		Engine.Step();
 		GameDataScript.selectedChapterString = "Training";
 		GameDataScript.setUnlockMission("Training", "Training_2");
 		PlayerPrefs.SetFloat("MissionClearTime_TrainingTraining_2", 65.5f);
 		Engine.LoadScene("MissionSelectScene");
 		Seconds(3.5f);
+		Assert.True(GoogleMobileAds.Api.InterstitialAd.Latest.Open);
 
 		Assert.Equal(20, Kit.Get(Content).transform.Cast<Transform>().Count(t => t.name.StartsWith("panel-Training-Training_")));
 		Assert.NotNull(Kit.Get(Content + "panel-Training-Training_1/Circle/selectionBubble"));
@@ -67,6 +70,7 @@ public class MissionMonitorTests : GameTest
 		Assert.False(GameObject.Find(Hud + "/topHUD") != null);
 		Seconds(2f);
 		Assert.True(Kit.Get(Hud + "/RESULTDialog").activeSelf);
+		Assert.Contains(GameObject.Find("GameMusic").audio.OneShots, clip => clip.name == "missionComplete");
 		Assert.Equal("TRAINING 01", Kit.TextOf(Hud + "/RESULTDialog/missionNum"));
 		Assert.StartsWith("(BEST TIME) (00:02.", Kit.TextOf(Hud + "/RESULTDialog/timeBonus"));
 		Assert.Equal("300  TP", Kit.TextOf(Hud + "/RESULTDialog/totalTP"));
