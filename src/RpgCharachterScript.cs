@@ -15,8 +15,10 @@ public class RpgCharachterScript : MonoBehaviour {
 	public bool isHappy = false;
 	[HideInInspector]
 	public bool isManualAiming = false;
-	[HideInInspector]
-	public bool hitAnimReset = false;
+	// True while a hit reaction plays.
+	public bool hitAnimReset {
+		get { return hitResetCount > 0; }
+	}
 
 	// The aim and look origin: the head.
 	public Transform headLookPoint;
@@ -78,7 +80,6 @@ public class RpgCharachterScript : MonoBehaviour {
 	void FixedUpdate () {
 		if(hitResetCount > 0){
 			hitResetCount--;
-			hitAnimReset = hitResetCount > 0;
 		}
 	}
 
@@ -299,7 +300,6 @@ public class RpgCharachterScript : MonoBehaviour {
 
 	private void HitReaction(string clip){
 		hitResetCount = hitResetSteps;
-		hitAnimReset = true;
 		PlayAnim(clip);
 	}
 

@@ -240,21 +240,15 @@ namespace UnityEngine
 		internal static GameObject Clone(GameObject source, Vector3 position, Quaternion rotation)
 		{
 			var map = new Dictionary<Object, Object>();
-			GameObject copy;
-			building++;
-			try {
+			GameObject copy = null;
+			Build(() => {
 				copy = CloneTree(source, map);
 				foreach (var pair in map)
 					if (pair.Key is Component c && !(c is Transform)) Remap((Component)pair.Value, map);
-			} finally { building--; }
-			copy.name = source.name + "(Clone)";
-			copy.transform.position = position;
-			copy.transform.rotation = rotation;
-			if (building == 0) {
-				var awake = pendingAwake.ToList();
-				pendingAwake.Clear();
-				foreach (MonoBehaviour mb in awake) Wake(mb);
-			}
+				copy.name = source.name + "(Clone)";
+				copy.transform.position = position;
+				copy.transform.rotation = rotation;
+			});
 			return copy;
 		}
 

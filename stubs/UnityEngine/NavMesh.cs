@@ -1,6 +1,8 @@
 // Stand-in for the Unity 4 engine: NavMeshAgent without a mesh. SetDestination moves the object
 // straight toward the point at speed each frame until within stoppingDistance; like Unity's
 // avoidance, an agent does not step within two radii of another agent.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class NavMeshAgent : Behaviour
@@ -34,7 +36,8 @@ namespace UnityEngine
 
 		internal static void MoveAll()
 		{
-			foreach (NavMeshAgent agent in Engine.All<NavMeshAgent>()) {
+			List<NavMeshAgent> agents = Engine.All<NavMeshAgent>();
+			foreach (NavMeshAgent agent in agents) {
 				agent.velocity = Vector3.zero;
 				if (!agent.enabled || !agent.moving) continue;
 				Vector3 toTarget = agent.destination - agent.transform.position;
@@ -42,11 +45,11 @@ namespace UnityEngine
 				if (distance <= agent.stoppingDistance || distance < 0.01f) continue;
 				float step = Mathf.Clamp(agent.speed * Time.deltaTime, 0f, distance - agent.stoppingDistance);
 				Vector3 next = agent.transform.position + toTarget.normalized * step;
-				bool blocked = false;
-				foreach (NavMeshAgent other in Engine.All<NavMeshAgent>())
-					if (other != agent && other.enabled && Flat(next - other.transform.position) < agent.radius + other.radius
-						&& Flat(next - other.transform.position) < Flat(agent.transform.position - other.transform.position))
-						blocked = true;
+				bool blocked = agents.Exists(other => {
+					float gap = Flat(next - other.transform.position);
+					return other != agent && other.enabled && gap < agent.radius + other.radius
+						&& gap < Flat(agent.transform.position - other.transform.position);
+				});
 				if (blocked) continue;
 				agent.velocity = toTarget.normalized * agent.speed;
 				if (agent.updatePosition) agent.transform.position = next;
