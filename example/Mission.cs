@@ -45,11 +45,7 @@ public static class Mission
 		defusal.timerText = Kit.Text(dialog + "/BombDefusal/timer");
 		defusal.progressBar = Kit.Obj(dialog + "/BombDefusal/progress").transform;
 		Kit.Button(dialog + "/BombDefusal/Button").Tag("GameButton").Add<BombDefuseButton>();
-		if (GameObject.Find("/MenuMusic") == null) {
-			GameObject music = Kit.Obj("/MenuMusic");
-			music.Add<AudioSource>();
-			music.Add<MenuMusicScript>();
-		}
+		Scenes.MenuMusic();
 		script.bombDefusalGUI.Off();
 	}
 
@@ -90,10 +86,7 @@ public static class Mission
 	/// <summary>A crate: a destructible object, tagged DObjects.</summary>
 	public static ObjectLifeScript Crate(string name, Vector3 at)
 	{
-		GameObject crate = Kit.Obj("/" + name).Tag("DObjects").At(at.x, at.y, at.z);
-		Collider box = crate.Add<Collider>();
-		box.size = new Vector3(1, 1, 1);
-		box.center = new Vector3(0, 0.5f, 0);
+		GameObject crate = Standing(name, at, "DObjects", new Vector3(1, 1, 1));
 		crate.Add<AudioSource>();
 		crate.Add<Rigidbody>();
 		ObjectLifeScript life = crate.Add<ObjectLifeScript>();
@@ -138,13 +131,20 @@ public static class Mission
 		return script;
 	}
 
+	/// <summary>A tagged object standing at the point, with a box collider of the given size.</summary>
+	static GameObject Standing(string name, Vector3 at, string tag, Vector3 size)
+	{
+		GameObject obj = Kit.Obj("/" + name).Tag(tag).At(at.x, at.y, at.z);
+		Collider box = obj.Add<Collider>();
+		box.size = size;
+		box.center = new Vector3(0, size.y / 2, 0);
+		return obj;
+	}
+
 	/// <summary>A body of the given height: its box and head colliders, agent, animation and sound.</summary>
 	static GameObject Body(string name, Vector3 at, string tag, string headTag, float height)
 	{
-		GameObject body = Kit.Obj("/" + name).Tag(tag).At(at.x, at.y, at.z);
-		Collider collider = body.Add<Collider>();
-		collider.size = new Vector3(height / 3, height, height / 3);
-		collider.center = new Vector3(0, height / 2, 0);
+		GameObject body = Standing(name, at, tag, new Vector3(height / 3, height, height / 3));
 		body.Add<NavMeshAgent>();
 		body.Add<Animation>();
 		body.Add<AudioSource>();
@@ -388,10 +388,7 @@ public static class Mission
 	/// <summary>A turret of the single barrel kind, with its own life.</summary>
 	public static CSingleBarrelTurretScript Turret(string name, Vector3 at)
 	{
-		GameObject body = Kit.Obj("/" + name).Tag("Body").At(at.x, at.y, at.z);
-		Collider collider = body.Add<Collider>();
-		collider.size = new Vector3(1f, 1f, 1f);
-		collider.center = new Vector3(0, 0.5f, 0);
+		GameObject body = Standing(name, at, "Body", new Vector3(1f, 1f, 1f));
 		body.Add<AudioSource>();
 		Parts(body.Add<TurretLifeScript>());
 		CSingleBarrelTurretScript turret = body.Add<CSingleBarrelTurretScript>();

@@ -43,11 +43,6 @@ public static class Missions
 		Mission.Music();
 		Mission.HardController();
 		Mission.Player(new Vector3(0, 0, 1));
-		if (GameObject.Find("/MenuMusic") == null) {
-			GameObject music = Kit.Obj("/MenuMusic");
-			music.Add<AudioSource>();
-			music.Add<MenuMusicScript>();
-		}
 
 		GameObject point = Kit.Obj("/ExtractionPoint").At(0, 0, 13);
 		Collider trigger = point.Add<Collider>();

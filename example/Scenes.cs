@@ -27,13 +27,18 @@ public static class Scenes
 		Kit.Obj("/GoogleAdmobAds").Add<GoogleAdmobAds>();
 		ScreenFpsScript fps = Kit.Obj(Hud + "/topHUD/FpsText").Add<ScreenFpsScript>();
 		fps.fpsTextMesh = Kit.Text(Hud + "/topHUD/FpsText");
-		if (GameObject.Find("/MenuMusic") == null) {
-			GameObject music = Kit.Obj("/MenuMusic");
-			music.Add<AudioSource>();
-			MenuMusicScript menuMusic = music.Add<MenuMusicScript>();
-			menuMusic.menuMusic = Kit.Clip("menuMusic");
-			menuMusic.missionStart = Kit.Clip("missionStart");
-		}
+		MenuMusic();
+	}
+
+	/// <summary>The menu music player, made once: it outlives scene loads.</summary>
+	public static void MenuMusic()
+	{
+		if (GameObject.Find("/MenuMusic") != null) return;
+		GameObject music = Kit.Obj("/MenuMusic");
+		music.Add<AudioSource>();
+		MenuMusicScript menuMusic = music.Add<MenuMusicScript>();
+		menuMusic.menuMusic = Kit.Clip("menuMusic");
+		menuMusic.missionStart = Kit.Clip("missionStart");
 	}
 
 	static void ChaptersScene()
