@@ -139,9 +139,9 @@ public class RpgCharachterScript : MonoBehaviour {
 		playerSounds.PlayFootStep(isRunning ? 0.12f : 0.33f);
 	}
 
-	/// <summary>The trigger is held: the player aims and fires at the gun's rate.</summary>
+	/// <summary>The trigger is held: the player aims and fires at the gun's rate. With no gun (0) it does nothing.</summary>
 	public void PerformGunFirePress(){
-		if(GameDataScript.isControlFunctionsOff || isDisabled()){
+		if(GameDataScript.isControlFunctionsOff || isDisabled() || gunSelection.selectedGunIndex == 0){
 			return;
 		}
 		isManualAiming = true;

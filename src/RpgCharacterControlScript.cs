@@ -31,6 +31,8 @@ public class RpgCharacterControlScript : MonoBehaviour {
 
 	void Awake () {
 		camCloseDist = camDist;
+		// A new mission's controls start on; the controls help turns them off again on a first play.
+		GameDataScript.isControlFunctionsOff = false;
 	}
 
 	public void hideControls(){

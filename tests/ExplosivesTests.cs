@@ -167,6 +167,7 @@ public class ExplosivesTests : GameTest
 	[Fact]
 	public void CratesBreakBurnAndFloatGatesOpenForAgentsAndLightsBlink()
 	{
+		GameDataScript.setArmorItems(0, new System.Collections.Generic.List<string> { "zero", "buttons_Gun1" });
 		Field();
 		ObjectLifeScript crate = Mission.Crate("crate", new Vector3(5, 1f, 30));
 		crate.life = 3;

@@ -58,6 +58,8 @@ public class MissionMonitorTests : GameTest
 		Assert.Equal(2f, monitor.elapsedTime, 1);
 		Assert.Equal("00:02.0", Kit.TextOf(Hud + "/topHUD/TimeText"));
 
+		// A soldier spotted him: the last known position is the player of this mission.
+		AgentNavMeshScript.targetLastKnownPosition = Player.transform;
 		Player.transform.position = new Vector3(0, 0, 13);
 		Engine.Step(2);
 		Assert.True(ExtractionPointScript.isExtracted);
@@ -83,6 +85,16 @@ public class MissionMonitorTests : GameTest
 		Engine.Step();
 		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
+
+		// The next mission's controls are on, and its soldiers, facing away, don't chase the player seen before.
+		PlayMission("Training", "Training_2");
+		AgentNavMeshScript soldier = Mission.Soldier("AI_Enemy_1", new Vector3(-10, 0, 5));
+		soldier.transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
+		InputManager.SetJoystickAxis(1, 1f);
+		Seconds(2f);
+		InputManager.SetJoystickAxis(1, 0f);
+		Assert.True(Player.transform.position.z > 5f);
+		Assert.False(soldier.isOnAlertPursuit);
 		Restart();
 		Assert.InRange(GameDataScript.getMissionClearTime("Training", "Training_1"), 2f, 2.5f);
 	}
@@ -297,7 +309,15 @@ public class MissionHudTests : GameTest
 	public void ThePadFiresMeleesPausesAndTapsTheHudButtonUnderTheCursor()
 	{
 		KeyControls.isHardwareKeysEnabled = true;
+		GameDataScript.setGUN1_TotalAmmo(20);
 		PlayMission("Training", "Training_2");
+		// The default loadout has no gun: RB spends no round and counts no shot.
+		Assert.Equal(20, GameDataScript.gun1bulletSetting.remainingBullets);
+		InputManager.SetKey(KeyCode.JoystickButton5, true);
+		Seconds(1.1f);
+		InputManager.SetKey(KeyCode.JoystickButton5, false);
+		Assert.Equal(20, GameDataScript.gun1bulletSetting.remainingBullets);
+		Assert.Equal(0, MissionMonitor.playerGunShots);
 		InputManager.SetKey(KeyCode.JoystickButton3, true);
 		Seconds(0.2f);
 		Assert.Equal("Melee01", GameDataScript.mainPlayer.animation.Current);

@@ -221,7 +221,7 @@ namespace UnityEngine
 			if (o is GameObject go) {
 				foreach (Transform t in go.transform.Subtree().Reverse().ToList()) {
 					foreach (Component c in t.gameObject.components.ToList()) DestroyNow(c);
-					t.gameObject.destroyed = true;
+					t.gameObject.destroyed = t.destroyed = true;
 					objects.Remove(t.gameObject);
 				}
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
