@@ -20,7 +20,9 @@ public static class Mission
 	public static void MissionHud()
 	{
 		// Far below the field, so that shots and sight lines never cross it.
-		Kit.Obj(Hud).At(0, -1000f, 0).Add<Camera>();
+		Camera hudCamera = Kit.Obj(Hud).At(0, -1000f, 0).Add<Camera>();
+		hudCamera.orthographic = true;
+		hudCamera.orthographicSize = 2.4f;
 		Kit.Text(Hud + "/topHUD/TimeText");
 		Kit.Text(Hud + "/topHUD/MissionStatText");
 		Kit.Obj(Hud + "/topHUD/lifeLine");
@@ -32,6 +34,10 @@ public static class Mission
 		Kit.Text(Hud + "/gearsPanel/gearsPanel2_B1/buttons_Gun1_Bullet1/gun1bulletsCount");
 		BombDefusalDialog();
 		Kit.Button(Hud + "/topHUD/buttons_pause").Tag("GameButton").At(3f, 1.5f, 10f);
+		// The pad's START mark beside it, shown in hardware-key mode.
+		GameObject padMark = Kit.Obj(Hud + "/topHUD/buttons_pause/padMark").At(0.6f, 0);
+		padMark.Add<SpriteRenderer>();
+		padMark.Add<ControllerButtonmark>();
 		GearPanel();
 	}
 
@@ -100,7 +106,8 @@ public static class Mission
 		GameObject cursor = Kit.Obj(Hud + "/HardController");
 		cursor.Add<Renderer>();
 		HardControllerScript pad = cursor.Add<HardControllerScript>();
-		pad.rayCastPoint = Kit.Obj(Hud);
+		// In front of the HUD plane, where the HUD camera looks from.
+		pad.rayCastPoint = Kit.Obj(Hud + "/rayCastPoint").At(0, 0, -10f);
 		return pad;
 	}
 
@@ -193,8 +200,10 @@ public static class Mission
 		RpgCharachterScript character = player.GetComponent<RpgCharachterScript>();
 		character.meleeRhandPrefab = MeleeHand("MeleeRhand");
 		character.meleeLhandPrefab = MeleeHand("MeleeLhand");
-		player.Add<PlayerLifeGuageScript>();
-		player.Add<PlayerBatteryGuageScript>();
+		// The loadout model holds the gauges disabled: their Awake runs, their HUD bars are not there.
+		bool inMission = Application.loadedLevelName != "CharacterScene";
+		player.Add<PlayerLifeGuageScript>().enabled = inMission;
+		player.Add<PlayerBatteryGuageScript>().enabled = inMission;
 
 		GameObject texture = Kit.Obj("/MainPlayer/texture");
 		texture.Add<Renderer>();
@@ -212,7 +221,7 @@ public static class Mission
 		shield.Add<ObjectBulletHitScript>();
 		player.Add<ArmorSelectionScript>().sphereShield = shield;
 
-		if (Application.loadedLevelName != "CharacterScene") {
+		if (inMission) {
 			SGearSelectionScript gear = player.Add<SGearSelectionScript>();
 			gear.lightEffect = Kit.Obj("/MainPlayer/lightEffect");
 			gear.dragonSkin = Kit.Obj("/MainPlayer/dragonSkin");
@@ -225,11 +234,14 @@ public static class Mission
 
 	/// <summary>
 	/// The in-mission gear panel: the slide buttons and, in their panels, the guns, bullets,
-	/// armours and special gear, each with its off light; the bomb button.
+	/// armours and special gear, each with its off light; the bomb button. A row each on the right
+	/// of the HUD: a hidden panel shows only its first button, left of the screen's edge.
 	/// </summary>
 	public static void GearPanel()
 	{
 		string gears = Hud + "/gearsPanel";
+		Kit.Obj(gears).At(0, 0, 0.5f);
+		float[] rows = { 0.9f, 0.3f, 0.3f, 0.3f, -0.3f, -0.9f };
 		string[][] panels = {
 			new[] { "buttonSlideGun", "gearsPanel1", "buttons_Gun1", "buttons_Gun2", "buttons_Gun3" },
 			new[] { "buttonSlideBullet", "gearsPanel2_B1", "buttons_Gun1_Bullet1", "buttons_Gun1_Bullet2", "buttons_Gun1_Bullet3" },
@@ -239,12 +251,13 @@ public static class Mission
 			new[] { "buttonSlideGear", "gearsPanel4", "buttons_Gear1", "buttons_Gear2", "buttons_Gear3" } };
 		Kit.Obj(gears + "/gearsPanel3/onoff_light_green");
 		Kit.Obj(gears + "/gearsPanel4/onoff_light_red");
-		foreach (string[] panel in panels) {
+		for (int row = 0; row < panels.Length; row++) {
+			string[] panel = panels[row];
 			string path = gears + "/" + panel[1];
-			GameObject panelObject = Kit.Obj(path).At(4.95f, 0);
+			GameObject panelObject = Kit.Obj(path).At(4.95f, rows[row]);
 			GameObject off = Kit.Obj(path + "/offLight");
 			if (panel[0] != "") {
-				GameObject slide = Kit.Button(gears + "/" + panel[0]).Tag("GameButton");
+				GameObject slide = Kit.Button(gears + "/" + panel[0]).Tag("GameButton").At(1.7f, rows[row]);
 				GearPanelSlideScript script = slide.Add<GearPanelSlideScript>();
 				script.uiButtonItem = slide.GetComponent<tk2dUIItem>();
 				script.gearPanel = panelObject;
@@ -267,7 +280,7 @@ public static class Mission
 				}
 			}
 		}
-		GameObject bomb = Kit.Button(gears + "/buttons_Bomb1").Tag("GameButton");
+		GameObject bomb = Kit.Button(gears + "/buttons_Bomb1").Tag("GameButton").At(3.7f, -1.6f);
 		PlaceBombButtonScript placer = bomb.Add<PlaceBombButtonScript>();
 		placer.numOfBombsText = Kit.Text(gears + "/buttons_Bomb1/count");
 		GameObject bombPrefab = Prefab("C3Bomb");

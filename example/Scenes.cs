@@ -89,6 +89,7 @@ public static class Scenes
 		panel.Add<tk2dUISoundItem>();
 		GameObject lockImage = Kit.Child(panel, "lock"), circle = Kit.Child(panel, "Circle"), check = Kit.Child(panel, "check"), title = Kit.Child(panel, "title");
 		check.Add<Renderer>();
+		check.Off();
 		missionPanelButton script = panel.Add<missionPanelButton>();
 		script.lockImage = lockImage;
 		script.circleImage = circle;
@@ -287,7 +288,9 @@ public static class Scenes
 		GameObject camera = Kit.Obj("/Main Camera").At(0, 0, -10);
 		camera.Add<Camera>();
 		camera.Add<HudCameraRedraw>();
-		Kit.Obj(Hud).At(0, 0, 10).Add<Camera>();
+		Camera hudCamera = Kit.Obj(Hud).At(0, 0, 10).Add<Camera>();
+		hudCamera.orthographic = true;
+		hudCamera.orthographicSize = 2.4f;
 		Kit.Obj(Hud + "/topHUD").Add<HudScript>();
 		LoadingScreen(Hud);
 	}

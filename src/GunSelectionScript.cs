@@ -34,7 +34,7 @@ public class GunSelectionScript : MonoBehaviour
 	void Awake()
 	{
 		// The HUD texts are found only for the main player outside CharacterScene, and LateUpdate
-		// guards on the same name.
+		// guards on the same scene and name.
 		if(!Application.loadedLevelName.Equals("CharacterScene")&&name.Contains("MainPlayer"))
 		{
 			gun1BulletsText=GameObject.Find("/HUDCamera/gearsPanel/gearsPanel1/buttons_Gun1/gun1BulletsCount").GetComponent<tk2dTextMesh>();
@@ -136,7 +136,7 @@ public class GunSelectionScript : MonoBehaviour
 	
 	void LateUpdate () 
 	{
-		if(name.Contains("MainPlayer")&&!playerObject.isAI)					//Dispay bullets count
+		if(!Application.loadedLevelName.Equals("CharacterScene")&&name.Contains("MainPlayer")&&!playerObject.isAI)					//Dispay bullets count
 		{
 			gun1BulletsText.text=GameDataScript.gun1bulletSetting.remainingBullets.ToString();
 			tranqGunBulletsText.text=GameDataScript.gun1bulletSetting.remainingTranq.ToString();

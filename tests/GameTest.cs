@@ -85,11 +85,12 @@ public abstract class GameTest : IDisposable
 		return player;
 	}
 
-	/// <summary>Opens the loadout screen for Mission 1 and waits for its panes.</summary>
+	/// <summary>Opens the loadout screen for Mission 1, as from the menus with their music, and waits for its panes.</summary>
 	protected static void OpenLoadout()
 	{
 		GameDataScript.selectedChapterString = "Chapter1";
 		GameDataScript.selectedMissionString = "Mission_1";
+		Engine.Build(Scenes.MenuMusic);
 		Engine.LoadScene("CharacterScene");
 		Seconds(2.5f);
 	}

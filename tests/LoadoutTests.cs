@@ -34,6 +34,7 @@ public class LoadoutTests : GameTest
 		Assert.Equal(GameDataScript.defaultArmorItems + "-", GameDataScript.getArmorItems(0));
 		Assert.Equal(0, Kit.Get(Hud + "/gearsPanel/Slots/Slot1").transform.childCount);
 		Assert.True(Kit.Get(gun1).GetComponent<tk2dUIItem>().Tap());
+		Assert.Equal(new string[0], Engine.Errors.Select(e => e.Split('\n')[0]));
 	}
 
 	[Fact]

@@ -23,6 +23,11 @@ public class MissionSelectTests : GameTest
 		Assert.Equal(20, Kit.Get(Content).transform.Cast<Transform>().Count(t => t.name.StartsWith("panel-Training-Training_")));
 		Assert.NotNull(Kit.Get(Content + "panel-Training-Training_1/Circle/selectionBubble"));
 		Assert.EndsWith("Time Completed: ( --:--.- )", Kit.TextOf("/Main Camera/HUDCamera/DesBackground/desText"));
+		// Only the cleared mission shows its check; the locked one shows its lock.
+		Assert.NotNull(GameObject.Find(Content + "panel-Training-Training_2/check"));
+		Assert.Null(GameObject.Find(Content + "panel-Training-Training_1/check"));
+		Assert.Null(GameObject.Find(Content + "panel-Training-Training_3/check"));
+		Assert.NotNull(GameObject.Find(Content + "panel-Training-Training_3/lock"));
 
 		Kit.Tap(Content + "panel-Training-Training_3");
 		Assert.Equal("error", Kit.Get(Content + "panel-Training-Training_3").GetComponent<tk2dUISoundItem>().Played.Last());
@@ -285,6 +290,7 @@ public class MissionHudTests : GameTest
 	{
 		PlayMission("Training", "Training_2");
 		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Kit.Get(Hud + "/topHUD/buttons_pause/padMark").activeSelf);
 		Assert.False(Kit.Get("/_GAME_STATE/controls").activeSelf);
 		Assert.False(Kit.Get("/_GAME_STATE").GetComponent<TouchController>().ControllerEnabled);
 		Kit.Tap(Hud + "/ControlsHelp/closeButton");
@@ -341,6 +347,47 @@ public class MissionHudTests : GameTest
 		InputManager.SetKey(KeyCode.JoystickButton0, false);
 		Engine.Step();
 		Assert.Equal("Training_2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LbAndTheRightStickStepThroughTheVisibleHudButtonsAndWhilePausedThroughThePausePanel()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Training", "Training_2");
+		Assert.NotNull(GameObject.Find(Hud + "/topHUD/buttons_pause/padMark"));
+		Transform cursor = Kit.Get(Hud + "/HardController").transform;
+		var reached = new System.Collections.Generic.HashSet<string>();
+		// The right stick held down (+1) or up (-1) with LB; the highlight settles on the button it reaches.
+		void Move(float vertical, float horizontal = 0)
+		{
+			InputManager.SetKey(KeyCode.JoystickButton4, true);
+			InputManager.SetJoystickAxis(4, vertical);
+			InputManager.SetJoystickAxis(3, horizontal);
+			Engine.Step(2);
+			InputManager.SetJoystickAxis(4, 0);
+			InputManager.SetJoystickAxis(3, 0);
+			InputManager.SetKey(KeyCode.JoystickButton4, false);
+			Engine.Step(10);
+			reached.Add(cursor.parent.name);
+		}
+		foreach (float v in new[] { 1f, 1f, 1f, 1f, 0f, -1f, -1f, -1f, -1f, -1f }) Move(v, v == 0 ? 1f : 0);
+		Assert.Equal(new[] { "buttonSlideArmor", "buttonSlideBullet", "buttonSlideGear", "buttonSlideGun", "buttons_Bomb1", "buttons_pause" }, reached.OrderBy(n => n, StringComparer.Ordinal));
+
+		InputManager.SetKey(KeyCode.JoystickButton7, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton7, false);
+		Engine.Step(60);
+		Move(1f);
+		Assert.Equal("buttons_play", cursor.parent.name);
+		Move(1f);
+		Assert.Equal("buttons_menu", cursor.parent.name);
+		Move(-1f);
+		InputManager.SetKey(KeyCode.JoystickButton0, true);
+		Engine.Step();
+		InputManager.SetKey(KeyCode.JoystickButton0, false);
+		Engine.Step();
+		Assert.False(GameDataScript.isGamePaused);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

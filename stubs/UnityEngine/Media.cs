@@ -137,7 +137,8 @@ namespace UnityEngine
 			get { return materialValue ?? (materialValue = new Material()); }
 			set { materialValue = value; }
 		}
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		// Seen when an enabled camera has its object's position in view.
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy && Engine.All<Camera>().Any(c => c.enabled && c.Sees(transform.position)); } }
 		internal override void Copied()
 		{
 			if (materialValue != null) materialValue = new Material { color = materialValue.color, mainTexture = materialValue.mainTexture, mainTextureScale = materialValue.mainTextureScale };
@@ -167,7 +168,20 @@ namespace UnityEngine
 		public void Play() { Played = true; }
 	}
 
-	public class Camera : Behaviour { public float fieldOfView = 60f; }
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+
+		/// <summary>A point in front of the camera, within orthographicSize (half the height) or the field of view, at the screen's aspect.</summary>
+		internal bool Sees(Vector3 point)
+		{
+			Vector3 p = Quaternion.Inverse(transform.rotation) * (point - transform.position);
+			float halfHeight = orthographic ? orthographicSize : p.z * (float)System.Math.Tan(fieldOfView * System.Math.PI / 360);
+			return p.z >= 0 && Mathf.Abs(p.y) <= halfHeight && Mathf.Abs(p.x) <= halfHeight * Screen.width / Screen.height;
+		}
+	}
 
 	public static class RenderSettings
 	{
