@@ -59,6 +59,15 @@ public static class Kit
 		return mesh;
 	}
 
+	/// <summary>A HUD camera: orthographic, 2.4 units to the top and bottom edges (4.27 to the sides at 854x480).</summary>
+	public static Camera HudCamera(GameObject go)
+	{
+		Camera camera = go.Add<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 2.4f;
+		return camera;
+	}
+
 	public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 	public static Sprite Sprite(string name) { return new Sprite { name = name }; }
 

@@ -20,9 +20,7 @@ public static class Mission
 	public static void MissionHud()
 	{
 		// Far below the field, so that shots and sight lines never cross it.
-		Camera hudCamera = Kit.Obj(Hud).At(0, -1000f, 0).Add<Camera>();
-		hudCamera.orthographic = true;
-		hudCamera.orthographicSize = 2.4f;
+		Kit.HudCamera(Kit.Obj(Hud).At(0, -1000f, 0));
 		Kit.Text(Hud + "/topHUD/TimeText");
 		Kit.Text(Hud + "/topHUD/MissionStatText");
 		Kit.Obj(Hud + "/topHUD/lifeLine");

@@ -288,9 +288,7 @@ public static class Scenes
 		GameObject camera = Kit.Obj("/Main Camera").At(0, 0, -10);
 		camera.Add<Camera>();
 		camera.Add<HudCameraRedraw>();
-		Camera hudCamera = Kit.Obj(Hud).At(0, 0, 10).Add<Camera>();
-		hudCamera.orthographic = true;
-		hudCamera.orthographicSize = 2.4f;
+		Kit.HudCamera(Kit.Obj(Hud).At(0, 0, 10));
 		Kit.Obj(Hud + "/topHUD").Add<HudScript>();
 		LoadingScreen(Hud);
 	}
