@@ -203,6 +203,15 @@ public class MissionHudTests : GameTest
 		Seconds(3.6f);
 	}
 
+	/// <summary>A pad button pressed for a frame and let go.</summary>
+	static void Press(KeyCode button)
+	{
+		InputManager.SetKey(button, true);
+		Engine.Step();
+		InputManager.SetKey(button, false);
+		Engine.Step();
+	}
+
 	[Fact]
 	public void BonusesFollowTheirTiersAndAchievementsArePaidOnce()
 	{
@@ -331,21 +340,12 @@ public class MissionHudTests : GameTest
 		InputManager.SetKey(KeyCode.JoystickButton3, false);
 		Engine.Step();
 
-		InputManager.SetKey(KeyCode.JoystickButton7, true);
-		Engine.Step();
-		InputManager.SetKey(KeyCode.JoystickButton7, false);
-		Engine.Step();
+		Press(KeyCode.JoystickButton7);
 		Assert.True(GameDataScript.isGamePaused);
-		InputManager.SetKey(KeyCode.JoystickButton7, true);
-		Engine.Step();
-		InputManager.SetKey(KeyCode.JoystickButton7, false);
-		Engine.Step();
+		Press(KeyCode.JoystickButton7);
 		Assert.False(GameDataScript.isGamePaused);
 
-		InputManager.SetKey(KeyCode.JoystickButton0, true);
-		Engine.Step();
-		InputManager.SetKey(KeyCode.JoystickButton0, false);
-		Engine.Step();
+		Press(KeyCode.JoystickButton0);
 		Assert.Equal("Training_2", Application.loadedLevelName);
 	}
 
@@ -370,22 +370,20 @@ public class MissionHudTests : GameTest
 			Engine.Step(10);
 			reached.Add(cursor.parent.name);
 		}
-		foreach (float v in new[] { 1f, 1f, 1f, 1f, 0f, -1f, -1f, -1f, -1f, -1f }) Move(v, v == 0 ? 1f : 0);
+		// Down the slide buttons to the bomb, right (nothing there but the hidden pause panel), up to pause.
+		for (int i = 0; i < 4; i++) Move(1f);
+		Move(0, 1f);
+		for (int i = 0; i < 5; i++) Move(-1f);
 		Assert.Equal(new[] { "buttonSlideArmor", "buttonSlideBullet", "buttonSlideGear", "buttonSlideGun", "buttons_Bomb1", "buttons_pause" }, reached.OrderBy(n => n, StringComparer.Ordinal));
 
-		InputManager.SetKey(KeyCode.JoystickButton7, true);
-		Engine.Step();
-		InputManager.SetKey(KeyCode.JoystickButton7, false);
-		Engine.Step(60);
+		Press(KeyCode.JoystickButton7);
+		Engine.Step(59);
 		Move(1f);
 		Assert.Equal("buttons_play", cursor.parent.name);
 		Move(1f);
 		Assert.Equal("buttons_menu", cursor.parent.name);
 		Move(-1f);
-		InputManager.SetKey(KeyCode.JoystickButton0, true);
-		Engine.Step();
-		InputManager.SetKey(KeyCode.JoystickButton0, false);
-		Engine.Step();
+		Press(KeyCode.JoystickButton0);
 		Assert.False(GameDataScript.isGamePaused);
 		Assert.Equal(1f, Time.timeScale);
 	}
