@@ -118,6 +118,7 @@ public static class Mission
 		controls.controlsView = Kit.Obj("/_GAME_STATE/controls");
 		controls.gameCamera = Kit.Obj("/Main Camera").transform;
 		Kit.Obj("/Main Camera").Add<Camera>();
+		Kit.Obj("/Main Camera").Add<AudioListener>();
 		ThirdPersonCamera follow = Kit.Obj("/Main Camera").Add<ThirdPersonCamera>();
 		follow.lookPoint = Kit.Obj("/Main Camera/lookPoint").transform;
 		follow.showDebugTargetTrail = false;
@@ -388,7 +389,10 @@ public static class Mission
 				GameObject machinePart = Kit.Obj(part).Tag(tag).At(0, 0.6f, 0);
 				machinePart.Add<Collider>().radius = 0.3f;
 				machinePart.Add<AudioSource>();
-				value = machinePart.Add<MachineLifeScript>();
+				MachineLifeScript machineLife = machinePart.Add<MachineLifeScript>();
+				machineLife.smokesPrefab = Prefab("smokes");
+				machineLife.destroyExplosion = Prefab("destroyExplosion");
+				value = machineLife;
 			}
 			if (value is GameObject go && go.renderer == null) { go.Add<Renderer>(); go.Add<AudioSource>(); }
 			if (value is GameObject track && field.Name.Contains("Track")) track.Add<Animator>();

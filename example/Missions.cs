@@ -68,6 +68,9 @@ public static class Missions
 				bottle.Add<AudioSource>();
 				bottle.Add<ObjectLifeScript>();
 			}
+		// The demon whose sightings these rules watch.
+		if (rulesName == "C3_Mission_8_Rules" || rulesName == "C3_Mission_9_Rules" || rulesName == "C3_Mission_20_Rules")
+			Mission.Beast<DemonAgentScript>("AI_Demon", new Vector3(100 + 6 * placed++, 0, 100));
 	}
 
 	/// <summary>The HUD's dialogs, panels and buttons of a mission.</summary>
@@ -116,10 +119,13 @@ public static class Missions
 		chapter.titleText = Kit.Text("/ChapterCompleteDialog/title", "CHAPTER COMPLETE");
 		chapter.congratulationsText = Kit.Text("/ChapterCompleteDialog/congratulations");
 		chapter.timeCompletedText = Kit.Text("/ChapterCompleteDialog/timeCompleted");
+		Kit.Button("/ChapterCompleteDialog/NextButton").Tag("GameButton").At(0, -1.5f).Add<NextMissionButton>();
 
 		Kit.Obj(Hud + "/ControlsHelp").At(0, 0, 4).Add<ControlsHelpScript>();
 		Kit.Button(Hud + "/ControlsHelp/closeButton").Add<ButtonCloseControlsHelp>();
-		Kit.Obj("/End Camera").Add<Camera>();
+		// The finale's camera, off until its slow-motion shot turns it and its listener on.
+		Kit.Obj("/End Camera").Add<Camera>().enabled = false;
+		Kit.Obj("/End Camera").Add<AudioListener>().enabled = false;
 	}
 
 	/// <summary>
@@ -136,7 +142,7 @@ public static class Missions
 		}
 	}
 
-	/// <summary>A plane or truck on its own path of six nodes, standing at its start.</summary>
+	/// <summary>A plane or truck on its own path of six nodes, standing at its start; a truck is parked (inactive) until the rules start it.</summary>
 	static GameObject Vehicle(string path, Vector3 at, Type ai, int depth)
 	{
 		WhiteCat.Path route = Kit.Obj("/" + path + "_path").At(at.x, at.y, at.z).Add<WhiteCat.Path>();
@@ -150,6 +156,7 @@ public static class Missions
 		PlaneAI driver = (PlaneAI)vehicle.AddComponent(ai);
 		driver.showDebugTargetTrail = false;
 		Fill(driver, depth + 1);
+		if (driver is AI_Car) vehicle.Off();
 		return vehicle;
 	}
 
@@ -165,6 +172,11 @@ public static class Missions
 			soldier.noLooking = true;
 			soldier.noAttacking = true;
 			return soldier.GetComponent(type);
+		}
+		if (type == typeof(GameObject) && (fieldName.StartsWith("techPoint") || fieldName.StartsWith("document"))) {
+			CollectibleObject pickup = (CollectibleObject)StandIn(typeof(CollectibleObject), path, fieldName, depth);
+			if (fieldName.StartsWith("techPoint")) pickup.objectName = fieldName.Substring(9) + " TP";
+			return pickup.gameObject;
 		}
 		if (type == typeof(GameObject) && (fieldName.Contains("Truck") || fieldName.Contains("plane")))
 			return Vehicle(path, at, fieldName.Contains("Truck") ? typeof(AI_Car) : typeof(PlaneAI), depth);

@@ -223,6 +223,8 @@ public class MachineEnemyTests : GameTest
 		Assert.False(tank.GetComponent<NavMeshAgent>().enabled);
 		Assert.True(crew.gameObject.activeSelf);
 		Assert.True(Vector3.Distance(crew.transform.position, tank.transform.position) < 4f);
+		Seconds(2f);
+		Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("MachineLifeScript"));
 	}
 
 	[Fact]

@@ -151,20 +151,49 @@ public class MissionMonitorTests : GameTest
 	}
 
 	[Fact]
-	public void ACiviliansDeathFailsAndAPickupPays()
+	public void ACiviliansDeathFailsAndAReplaysPickupPaysLess()
 	{
+		PlayerPrefs.SetFloat("MissionClearTime_Chapter1Mission_4", 100f);
 		MissionMonitor monitor = PlayMission("Chapter1", "Mission_4");
-		Mission_4_Rules rules = monitor.GetComponent<Mission_4_Rules>();
-		GameObject pickup = (GameObject)typeof(Mission_4_Rules).GetField("techPoint1000").GetValue(rules);
-		pickup.SetActive(false);
-		Engine.Step();
-		Assert.Equal(4000, GameDataScript.getRemainingTechPoints());
+		GameObject pickup = monitor.GetComponent<Mission_4_Rules>().techPoint1000;
+		Player.transform.position = pickup.transform.position;
+		Seconds(0.5f);
+		Assert.False(pickup.activeSelf);
+		Assert.Equal(3100, GameDataScript.getRemainingTechPoints());
+		Assert.Empty(Engine.Errors);
 
 		AgentNavMeshScript civilian = Mission.Soldier("AI_Civilian_1", new Vector3(-20, 0, 0));
 		Engine.Step();
 		civilian.gameObject.SendMessage("MeleeHitStrong", 1000f);
 		Engine.Step();
 		Assert.Contains("Mission Failed", monitor.missionStatString, StringComparison.OrdinalIgnoreCase);
+	}
+
+	[Fact]
+	public void TheRulesStartAParkedTruckOnItsPath()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		MissionMonitor monitor = PlayMission("Chapter3", "Mission_2");
+		GameObject truck = monitor.GetComponent<C3_Mission_2_Rules>().dummyTruck1;
+		Assert.False(truck.activeSelf);
+		Seconds(14f);
+		Assert.True(truck.activeSelf);
+		Assert.True(truck.GetComponent<AI_Car>().carDriver.location > 0f);
+	}
+
+	[Fact]
+	public void TheDemonSeeingThePlayerBringsTheChaseAndClosesExtraction()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		PlayMission("Chapter3", "Mission_8");
+		Transform demon = GameObject.Find("AI_Demon").transform;
+		Player.transform.position = demon.position + demon.forward * 5f;
+		Seconds(0.5f);
+		Assert.Equal(1, DemonAgentScript.playerSeenCount);
+		Assert.Equal("chaseMusic", GameObject.Find("GameMusic").audio.clip.name);
+		Player.transform.position = new Vector3(0, 0, 13);
+		Seconds(0.5f);
+		Assert.False(ExtractionPointScript.isExtracted);
 	}
 
 	[Fact]
@@ -244,16 +273,19 @@ public class MissionHudTests : GameTest
 	public void AfterAChaptersFinaleNextShowsTheChapterDialogWhichPaysItsBonusOnce()
 	{
 		KeyControls.isHardwareKeysEnabled = true;
-		PlayMission("Training", "Training_6");
-		Extract();
+		MissionMonitor monitor = PlayMission("Chapter1", "Mission_20");
+		monitor.GetComponent<Mission_20_Rules>().perfectSoldierLife.SendMessage("MeleeHitStrong", 100000f);
+		Engine.Step();
+		Assert.Equal(0.05f, Time.timeScale);
+		Seconds(13f);
+		Assert.True(Kit.Get(Hud + "/RESULTDialog").activeSelf);
 		int before = GameDataScript.getRemainingTechPoints();
 		Kit.Tap(Hud + "/RESULTDialog/NextButton");
 		Assert.False(Kit.Get(Hud + "/RESULTDialog").activeSelf);
 		Assert.Equal("3000TP", Kit.TextOf("/ChapterCompleteDialog/bonusTP"));
 		Assert.Equal(before + 3000, GameDataScript.getRemainingTechPoints());
-		Assert.False(GameDataScript.getLockedMission("Chapter1", "Mission_1"));
-		Kit.Get(Hud + "/RESULTDialog").SetActive(true);
-		Kit.Tap(Hud + "/RESULTDialog/NextButton");
+		Assert.False(GameDataScript.getLockedMission("Chapter2", "Mission_1"));
+		Kit.Tap("/ChapterCompleteDialog/NextButton");
 		Engine.Step();
 		Assert.Equal(before + 3000, GameDataScript.getRemainingTechPoints());
 		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
