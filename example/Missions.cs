@@ -145,8 +145,7 @@ public static class Missions
 	/// <summary>A plane or truck on its own path of six nodes, standing at its start; a truck is parked (inactive) until the rules start it.</summary>
 	static GameObject Vehicle(string path, Vector3 at, Type ai, int depth)
 	{
-		WhiteCat.Path route = Kit.Obj("/" + path + "_path").At(at.x, at.y, at.z).Add<WhiteCat.Path>();
-		for (int i = 0; i < 6; i++) route.nodes.Add(new Vector3(0, 0, 300 * i));
+		WhiteCat.Path route = Route(Kit.Obj("/" + path + "_path").At(at.x, at.y, at.z).Add<WhiteCat.Path>());
 		GameObject vehicle = Kit.Obj("/" + path).At(at.x, at.y, at.z);
 		vehicle.Add<Collider>().size = new Vector3(3, 2, 6);
 		vehicle.Add<AudioSource>();
@@ -158,6 +157,13 @@ public static class Missions
 		Fill(driver, depth + 1);
 		if (driver is AI_Car) vehicle.Off();
 		return vehicle;
+	}
+
+	/// <summary>A route of six nodes, 300 apart, straight ahead from where the path lies.</summary>
+	static WhiteCat.Path Route(WhiteCat.Path path)
+	{
+		for (int i = 0; i < 6; i++) path.nodes.Add(new Vector3(0, 0, 300 * i));
+		return path;
 	}
 
 	static object StandIn(Type type, string path, string fieldName, int depth)
@@ -190,7 +196,7 @@ public static class Missions
 				go.Add<NavMeshAgent>();
 			}
 			Component component = go.GetComponent(type) ?? go.AddComponent(type);
-			if (component is WhiteCat.Path path2) { path2.nodes.Add(Vector3.zero); path2.nodes.Add(new Vector3(0, 0, 50)); }
+			if (component is WhiteCat.Path route) Route(route);
 			if (component is MonoBehaviour && !(component is WhiteCat.Path)) Fill(component, depth + 1);
 			return component;
 		}

@@ -182,6 +182,19 @@ public class MissionMonitorTests : GameTest
 	}
 
 	[Fact]
+	public void TheCargoPlaneTakesItsPathAndAShotPropellerBringsItDown()
+	{
+		KeyControls.isHardwareKeysEnabled = true;
+		MissionMonitor monitor = PlayMission("Chapter3", "Mission_11");
+		C3_Mission_11_Rules rules = monitor.GetComponent<C3_Mission_11_Rules>();
+		Seconds(2f);
+		Assert.True(rules.planeCargo.GetComponent<PlaneAI>().planeDriver.location > 0f);
+		rules.leftProppeler.SendMessage("BulletHitStrong", 100000f);
+		Seconds(4f);
+		Assert.True(ExtractionPointScript.isExtracted);
+	}
+
+	[Fact]
 	public void TheDemonSeeingThePlayerBringsTheChaseAndClosesExtraction()
 	{
 		KeyControls.isHardwareKeysEnabled = true;
