@@ -70,7 +70,7 @@ public static class Missions
 			}
 		// The demon whose sightings these rules watch.
 		if (rulesName == "C3_Mission_8_Rules" || rulesName == "C3_Mission_9_Rules" || rulesName == "C3_Mission_20_Rules")
-			Mission.Beast<DemonAgentScript>("AI_Demon", new Vector3(100 + 6 * placed++, 0, 100));
+			Mission.Beast<DemonAgentScript>("AI_Demon", OffTheWay());
 	}
 
 	/// <summary>The HUD's dialogs, panels and buttons of a mission.</summary>
@@ -166,9 +166,12 @@ public static class Missions
 		return path;
 	}
 
+	/// <summary>The next place for a stand-in, in a row far off the player's way.</summary>
+	static Vector3 OffTheWay() { return new Vector3(100 + 6 * placed++, 0, 100); }
+
 	static object StandIn(Type type, string path, string fieldName, int depth)
 	{
-		Vector3 at = new Vector3(100 + 6 * placed++, 0, 100);
+		Vector3 at = OffTheWay();
 		if (type == typeof(Material)) return new Material();
 		if (type == typeof(AudioClip)) return Kit.Clip(fieldName);
 		if (type == typeof(tk2dTextMesh)) return Kit.Text("/" + path);
