@@ -32,6 +32,7 @@ public class AgentNavMeshScript : MonoBehaviour
 
     private LifeScript agentLife;
     private Transform patrolPoint = null;
+    private Vector3 soundFlagPosition, soundFlagOffset;
 
     [HideInInspector]
     public int patrolWaitCount;
@@ -235,9 +236,8 @@ public class AgentNavMeshScript : MonoBehaviour
                 {
                     targetPlayer = FindClosestTarget();
 
-                    // FindClosestTarget can return null when every candidate is dead or in
-                    // stealth, and the Transform access here then throws.
-                    if (isOnFieldOfView(targetPlayer.transform))
+                    // FindClosestTarget returns null when every candidate is dead or in stealth.
+                    if (targetPlayer != null && isOnFieldOfView(targetPlayer.transform))
                     {
                         isOnAlertPursuit = true;
 						GameDataScript.DisableHidingShadows ();
@@ -272,11 +272,11 @@ public class AgentNavMeshScript : MonoBehaviour
                         if (!isOnOnePosition)
                         {
                             // Without a second patrol point the route hops to the nearest other
-                            // PatrolPoint more than 1 unit away; GetNextPatrolPoint returns null
-                            // if none qualifies and .transform then throws.
+                            // PatrolPoint more than 1 unit away; if none qualifies the agent stays.
                             if (patrolPoint2 == null)
                             {
-                                patrolPoint = GetNextPatrolPoint().transform;
+                                GameObject nextPatrolPoint = GetNextPatrolPoint();
+                                if (nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
                             }
                             else
                             {
@@ -385,7 +385,7 @@ public class AgentNavMeshScript : MonoBehaviour
             {
                 // Losing field of view only re-selects a visible target every fieldOfViewResetWait
                 // frames, so a brief occlusion does not drop the target.
-                if (!isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount == 0)
+                if (targetPlayer != null && !isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount <= 0)
                 {
                     targetPlayer = FindClosestVisibleTarget();
                     fieldOfViewResetCount = fieldOfViewResetWait;
@@ -418,11 +418,11 @@ public class AgentNavMeshScript : MonoBehaviour
 
             //life of target//
             LifeScript targetLife = targetPlayer.GetComponent<LifeScript>();
-            // A dead or sleeping target resets this agent, but the code below still runs for this
-            // frame with the same target.
+            // A dead or sleeping target resets this agent for this frame.
             if (targetLife.isDead || targetLife.isSleeping)
             {
                 ResetAIPlayer();
+                return;
             }
             else
             {
@@ -612,7 +612,7 @@ public class AgentNavMeshScript : MonoBehaviour
             float curDistance = Vector3.Distance(patrol.transform.position, transform.position);
             // Points within 1 unit are skipped so the agent does not pick the point it is standing
             // on.
-            if ((curDistance < distance) && ((curDistance > 1f)) && (patrol != patrolPoint))
+            if ((curDistance < distance) && ((curDistance > 1f)) && (patrol.transform != patrolPoint))
             {
                 closest = patrol;
                 distance = curDistance;
@@ -748,8 +748,13 @@ public class AgentNavMeshScript : MonoBehaviour
         {
             // Random offsets of up to 5 units per axis spread several agents around one sound flag
             // instead of stacking them on it; Random.Range with ints excludes the upper bound.
-            newTargetLocation.x += UnityEngine.Random.Range(-6, 6);
-            newTargetLocation.z += UnityEngine.Random.Range(-6, 6);
+            // They are drawn once for each place the flag is put.
+            if (target.position != soundFlagPosition)
+            {
+                soundFlagPosition = target.position;
+                soundFlagOffset = new Vector3(UnityEngine.Random.Range(-6, 6), 0, UnityEngine.Random.Range(-6, 6));
+            }
+            newTargetLocation += soundFlagOffset;
         }
 
         if (agent.SetDestination(newTargetLocation))
@@ -858,7 +863,7 @@ public class AgentNavMeshScript : MonoBehaviour
             {
                 if (melleeAttackPauseCount == -20 && targetDistance < 0.9f) //final attack hit detection
                 {
-                    targetPlayer.SendMessage("MeleeHitStrong", 50);
+                    targetPlayer.SendMessage("MeleeHitStrong", 50f);
                     
 					// hit effect on target
 					Vector3 effectPosition = new Vector3 (targetAgent.transform.position.x, targetAgent.transform.position.y + 1f, targetAgent.transform.position.z);
@@ -871,7 +876,7 @@ public class AgentNavMeshScript : MonoBehaviour
                 {
 					// Pushes the target away from this agent's head position; the scale depends on
 					// the frame time.
-					targetAgent.SetDestination ((targetAgent.transform.position - playerObject.headLookPoint.transform.position) * Time.deltaTime * 1000);
+					targetAgent.SetDestination (targetAgent.transform.position + (targetAgent.transform.position - playerObject.headLookPoint.transform.position) * Time.deltaTime * 1000);
                 }
 
                 if (melleeAttackPauseCount <= -30)

@@ -210,9 +210,8 @@ public class BigCatAgentScript : MonoBehaviour {
 					// Only runs when lookEnemyCount hits 0, so vision is checked once every
 					// lookEnemyWait+1 (21) patrol frames.
 					targetPlayer = FindClosestTarget ();
-					// FindClosestTarget returns null when no living "Player" exists, and
-					// targetPlayer.transform would then throw.
-					if (isOnFieldOfView (targetPlayer.transform)) {
+					// FindClosestTarget returns null when no living "Player" exists.
+					if (targetPlayer != null && isOnFieldOfView (targetPlayer.transform)) {
 						isOnAlertPursuit = true;
 						agent.speed = runSpeed;
 						GameDataScript.DisableHidingShadows ();
@@ -242,10 +241,11 @@ public class BigCatAgentScript : MonoBehaviour {
 					} else if (isOnOnePosition == false) {
 					
 						// With no second point set, the nearest "PatrolPoint" more than 1.0 away
-						// that isn't the current point is picked. If none qualifies,
-						// GetNextPatrolPoint returns null and .transform throws.
+						// that isn't the current point is picked. If none qualifies, the cat
+						// stays.
 						if (patrolPoint2 == null) {				
-							patrolPoint = GetNextPatrolPoint ().transform;
+							GameObject nextPatrolPoint = GetNextPatrolPoint ();
+							if (nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
 						} else {
 							if (patrolPoint == originPatrolPoint) {					
 								patrolPoint = patrolPoint2;
@@ -308,10 +308,9 @@ public class BigCatAgentScript : MonoBehaviour {
 		
 			// if cant see, reacquire
 			if(!noLooking){
-				// Reacquiring only happens on the frame the counter reaches 0. The else branch
-				// keeps decrementing, so while the target stays visible the counter goes negative
-				// and never hits 0 again.
-				if(isOnFieldOfView(targetPlayer.transform) == false && fieldOfViewResetCount == 0){	
+				// Reacquiring happens once the counter has run out; while the target stays visible
+				// the counter keeps running down.
+				if(targetPlayer != null && isOnFieldOfView(targetPlayer.transform) == false && fieldOfViewResetCount <= 0){	
 					// This can return null or a farther target, since the loop keeps the last
 					// visible one rather than the nearest.
 					targetPlayer = FindClosestVisibleTarget();
@@ -341,10 +340,10 @@ public class BigCatAgentScript : MonoBehaviour {
 		
 			// if target is dead, then reset back to patrol
 			LifeScript targetLife = targetPlayer.GetComponent<LifeScript>();
-			// A dead target resets to patrol, but the code below this block still runs on it for
-			// the rest of this frame.
+			// A dead target resets to patrol for this frame.
 			if (targetLife.isDead) {
 				ResetAIPlayer();
+				return;
 			}else{
 				targetAgent = targetPlayer.GetComponent<NavMeshAgent>();
 				if (targetAgent != null) {
@@ -412,7 +411,7 @@ public class BigCatAgentScript : MonoBehaviour {
 		foreach(GameObject pPoint in patrolPoints) {
 			var diff = Vector3.Distance(pPoint.transform.position, this.transform.position);
 			var curDistance = diff;
-			if (curDistance < distance && curDistance > 1.0f && pPoint != patrolPoint) {
+			if (curDistance < distance && curDistance > 1.0f && pPoint.transform != patrolPoint) {
 				closest = pPoint;
 				distance = curDistance;
 			}
@@ -596,9 +595,9 @@ public class BigCatAgentScript : MonoBehaviour {
 			if (melleeAttackPauseCount <= -melleAttValue) {			
 				if(melleeAttackPauseCount == -melleAttValue){
 					if(!attackSwitch){
-						targetPlayer.SendMessage("MeleeHitStrong", 80);
+						targetPlayer.SendMessage("MeleeHitStrong", 80f);
 					}else{
-						targetPlayer.SendMessage("MeleeHit", 40);
+						targetPlayer.SendMessage("MeleeHit", 40f);
 					}
 					Vector3 particlePos = new Vector3(targetAgent.transform.position.x,targetAgent.transform.position.y+1.0f,targetAgent.transform.position.z);
 					 Instantiate(meleeHitEffectPrefab, particlePos, Quaternion.identity);
@@ -607,7 +606,7 @@ public class BigCatAgentScript : MonoBehaviour {
 				if (melleeAttackPauseCount <= -melleAttValue && targetAgent.enabled) {
 					// Runs on every call from -20 down to -30, so the struck target keeps getting
 					// a new destination on each of those 11 calls.
-					targetAgent.SetDestination((targetAgent.transform.position - lookPoint.transform.position) * Time.deltaTime * 1000.0f);
+					targetAgent.SetDestination(targetAgent.transform.position + (targetAgent.transform.position - lookPoint.transform.position) * Time.deltaTime * 1000.0f);
 				}
 				
 				if (melleeAttackPauseCount <= -melleAttValue - 10 ) {

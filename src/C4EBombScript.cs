@@ -320,7 +320,7 @@ public class C4EBombScript : MonoBehaviour
 
 				//Blast
 				else if(distBetween <= bombRange+7  &&  !lifeScript.isDead){
-					retrievedEnemyBody.SendMessage("BulletHitStrong",100);
+					retrievedEnemyBody.SendMessage("BulletHitStrong",100f);
 				}
 
 				
@@ -354,7 +354,7 @@ public class C4EBombScript : MonoBehaviour
 			//Blast
 			else if(distBetween <= bombRange+7  &&  !lifeScript.isDead){
 				
-				retrievedPlayerBody.SendMessage("BulletHitStrong",100);
+				retrievedPlayerBody.SendMessage("BulletHitStrong",100f);
 			}
 				
 			

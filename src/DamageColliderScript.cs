@@ -22,11 +22,11 @@ public class DamageColliderScript : MonoBehaviour {
 		if(absSpeed > 0.05f) {
 			
 			if(collision.gameObject.tag.Equals("DObjects")) {
-				collision.gameObject.SendMessage("ObjectBreakHit", 2000);
+				collision.gameObject.SendMessage("ObjectBreakHit", 2000f);
 			}
 			
 			if(collision.gameObject.tag.Equals("Player")) {
-				collision.gameObject.SendMessage("BulletHitStrong", 200);
+				collision.gameObject.SendMessage("BulletHitStrong", 200f);
 			}
 			
 		}

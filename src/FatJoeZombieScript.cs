@@ -31,6 +31,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 	private NavMeshAgent agent;
 	private LifeScript zombieLife;
 	Vector3 targetLerpValue = Vector3.zero;
+	Vector3 soundFlagPosition, soundFlagOffset;
 	Transform patrolPoint;
 	private int patrolWaitCount;
 	
@@ -204,7 +205,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 					targetPlayer = FindClosestTarget();
 					
 					// SEnse player near
-					if(isOnFieldOfView(targetPlayer.transform))
+					if(targetPlayer != null && isOnFieldOfView(targetPlayer.transform))
 					{
 						isOnAlertPursuit = true;
 						agent.speed = runSpeed;
@@ -241,7 +242,8 @@ public class FatJoeZombieScript : MonoBehaviour {
 					else if(!isOnOnePosition)
 					{
 						if(patrolPoint2 == null){
-							patrolPoint = GetNextPatrolPoint().transform;
+							GameObject nextPatrolPoint = GetNextPatrolPoint();
+							if(nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
 						} else{
 							if(patrolPoint == originPatrolPoint){
 								patrolPoint = patrolPoint2;
@@ -303,7 +305,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 				// A lost field of view is rechecked every fieldOfViewResetWait steps;
 				// FindClosestVisibleTarget may return null, which resets the zombie to patrol just
 				// below.
-				if(!isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount == 0)
+				if(targetPlayer != null && !isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount <= 0)
 				{
 					targetPlayer = FindClosestVisibleTarget();
 					fieldOfViewResetCount = fieldOfViewResetWait;
@@ -339,6 +341,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 			if(playerLife.isDead)
 			{
 				ResetAIPlayer();
+				return;
 			}
 			else
 			{
@@ -431,7 +434,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 			
 			// Skips the current point and any point within 1 unit, so a zombie standing on a point
 			// moves to a different one.
-			if(diff < distance && diff > 1 && obj != patrolPoint)
+			if(diff < distance && diff > 1 && obj.transform != patrolPoint)
 			{
 				closestPoint = obj;
 				distance = diff;
@@ -523,9 +526,13 @@ public class FatJoeZombieScript : MonoBehaviour {
 		{
 			// Sound flags get a random offset of up to 8 units on x and z, so zombies drawn to the
 			// same noise spread out instead of stacking; Random.Range with ints excludes the upper
-			// bound, giving -9..8.
-			dest.x += UnityEngine.Random.Range(-9, 9);
-			dest.z += UnityEngine.Random.Range(-9, 9);
+			// bound, giving -9..8. It is drawn once for each place the flag is put.
+			if(target.position != soundFlagPosition)
+			{
+				soundFlagPosition = target.position;
+				soundFlagOffset = new Vector3(UnityEngine.Random.Range(-9, 9), 0, UnityEngine.Random.Range(-9, 9));
+			}
+			dest += soundFlagOffset;
 		}
 		
 		if(agent.SetDestination(dest))
@@ -621,7 +628,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 					{
 						if(targetDistance <= 2)
 						{
-							targetPlayer.SendMessage("CannonHit", 100);
+							targetPlayer.SendMessage("CannonHit", 100f);
 							Instantiate(meleeHitEffectPrefab, effectVec, Quaternion.identity);
 						}
 					}
@@ -629,7 +636,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 					{
 						if(targetDistance <= 2)
 						{
-							targetPlayer.SendMessage("MeleeHitStrong", 50);
+							targetPlayer.SendMessage("MeleeHitStrong", 50f);
 							Instantiate(meleeHitEffectPrefab, effectVec, Quaternion.identity);
 						}
 					}
@@ -644,7 +651,7 @@ public class FatJoeZombieScript : MonoBehaviour {
 				{
 					if(targetAgent.enabled)
 					{
-						targetAgent.SetDestination( (targetAgent.transform.position - lookPoint.transform.position)*Time.deltaTime*1000);
+						targetAgent.SetDestination(targetAgent.transform.position + (targetAgent.transform.position - lookPoint.transform.position)*Time.deltaTime*1000);
 					}
 				}
 				

@@ -94,8 +94,9 @@ public class PlaneAI : MonoBehaviour {
     audio.clip = engineSound;
     audio.loop = true;
     // The propeller animator stays off until the plane starts running, so an idle plane shows no
-    // spinning propellers.
-    anim.enabled = false;
+    // spinning propellers. A passive plane has none of its own.
+    if(!isPassive)
+      anim.enabled = false;
 
     ai_State = GetComponent<AI_StateMarksScript>();
 
@@ -164,9 +165,9 @@ public class PlaneAI : MonoBehaviour {
 
     if(!noLooking) {
 
-      // isSoundDetected is never cleared here, so after one sound message the plane unloads and
-      // alerts on every frame.
+      // One sound message unloads and alerts once.
       if(isSoundDetected){
+        isSoundDetected = false;
         unloadTankOperators();
         AllertMark();
       }

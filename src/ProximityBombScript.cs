@@ -252,7 +252,7 @@ public class ProximityBombScript : MonoBehaviour {
 				}else if(distance <= (bombRange + 2.0f) && !enemyLivesScript.isDead){
 					enemy.SendMessage("BulletHitStrong",(bombDamage/2.0f));
 				}else if(distance <= (bombRange+7.0f) && !enemyLivesScript.isDead){
-					enemy.SendMessage("BulletHitStrong",100);
+					enemy.SendMessage("BulletHitStrong",100f);
 				}
 			}	
 		}
@@ -269,7 +269,7 @@ public class ProximityBombScript : MonoBehaviour {
 			}else if(distance <= (bombRange + 2.0f) && !playerLivesScript.isDead){
 				player.SendMessage("BulletHitStrong",(bombDamage/2.0f));
 			}else if(distance <= (bombRange+7.0f) && !playerLivesScript.isDead){
-				player.SendMessage("BulletHitStrong",100);
+				player.SendMessage("BulletHitStrong",100f);
 			}
 		}
 	}

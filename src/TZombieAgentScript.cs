@@ -169,8 +169,11 @@ public class TZombieAgentScript: MonoBehaviour
 						patrolPoint = originPatrolPoint;
 						agent.speed = walkSpeed;
 					}
-					else if(!isOnOnePosition)
-						patrolPoint = GetNextPatrolPoint().transform;
+					else if(!isOnOnePosition) {
+						GameObject nextPatrolPoint = GetNextPatrolPoint();
+						if(nextPatrolPoint != null)
+							patrolPoint = nextPatrolPoint.transform;
+					}
 					patrolWaitCount = patrolWait;
 				}
 				else
@@ -216,10 +219,8 @@ public class TZombieAgentScript: MonoBehaviour
 				targetPlayer = FindClosestTarget();
 			
 			// recalculate closest target on field of view reset
-			if(targetPlayer != null && !isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount == 0) {
-				// Re-evaluated only after 5 ticks without a view of the target. Meanwhile the
-				// count keeps dropping below zero, so after a miss at zero the check cannot fire
-				// again until a sighting resets it.
+			if(targetPlayer != null && !isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount <= 0) {
+				// Re-evaluated once the count has run out, at most every 5 ticks.
 				targetPlayer = FindClosestVisibleTarget();
 				fieldOfViewResetCount = fieldOfViewResetWait;
 			} else
@@ -241,10 +242,10 @@ public class TZombieAgentScript: MonoBehaviour
 			
 			// TARGET PLAYER ON PURSUIT
 			LifeScript targetLifeScript = targetPlayer.GetComponent<LifeScript>();
-			// A dead target also resets the AI, but execution continues this tick. The raycast and
-			// attack code below still run against it.
+			// A dead target resets the AI for this tick.
 			if(targetLifeScript.isDead) {
 				ResetAIPlayer();	// reset isOnPursuit and isAttacked
+				return;
 			} else {
 				targetAgent = targetPlayer.GetComponent<NavMeshAgent>();
 				targetAgent.updateRotation = true;
@@ -305,7 +306,7 @@ public class TZombieAgentScript: MonoBehaviour
 	    foreach (GameObject patrol in PatrolTargets)
 	    {
 			float curDistance = Vector3.Distance(patrol.transform.position, transform.position);
-	        if (curDistance < distance && curDistance > 1 && patrol != patrolPoint)
+	        if (curDistance < distance && curDistance > 1 && patrol.transform != patrolPoint)
 	        {
 	            closest = patrol;
 	            distance = curDistance;
@@ -473,10 +474,10 @@ public class TZombieAgentScript: MonoBehaviour
 				if(melleeAttackPauseCount == -melleAttValue) {
 					if(attackSwitch) {
 						if(targetDistance <= 1.3f)
-							targetPlayer.SendMessage("MeleeHit", 40);
+							targetPlayer.SendMessage("MeleeHit", 40f);
 					} else {
 						if(targetDistance <= 1.3f)
-							targetPlayer.SendMessage("MeleeHitStrong", 55);
+							targetPlayer.SendMessage("MeleeHitStrong", 55f);
 					}
 					Vector3 effect_position = new Vector3(targetAgent.transform.position.x, 
 						targetAgent.transform.position.y + 1, targetAgent.transform.position.z);
@@ -487,9 +488,8 @@ public class TZombieAgentScript: MonoBehaviour
 				
 				if(melleeAttackPauseCount <= (-melleAttValue) && targetAgent.enabled) {
 						// Pushes the target along the direction from this zombie's look point to
-						// it. The destination is that offset scaled by deltaTime*1000, not added
-						// to the target's position.
-						targetAgent.SetDestination((targetAgent.transform.position - 
+						// it, by that offset scaled by deltaTime*1000.
+						targetAgent.SetDestination(targetAgent.transform.position + (targetAgent.transform.position - 
 							lookPoint.transform.position) * Time.deltaTime * 1000);
 				}
 				

@@ -232,7 +232,8 @@ public class TankAgentScript : MonoBehaviour
 						// the tank alternates between the two points.
 						if(patrolPoint2 == null)
 						{
-							patrolPoint = GetNextPatrolPoint().transform;
+							GameObject nextPatrolPoint = GetNextPatrolPoint();
+							if(nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
 						}
 						else if(patrolPoint == originPatrolPoint)
 						{
@@ -286,7 +287,7 @@ public class TankAgentScript : MonoBehaviour
 			}
 			//if not on field of view, switch to closest on turret field of view
 			if(!noLooking && turretHead != null && targetPlayer != null) {
-				if(!isOnFieldOfView(turretHead.transform, targetPlayer.transform) && fieldOfViewResetCount == 0) {
+				if(!isOnFieldOfView(turretHead.transform, targetPlayer.transform) && fieldOfViewResetCount <= 0) {
 					targetPlayer = FindClosestVisibleTarget();
 					fieldOfViewResetCount = fieldOfViewResetWait;
 				} else {
@@ -306,6 +307,7 @@ public class TankAgentScript : MonoBehaviour
 			LifeScript targetLifeScript = targetPlayer.GetComponent <LifeScript>();
 			if(targetLifeScript.isDead) {
 				ResetAIPlayer();
+				return;
 			} else {
 				targetAgent = targetPlayer.GetComponent<NavMeshAgent>();
 				if(targetAgent != null) {
@@ -384,7 +386,7 @@ public class TankAgentScript : MonoBehaviour
 						}
 		        	} else {
 					cannonShootingCount = 0;
-					gunShootingCount = 0;
+					if(distance > gunRange) gunShootingCount = 0;
 						isOnPursuit = true;
 					}
 					if(GoToTarget(targetPlayer.transform)){ //go to target, when arrived, attack
@@ -596,7 +598,7 @@ public class TankAgentScript : MonoBehaviour
 			float curDistance = Vector3.Distance(holder.transform.position, transform.position);
 			// Skips points within 1 unit and the current point, so the tank does not pick the spot
 			// it is standing on.
-			if(curDistance < distance && curDistance > 1f && holder != patrolPoint)
+			if(curDistance < distance && curDistance > 1f && holder.transform != patrolPoint)
 			{
 				closest = holder;
 				distance = curDistance;
@@ -756,6 +758,7 @@ public class TankAgentScript : MonoBehaviour
 	/// </summary>
 	private void ResetAIPlayer() {
 		lookEnemyCount = lookEnemyWait;
+		cannonShootingCount = 0;
 		isOnPursuit = false;
 		isAttacked = false;
 		isPatroling = true; //start patrol again

@@ -25,6 +25,7 @@ public class TrainEngineScript : MonoBehaviour {
 	public bool isDerailed;
 	private int derailmentSlowdownCount = 15;
 	private float savedSpeed;
+	private int hornCheckLocation;
 
 
 
@@ -41,6 +42,7 @@ public class TrainEngineScript : MonoBehaviour {
 			return;
 		}
 
+		float previousLocation = engineDriver.location;
 		if(isRunning) {
 			// All four cars advance by the same amount so the train keeps its spacing along the
 			// path.
@@ -51,15 +53,15 @@ public class TrainEngineScript : MonoBehaviour {
 		}
 
 		int currentLocation = (int)engineDriver.location;
-		// The location is truncated to an int before comparing, so the horn can fire on every
-		// frame spent inside that whole unit, not just once.
-		if(currentLocation == hornLocation) {
+		// The location is truncated to an int before comparing; the horn fires on the frame the
+		// train enters that whole unit.
+		if(currentLocation == hornLocation && currentLocation != hornCheckLocation) {
 			audio.PlayOneShot(hornSound);
 		}
+		hornCheckLocation = currentLocation;
 
-		// This is an exact float match, so it only fires if the location lands on stopLocation
-		// exactly.
-		if(engineDriver.location == stopLocation) {
+		// The train stops on the frame it reaches or passes stopLocation.
+		if(engineDriver.location == stopLocation || (previousLocation - stopLocation) * (engineDriver.location - stopLocation) < 0f) {
 			audio.Stop();
 			backTrainDriver1.audio.Stop();
 			backTrainDriver2.audio.Stop();
@@ -72,19 +74,20 @@ public class TrainEngineScript : MonoBehaviour {
 	void FixedUpdate() {
 	
 		if(stationStopLocation > 0f && !readyForDerailment) {
-			// Slows down by easing toward zero; because Lerp never quite reaches 0, the stop is
-			// detected at the 0.5 threshold below.
-			if(engineDriver.location >= stationStopLocation && isRunning && stationStopDelay > 0) {
+			// Slows down by easing toward zero once the station is reached in the direction of
+			// travel; because Lerp never quite reaches 0, the stop is detected at the 0.5
+			// threshold below.
+			if((engineDriver.location - stationStopLocation) * speed >= 0f && isRunning && stationStopDelay > 0) {
 				speed = Mathf.Lerp(speed, 0f, Time.deltaTime / 4f);
 			}
 			
 			// Once the dwell counter has run out, speed eases back toward the value saved in
 			// Start.
-			if(stationStopDelay == 0 && speed < (savedSpeed - 0.5f)) {
+			if(stationStopDelay == 0 && Mathf.Abs(speed) < (Mathf.Abs(savedSpeed) - 0.5f)) {
 				speed = Mathf.Lerp(speed, savedSpeed, Time.deltaTime / 4f);
 			}
 			
-			if(speed <= 0.5f && audio.isPlaying && isRunning) {
+			if(Mathf.Abs(speed) <= 0.5f && audio.isPlaying && isRunning) {
 				audio.Stop();
 				backTrainDriver1.audio.Stop();
 				backTrainDriver2.audio.Stop();
@@ -93,7 +96,7 @@ public class TrainEngineScript : MonoBehaviour {
 				isRunning = false;
 				Debug.Log("Station Stop");
 			}
-			else if(speed >= 0.5f && !audio.isPlaying && !isRunning) {
+			else if(Mathf.Abs(speed) >= 0.5f && !audio.isPlaying && !isRunning) {
 				isRunning = true;
 				audio.Play();
 				backTrainDriver1.audio.Play();
@@ -156,7 +159,7 @@ public class TrainEngineScript : MonoBehaviour {
 			speed += 0.05f;
 		}
 
-		if(startTimer == 0) {
+		if(startTimer <= 0) {
 			if(!isStart) {
 				audio.Play();
 				backTrainDriver1.audio.Play();

@@ -228,7 +228,7 @@ public class TruckSystemScript : MonoBehaviour
 				if (lookEnemyCount == 0 && turretHead!=null)
 				{
 					targetPlayer = FindClosestTarget ();
-					if (isOnFieldOfView(turretHead.transform, targetPlayer.transform,140f))
+					if (targetPlayer != null && isOnFieldOfView(turretHead.transform, targetPlayer.transform,140f))
 					{
 						// Seeing the target inside the 140 degree cone switches straight to alert
 						// pursuit at run speed.
@@ -261,10 +261,11 @@ public class TruckSystemScript : MonoBehaviour
 					if (!isOnOnePosition)
 					{
 					// With no second patrol point, the next one is the nearest tagged PatrolPoint,
-					// found in GetNextPatrolPoint.
+					// found in GetNextPatrolPoint; with none, the vehicle stays.
 					if (patrolPoint2 == null)
 						{
-							patrolPoint = GetNextPatrolPoint ().transform;
+							GameObject nextPatrolPoint = GetNextPatrolPoint ();
+							if (nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
 						}else
 						{
 						//alternates between the two patrol points
@@ -330,12 +331,12 @@ public class TruckSystemScript : MonoBehaviour
 			{
 				targetPlayer = FindClosestTarget ();
 			}
-			if (!noLooking && turretHead != null)
+			if (!noLooking && turretHead != null && targetPlayer != null)
 			{
 				// While the current target is outside the cone, it is re-picked among visible
 				// targets every fieldOfViewResetWait + 1 steps. This can leave targetPlayer null,
 				// which then resets the AI.
-				if (!isOnFieldOfView (turretHead.transform, targetPlayer.transform, 140f) && fieldOfViewResetCount==0) 
+				if (!isOnFieldOfView (turretHead.transform, targetPlayer.transform, 140f) && fieldOfViewResetCount<=0) 
 				{
 					targetPlayer = FindClosestVisibleTarget();
 					fieldOfViewResetCount=fieldOfViewResetWait;
@@ -364,6 +365,7 @@ public class TruckSystemScript : MonoBehaviour
 			if (targetLife.isDead)
 			{
 				ResetAIPlayer ();	
+				return;
 			}else
 			{
 			//get currenht target's agent
@@ -470,7 +472,7 @@ public class TruckSystemScript : MonoBehaviour
 					}else
 					{
 						cannonShootingCount=0;
-						gunShootingCount=0;
+						if (distance > gunRange) gunShootingCount=0;
 						isOnPursuit=true;
 					}
 					
@@ -723,7 +725,7 @@ public class TruckSystemScript : MonoBehaviour
 			distance = Vector3.Distance (go.transform.position, transform.position);
 			// Points within 1 unit and the current point are skipped, so the vehicle does not pick
 			// where it stands. The result is null when no other point exists.
-			if (distance < minDistance && distance > 1f && go != patrolPoint) {
+			if (distance < minDistance && distance > 1f && go.transform != patrolPoint) {
 				minObject = go;
 				minDistance = distance;
 			}
@@ -922,6 +924,7 @@ public class TruckSystemScript : MonoBehaviour
 	{
 		//reset the finding alive player attribute
 		lookEnemyCount = lookEnemyWait;
+		cannonShootingCount = 0;
 		isOnPursuit = false;
 		isAttacked = false;
 		isPatroling = true;

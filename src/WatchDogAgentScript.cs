@@ -11,6 +11,7 @@ public class WatchDogAgentScript : MonoBehaviour {
 	public Transform originPatrolPoint; 
 	public Transform patrolPoint2; 
 	private Transform patrolPoint; 
+	private Vector3 soundFlagPosition, soundFlagOffset;
 	public int patrolWait = 30; 
 	private int patrolWaitCount; 
 	public int aimingPanSpeed = 4; 
@@ -204,10 +205,9 @@ public class WatchDogAgentScript : MonoBehaviour {
 				// Line of sight check for the player
 				// while patroling
 				if(lookEnemyCount == 0) {
-					// FindClosestTarget can return null when no live target exists, and the next
-					// line then dereferences it.
+					// FindClosestTarget can return null when no live target exists.
 					targetPlayer = FindClosestTarget();
-					if(isOnFieldOfView(targetPlayer.transform)) {
+					if(targetPlayer != null && isOnFieldOfView(targetPlayer.transform)) {
 						isOnAlertPursuit = true;
 						
 						agent.speed = runSpeed;
@@ -235,7 +235,8 @@ public class WatchDogAgentScript : MonoBehaviour {
 						// Without a second point, the dog walks to the nearest other "PatrolPoint"
 						// object more than 1 unit away.
 						if(patrolPoint2 == null) {
-							patrolPoint = GetNextPatrolPoint().transform;
+							GameObject nextPatrolPoint = GetNextPatrolPoint();
+							if(nextPatrolPoint != null) patrolPoint = nextPatrolPoint.transform;
 						} else {
 							if(patrolPoint == originPatrolPoint) {
 								patrolPoint = patrolPoint2;
@@ -296,7 +297,7 @@ public class WatchDogAgentScript : MonoBehaviour {
 			if(!noLooking) {
 				// Once the target leaves the field of view, a visible target is searched for every
 				// fieldOfViewResetWait ticks (5). A null result resets the dog to patrol below.
-				if(!isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount == 0) {
+				if(targetPlayer != null && !isOnFieldOfView(targetPlayer.transform) && fieldOfViewResetCount <= 0) {
 					// Before doing some stupid segment check by raycast, check first if the player is really on sight 
 					// in my own range angle check runction utilizing Vector3.angle
 					targetPlayer = FindClosestVisibleTarget();
@@ -325,6 +326,7 @@ public class WatchDogAgentScript : MonoBehaviour {
 			// target.
 			if(targetTagName.Equals("Player") && lifeTkTarget.isDead) {
 				ResetAIPlayer();
+				return;
 			} else {
 				targetAgent = targetPlayer.GetComponent<NavMeshAgent >();
 				if(targetAgent != null) {
@@ -394,7 +396,7 @@ public class WatchDogAgentScript : MonoBehaviour {
 			float currentDistance = Vector3.Distance (go.transform.position, transform.position);
 			// The current point and anything within 1 unit are skipped, so the dog never picks the
 			// spot it is standing on.
-			if (currentDistance < distance && currentDistance > 1f && go != patrolPoint) {
+			if (currentDistance < distance && currentDistance > 1f && go.transform != patrolPoint) {
 				closest = go;
 				distance = currentDistance;
 			}
@@ -495,10 +497,13 @@ public class WatchDogAgentScript : MonoBehaviour {
 		Vector3 targetPosition = target.position;
 		
 		// Sound flags are approached with a random offset of up to 9 units on x and z, so dogs
-		// search around the noise.
+		// search around the noise. It is drawn once for each place the flag is put.
 		if(target.tag.Equals("SoundFlag")) {
-			targetPosition.x += Random.Range(-9, 9);
-			targetPosition.z += Random.Range(-9, 9);
+			if(target.position != soundFlagPosition) {
+				soundFlagPosition = target.position;
+				soundFlagOffset = new Vector3(Random.Range(-9, 9), 0, Random.Range(-9, 9));
+			}
+			targetPosition += soundFlagOffset;
 		}
 		
 		if (agent.SetDestination (targetPosition)) {
@@ -589,12 +594,12 @@ public class WatchDogAgentScript : MonoBehaviour {
 					Vector3 emitPosition = new Vector3(targetAgent.transform.position.x, targetAgent.transform.position.y + 1, targetAgent.transform.position.z);
 					if(attackSwitch) {
 						if(targetDistance <= 0.8f) {
-							targetPlayer.SendMessage ("MeleeHitStrong", 70);
+							targetPlayer.SendMessage ("MeleeHitStrong", 70f);
 							Instantiate(meleeHitEffectPrefab, emitPosition, Quaternion.identity);
 						}
 					} else {
 						if(targetDistance <= 0.8f) {
-							targetPlayer.SendMessage ("MeleeHit", 50);
+							targetPlayer.SendMessage ("MeleeHit", 50f);
 							Instantiate(meleeHitEffectPrefab, emitPosition, Quaternion.identity);
 						}
 					}
@@ -605,7 +610,7 @@ public class WatchDogAgentScript : MonoBehaviour {
 				// lookPoint until the cycle resets.
 				if(melleeAttackPauseCount <= -melleAttValue && attackSwitch) {
 					if(targetAgent.enabled) {
-						targetAgent.SetDestination((targetAgent.transform.position - lookPoint.transform.position) * 
+						targetAgent.SetDestination(targetAgent.transform.position + (targetAgent.transform.position - lookPoint.transform.position) * 
 												   Time.deltaTime * 1000);
 					}
 				}

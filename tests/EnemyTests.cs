@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,92 @@ public class EnemyTests : GameTest
 	}
 
 	float PlayerLife { get { return player.GetComponent<LifeScript>().remainingLife; } }
+
+	/// <summary>Every kind of enemy that patrols, chases and attacks, by the name its scripts look for.</summary>
+	public static readonly TheoryData<Type, string> Kinds = new TheoryData<Type, string> {
+		{ typeof(AgentNavMeshScript), "AI_Enemy_1" }, { typeof(BigCatAgentScript), "AI_BigCat_1" }, { typeof(FatJoeZombieScript), "AI_FatJoe" },
+		{ typeof(TZombieAgentScript), "AI_Zombie_1" }, { typeof(WatchDogAgentScript), "AI_WatchDog_1" },
+		{ typeof(TankAgentScript), "AI_Panzer_1" }, { typeof(TruckSystemScript), "AI_Truck_1" },
+	};
+
+	/// <summary>Those that fight up close: all but the vehicles.</summary>
+	public static System.Collections.Generic.IEnumerable<object[]> Biters { get { return Kinds.Take(5); } }
+
+	/// <summary>An enemy of the kind given, at the point facing +z, free to patrol, its engine running.</summary>
+	internal static MonoBehaviour Enemy(Type kind, string name, Vector3 at)
+	{
+		MonoBehaviour ai = null;
+		Engine.Build(() => {
+			ai = kind == typeof(AgentNavMeshScript) ? Mission.Soldier(name, at)
+				: (MonoBehaviour)typeof(Mission).GetMethod("Beast").MakeGenericMethod(kind).Invoke(null, new object[] { name, at, "Body" });
+			ai.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, 1));
+			kind.GetField("isOnOnePosition").SetValue(ai, false);
+			kind.GetField("isRunning")?.SetValue(ai, true);
+		});
+		return ai;
+	}
+
+	void Tough()
+	{
+		LifeScript life = player.GetComponent<LifeScript>();
+		life.armor = 3;
+		life.life = life.remainingLife = 100000;
+	}
+
+	[Theory, MemberData(nameof(Kinds))]
+	public void WithNoOneAliveAndNoOtherPatrolPointAnEnemyStaysAndAHitStirsNoError(Type kind, string name)
+	{
+		Field(new Vector3(0, 0, 3));
+		player.GetComponent<LifeScript>().isDead = true;
+		MonoBehaviour ai = Enemy(kind, name, Vector3.zero);
+		kind.GetField("patrolWait").SetValue(ai, 1);
+		Seconds(3f);
+		ai.BroadcastMessage("BulletHit", 1f);
+		Seconds(1f);
+		Assert.Empty(Engine.Errors);
+		Assert.True(Vector3.Distance(ai.transform.position, Vector3.zero) < 1f);
+	}
+
+	[Theory, MemberData(nameof(Kinds))]
+	public void AnEnemyThatLosesSightOfItsTargetGivesUpTheChase(Type kind, string name)
+	{
+		Field(new Vector3(0, 0, 5));
+		Tough();
+		MonoBehaviour ai = Enemy(kind, name, Vector3.zero);
+		Seconds(1.5f);
+		player.transform.position = new Vector3(0, 0, 60);
+		float z = ai.transform.position.z;
+		Seconds(3f);
+		Assert.True(ai.transform.position.z <= z + 0.5f);
+	}
+
+	[Theory, MemberData(nameof(Biters))]
+	public void AMeleeHitPushesItsTargetAwayFromTheAttacker(Type kind, string name)
+	{
+		Field(new Vector3(50, 0, 50.6f));
+		Tough();
+		Enemy(kind, name, new Vector3(50, 0, 50));
+		float before = PlayerLife;
+		for (int i = 0; i < 500 && PlayerLife == before; i++) Engine.Step();
+		Assert.True(PlayerLife < before);
+		Vector3 hitAt = player.transform.position;
+		Seconds(0.2f);
+		Assert.InRange(player.transform.position.x, 49.5f, 50.5f);
+		Assert.True(player.transform.position.z > hitAt.z);
+	}
+
+	[Theory]
+	[InlineData(typeof(FatJoeZombieScript), "AI_FatJoe")]
+	[InlineData(typeof(WatchDogAgentScript), "AI_WatchDog_1")]
+	public void AnEnemyInvestigatesANoiseAndGoesBack(Type kind, string name)
+	{
+		Field(new Vector3(60, 0, 60));
+		MonoBehaviour ai = Enemy(kind, name, Vector3.zero);
+		Engine.Build(() => Kit.Obj("/noise").Tag("SoundFlag").At(0, 0, 6));
+		ai.SendMessage("SoundSenseMsg", 2);
+		Seconds(30f);
+		Assert.True(Vector3.Distance(ai.transform.position, Vector3.zero) < 1.5f);
+	}
 
 	[Fact]
 	public void ASoldierPatrolsSeesThePlayerInTheOpenChasesAndShoots()
@@ -150,6 +237,8 @@ public class EnemyTests : GameTest
 		zombie.gameObject.SendMessage("MeleeHitStrong", 5000f);
 		Assert.Equal(1, LifeScript.monsterDeadCount);
 
+		// The zombie's blows pushed the player off; he comes back.
+		player.transform.position = new Vector3(0, 0, 3);
 		FatJoeZombieScript joe = Spawn<FatJoeZombieScript>("AI_FatJoe", new Vector3(3, 0, 3), new Vector3(-1, 0, 0));
 		joe.GetComponent<LifeScript>().isMonster = true;
 		life = PlayerLife;
@@ -168,6 +257,10 @@ public class MachineEnemyTests : GameTest
 	void Field(Vector3 playerAt) { player = PlayerOnField("Chapter2", "Mission_17", playerAt); }
 
 	float PlayerLife { get { return player.GetComponent<LifeScript>().remainingLife; } }
+
+	public static readonly TheoryData<Type, string> Vehicles = new TheoryData<Type, string> {
+		{ typeof(TankAgentScript), "AI_Panzer_1" }, { typeof(TruckSystemScript), "AI_Truck_1" },
+	};
 
 	[Fact]
 	public void ATurretWarmsUpAimsAndFiresEmpStunsItAndDestroyedItStops()
@@ -227,6 +320,47 @@ public class MachineEnemyTests : GameTest
 		Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("MachineLifeScript"));
 	}
 
+	[Theory, MemberData(nameof(Vehicles))]
+	public void AVehiclesMachineGunFiresAtCloseRange(Type kind, string name)
+	{
+		Field(new Vector3(0, 0, 7));
+		MonoBehaviour vehicle = EnemyTests.Enemy(kind, name, Vector3.zero);
+		((GameObject)kind.GetField("turretHead").GetValue(vehicle)).transform.localPosition = new Vector3(0, 2.2f, 0);
+		float life = PlayerLife;
+		Seconds(8f);
+		Assert.True(PlayerLife < life);
+	}
+
+	[Theory, MemberData(nameof(Vehicles))]
+	public void AVehicleThatLosesItsTargetMidVolleyHoldsItsFire(Type kind, string name)
+	{
+		Field(new Vector3(0, 0, 14));
+		MonoBehaviour vehicle = EnemyTests.Enemy(kind, name, Vector3.zero);
+		GameObject turret = (GameObject)kind.GetField("turretHead").GetValue(vehicle);
+		turret.transform.localPosition = new Vector3(0, 2.2f, 0);
+		kind.GetField("cannonLoadingInterval").SetValue(vehicle, 40);
+		kind.GetField("visibilityDistance").SetValue(vehicle, 15f);
+		Seconds(3f);
+		Assert.Contains(turret.audio.OneShots, clip => clip.name == "tankCannonSound");
+		player.transform.position = new Vector3(0, 0, 60);
+		Seconds(2f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory, MemberData(nameof(Vehicles))]
+	public void AVehicleReachingATaggedPointPatrolsOnToAnother(Type kind, string name)
+	{
+		Field(new Vector3(60, 0, 60));
+		MonoBehaviour vehicle = EnemyTests.Enemy(kind, name, Vector3.zero);
+		kind.GetField("patrolWait").SetValue(vehicle, 1);
+		kind.GetField("walkSpeed").SetValue(vehicle, 5f);
+		Engine.Build(() => Mission.PatrolPoint("B", new Vector3(0, 0, 30)));
+		Seconds(4.5f);
+		Assert.True(vehicle.transform.position.z >= 19f);
+		Seconds(2f);
+		Assert.True(vehicle.transform.position.z < 15f);
+	}
+
 	[Fact]
 	public void SoldiersRunToTheirTankAndBoardIt()
 	{
@@ -250,27 +384,33 @@ public class MachineEnemyTests : GameTest
 		Assert.Equal(1, tank.tankOperators);
 	}
 
+	/// <summary>A vehicle that drives along a straight route 100 long, with its marks and parts.</summary>
+	static T OnRoute<T>(string name) where T : PlaneAI
+	{
+		WhiteCat.Path route = Kit.Obj("/route").Add<WhiteCat.Path>();
+		route.nodes.Add(new Vector3(0, 0, 0));
+		route.nodes.Add(new Vector3(0, 0, 100));
+		GameObject body = Kit.Obj("/" + name);
+		body.Add<AudioSource>();
+		body.Add<Animator>();
+		body.Add<WhiteCat.PathDriver>().path = route;
+		Mission.Marks(body);
+		T ai = body.Add<T>();
+		ai.showDebugTargetTrail = false;
+		Mission.Parts(ai);
+		return ai;
+	}
+
 	[Fact]
 	public void PlanesAndTrucksFollowTheirPathAndSendTheirCrewWhenTheySenseThePlayer()
 	{
 		Field(new Vector3(0, 0, 40));
 		PlaneAI plane = null;
-		WhiteCat.Path route = null;
 		AgentNavMeshScript crew = null;
 		Engine.Build(() => {
-			route = Kit.Obj("/route").Add<WhiteCat.Path>();
-			route.nodes.Add(new Vector3(0, 0, 0));
-			route.nodes.Add(new Vector3(0, 0, 100));
-			GameObject truck = Kit.Obj("/truck");
-			truck.Add<Collider>().size = new Vector3(2, 2, 4);
-			truck.Add<AudioSource>();
-			truck.Add<Animator>();
-			truck.Add<WhiteCat.PathDriver>().path = route;
-			Mission.Marks(truck);
-			plane = truck.Add<AI_Car>();
-			plane.showDebugTargetTrail = false;
+			plane = OnRoute<AI_Car>("truck");
+			plane.gameObject.Add<Collider>().size = new Vector3(2, 2, 4);
 			plane.visibilityDistance = 15f;
-			Mission.Parts(plane);
 			crew = Mission.Soldier("AI_Enemy_driver", new Vector3(0, 0, -30));
 			crew.gameObject.SetActive(false);
 			plane.enemyOperator1 = crew.gameObject;
@@ -289,9 +429,32 @@ public class MachineEnemyTests : GameTest
 	}
 
 	[Fact]
-	public void TheTrainStopsAtItsStationAndDerailsWhereItsTrackIsCut()
+	public void APlaneAlertsOnceForASoundAndItsPassivePartStarts()
 	{
 		Field(new Vector3(60, 0, 60));
+		PlaneAI plane = null;
+		Engine.Build(() => {
+			plane = OnRoute<PlaneAI>("plane");
+			GameObject wing = Kit.Obj("/plane/wing");
+			wing.Add<AudioSource>();
+			PlaneAI part = wing.Add<PlaneAI>();
+			part.isPassive = true;
+			part.noLooking = true;
+			part.showDebugTargetTrail = false;
+			part.vehicleLife = plane.vehicleLife;
+			part.leftProppeler = plane.leftProppeler;
+			part.rightProppeler = plane.rightProppeler;
+		});
+		plane.isRunning = true;
+		plane.gameObject.SendMessage("SoundSenseMsg", 1);
+		Seconds(1f);
+		Assert.Empty(Engine.Errors);
+		Assert.Single(plane.audio.OneShots, clip => clip.name == "allertSound");
+	}
+
+	/// <summary>A train of an engine and three cars on a straight track 500 long.</summary>
+	static TrainEngineScript Train(float speed, float at)
+	{
 		TrainEngineScript train = null;
 		Engine.Build(() => {
 			WhiteCat.Path rails = Kit.Obj("/rails").Add<WhiteCat.Path>();
@@ -302,6 +465,7 @@ public class MachineEnemyTests : GameTest
 				go.Add<AudioSource>();
 				go.Add<Rigidbody>();
 				go.Add<WhiteCat.PathDriver>().path = rails;
+				go.GetComponent<WhiteCat.PathDriver>().location = at;
 			}
 			train = Kit.Get("/engine").Add<TrainEngineScript>();
 			train.engineDriver = Kit.Get("/engine").GetComponent<WhiteCat.PathDriver>();
@@ -309,17 +473,42 @@ public class MachineEnemyTests : GameTest
 			train.backTrainDriver2 = Kit.Get("/car2").GetComponent<WhiteCat.PathDriver>();
 			train.backTrainDriver3 = Kit.Get("/car3").GetComponent<WhiteCat.PathDriver>();
 			Mission.Parts(train);
-			train.speed = 10f;
-			train.stationStopLocation = 20f;
-			train.stationStopDelay = 100;
+			train.speed = speed;
 		});
-		Seconds(14f);
+		return train;
+	}
+
+	[Fact]
+	public void ATrainOnAFractionalTimerStartsHornsOnceAndStopsAtItsStopLocation()
+	{
+		Field(new Vector3(60, 0, 60));
+		TrainEngineScript train = Train(10f, 0f);
+		train.startTimer = 0.33f;
+		train.hornLocation = 5f;
+		train.stopLocation = 30f;
+		Seconds(5f);
+		Assert.True(train.isStart);
+		Assert.InRange(train.engineDriver.location, 30f, 30.3f);
+		Assert.Single(train.audio.OneShots, clip => clip.name == "hornSound");
+	}
+
+	[Theory]
+	[InlineData(10f, 0f, 20f, 14f)]
+	[InlineData(-10f, 300f, 200f, 22f)]
+	public void TheTrainStopsAtItsStationGoesOnAndDerailsWhereItsTrackIsCut(float speed, float at, float station, float reachIn)
+	{
+		Field(new Vector3(60, 0, 60));
+		TrainEngineScript train = Train(speed, at);
+		train.stationStopLocation = station;
+		train.stationStopDelay = 100;
+		Seconds(reachIn);
 		Assert.False(train.isRunning);
 		float stop = train.engineDriver.location;
-		Assert.InRange(stop, 20f, 80f);
+		// Past the station in its direction of travel, by at most 60.
+		Assert.InRange((stop - station) * speed, 0f, 600f);
 		Seconds(4f);
 		Assert.True(train.isRunning);
-		Assert.True(train.engineDriver.location > stop);
+		Assert.True((train.engineDriver.location - stop) * speed > 0f);
 
 		Mission.Wall("cut", train.trackLookPoint.position + train.trackLookPoint.forward * 3f, new Vector3(2, 2, 0.5f));
 		Seconds(1f);

@@ -360,7 +360,8 @@ namespace UnityEngine
 		{
 			if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
 			if (type.IsInstanceOfType(value)) return value;
-			return Convert.ChangeType(value, type);
+			// Unity converts nothing: an int sent to a float parameter fails the call.
+			throw new InvalidCastException("failed to call it with a " + value.GetType().Name + " where it takes a " + type.Name);
 		}
 
 		// ---- coroutines ----
