@@ -59,6 +59,8 @@ public static class Missions
 		monitor.missionDescrText = Kit.Text(Hud + "/missionDescription");
 		Component rules = monitorObject.AddComponent(typeof(MissionMonitor).Assembly.GetType(rulesName));
 		Fill(rules);
+		// The tank squadron stands empty until its operators board.
+		if (rules is C2_Mission_18_Rules squadron) squadron.panzer4TankA.tankOperators = squadron.panzer4TankB.tankOperators = 0;
 
 		// The shooting range's bottles, on a shelf beside the way.
 		if (rulesName == "Training_4_Rules")
@@ -175,12 +177,14 @@ public static class Missions
 		if (type == typeof(Material)) return new Material();
 		if (type == typeof(AudioClip)) return Kit.Clip(fieldName);
 		if (type == typeof(tk2dTextMesh)) return Kit.Text("/" + path);
-		if (type == typeof(AgentNavMeshScript) || type == typeof(LifeScript) || type == typeof(GunSelectionScript)) {
-			string name = (fieldName.ToLower().Contains("civilian") ? "AI_Civilian_" : "AI_Enemy_") + fieldName;
+		// The gambles' six look-alikes count as civilians until the rules name one of them the enemy.
+		bool lookAlike = type == typeof(GameObject) && fieldName.StartsWith("enemy");
+		if (type == typeof(AgentNavMeshScript) || type == typeof(LifeScript) || type == typeof(GunSelectionScript) || lookAlike) {
+			string name = (fieldName.ToLower().Contains("civilian") || lookAlike ? "AI_Civilian_" : "AI_Enemy_") + fieldName;
 			AgentNavMeshScript soldier = Mission.Soldier(name, at);
 			soldier.noLooking = true;
 			soldier.noAttacking = true;
-			return soldier.GetComponent(type);
+			return lookAlike ? soldier.gameObject : (object)soldier.GetComponent(type);
 		}
 		if (type == typeof(GameObject) && (fieldName.StartsWith("techPoint") || fieldName.StartsWith("document"))) {
 			CollectibleObject pickup = (CollectibleObject)StandIn(typeof(CollectibleObject), path, fieldName, depth);

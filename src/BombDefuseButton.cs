@@ -21,14 +21,18 @@ public class BombDefuseButton : MonoBehaviour {
 	
     void OnEnable() {
         uiButtonItem.OnDown += ButtonDown;
-        uiButtonItem.OnClickUIItem += Clicked;
+        uiButtonItem.OnUp += ButtonUp;
     }
  
     void ButtonDown() {
 		Debug.Log("Defuse Button Down");
-		// Defusing lasts only while the button is held; the click event, which fires on release,
+		// Defusing lasts only while the button is held; letting go, on the button or off it,
 		// clears the flag.
 		BombDefusalScript.isDefusing = true;
+	}
+
+    void ButtonUp() {
+		Clicked(uiButtonItem);
 	}
 
     void Clicked( tk2dUIItem clickedUIItem ) {
@@ -38,6 +42,6 @@ public class BombDefuseButton : MonoBehaviour {
 
     void OnDisable() {
         uiButtonItem.OnDown -= ButtonDown;
-        uiButtonItem.OnClickUIItem -= Clicked;
+        uiButtonItem.OnUp -= ButtonUp;
     }
 }

@@ -123,7 +123,7 @@ public class C2_Mission_18_Rules : MonoBehaviour {
 
 
 		//the first entering the tank will activate the level music to chasing.
-		if (panzer4TankA.tankOperators >= 2 || panzer4TankB.tankOperators >= 2) {
+		if (panzer4TankA.tankOperators >= 1 || panzer4TankB.tankOperators >= 1) {
 			gameMusic.setChaseMusic ();
 		} else if (AgentNavMeshScript.playerSeenCount >= 1 && !ExtractionPointScript.isExtracted) {
 			gameMusic.setChaseMusic ();

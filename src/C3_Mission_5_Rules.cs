@@ -101,9 +101,9 @@ public class C3_Mission_5_Rules : MonoBehaviour
 			// The collider is turned off so the player touching the point does not count as
 			// extraction. Only the officer's distance does.
 			missionMonitor.extractionPointObj.GetComponent<Collider>().enabled = false;
-			// The officer must be within 5 units of the extraction point. For example, standing
-			// 4.9 units away completes the mission.
-			if((Vector3.Distance(missionMonitor.extractionPointObj.transform.position,alliedOfficer.transform.position))<=5)
+			// The officer must be within 5 units of the extraction point, with no pursuit on. For
+			// example, standing 4.9 units away completes the mission.
+			if(!LifeScript.isPlayerOnPursuit && (Vector3.Distance(missionMonitor.extractionPointObj.transform.position,alliedOfficer.transform.position))<=5)
 			{
 				ExtractionPointScript.isExtracted = true;
 			}

@@ -204,8 +204,8 @@ public class C4EBombScript : MonoBehaviour
 	public static int gazTankExplosionsCount = 0;
 	private void Explode()
 	{
-		// A stopped bomb never explodes, whatever triggers it.
-		if(isStopped){
+		// A stopped bomb never explodes, whatever triggers it, and a spent one never again.
+		if(isStopped || isDead){
 			return;
 		}
 		

@@ -187,8 +187,9 @@ public class CryoTankScript : MonoBehaviour {
 	
 	
 	void Explode() {
-		// A stopped (defused) bomb never explodes, whatever triggers it.
-		if(isStopped) return;
+		// A stopped (defused) bomb never explodes, whatever triggers it, and a spent one never
+		// again.
+		if(isStopped || isDead) return;
 		
 		if(name.Equals("Gaz_tank")) {
 			gazTankExplosionsCount++;

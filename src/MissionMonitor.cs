@@ -89,6 +89,7 @@ public class MissionMonitor : MonoBehaviour {
 		FatJoeZombieScript.playerSeenCount = 0;
 		LifeScript.isPlayerOnPursuit = false;
 		C4EBombScript.gazTankExplosionsCount = 0;
+		cutsceneTime = 0;
 
 
 		//statistics object
@@ -165,13 +166,16 @@ public class MissionMonitor : MonoBehaviour {
 			}
 			
 
-			// Any stat string longer than one character is re-applied every frame. Because of
-			// that, the 0.3 scale is reset and a new spring tween starts each frame it is shown.
+			// A stat string longer than one character springs in from 0.3 scale each time it
+			// changes.
 			if(missionStatString.Length > 1)
 			{
-				missionStatText.text = missionStatString;
-				missionStatText.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-				iTween.ScaleTo(missionStatText.gameObject, iTween.Hash("x", 1, "y", 1,"easetype", "spring",  "time", 0.5f, "islocal", true, "ignoretimescale", true));
+				if(missionStatText.text != missionStatString)
+				{
+					missionStatText.text = missionStatString;
+					missionStatText.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+					iTween.ScaleTo(missionStatText.gameObject, iTween.Hash("x", 1, "y", 1,"easetype", "spring",  "time", 0.5f, "islocal", true, "ignoretimescale", true));
+				}
 			}else
 			{
 				missionStatText.text = string.Empty;
@@ -184,9 +188,9 @@ public class MissionMonitor : MonoBehaviour {
 		} 
 
 		// Death is checked before extraction, so a player who dies on the extraction frame fails
-		// the mission.
+		// the mission; once the mission has ended, a death changes nothing.
 		if (GameDataScript.mainPlayer.GetComponent<LifeScript>().isDead) {
-			if (!isFailDialogON) {
+			if (!isFailDialogON && !GameDataScript.isEndGame) {
 				GameDataScript.isEndGame = true;
 				missionDescrText.text = missionDescriptionString;
 				StartCoroutine (DisableGameHud (1.0f));
@@ -508,6 +512,8 @@ public class MissionMonitor : MonoBehaviour {
 	/// </summary>
 	public static string getTimerString(float timerSec)
 	{
+		// Rounded to the tenth shown first, so 119.96 reads 02:00.0.
+		timerSec = Mathf.Round(timerSec * 10f) / 10f;
 		int minute = ((int)timerSec) / 60;
 		// The seconds part is the remainder after whole minutes, keeping the fraction for one
 		// decimal place.

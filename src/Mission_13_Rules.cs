@@ -72,10 +72,11 @@ public class Mission_13_Rules : MonoBehaviour {
 			gameMusic.setChaseMusic();
 		}
 		
-		// Music resets only when all 6 monsters are dead and the mission has also failed.
-		if (LifeScript.monsterDeadCount == numOfMonsters && missionMonitor.isMissionFail){
+		// Music resets when all 6 monsters are dead while the mission is still on.
+		if (LifeScript.monsterDeadCount == numOfMonsters && !missionMonitor.isMissionFail){
 			gameMusic.setGameMusic(gameMusic.gameNormal);
 			AgentNavMeshScript.playerSeenCount = 0;
+			TZombieAgentScript.playerSeenCount = 0;
 		}
 		
 		// Checked every frame, so isExtracted is set again for as long as the bomb stays stopped.

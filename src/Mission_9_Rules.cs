@@ -57,11 +57,12 @@ public class Mission_9_Rules : MonoBehaviour
 		if(TZombieAgentScript.playerSeenCount >=1){
 			gameMusic.setChaseMusic ();
 		}
-		// With six enemies asleep or dead, normal music returns and the shared seen counter is
+		// With six enemies asleep or dead, normal music returns and the shared seen counters are
 		// cleared.
 		if(LifeScript.enemyDeadCount + LifeScript.enemySleepingCount >= numOfEnemies){
 			gameMusic.setGameMusic(gameMusic.gameNormal);
 			AgentNavMeshScript.playerSeenCount = 0;
+			TZombieAgentScript.playerSeenCount = 0;
 		}
 	}
 	IEnumerator DisableMissionStat (float delay)

@@ -160,8 +160,8 @@ public class ProximityBombScript : MonoBehaviour {
 	private void Explode(){
 		
 		// A stopped bomb never explodes, whether from the timer, the target, a hit or a delayed
-		// call.
-		if(isStopped){
+		// call, and a spent one never again.
+		if(isStopped || isDead){
 			return;
 		}
 		if(transform.name.Equals("Gaz_tank"))

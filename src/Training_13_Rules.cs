@@ -98,12 +98,14 @@ public class Training_13_Rules : MonoBehaviour
 		if(AgentNavMeshScript.playerSeenCount >=1){
 			gameMusic.setChaseMusic ();
 		}
-		// A dead civilian makes the real enemy hostile again but does not charge the penalty; only
-		// the sleeping-civilian branch debits TP.
+		// A dead civilian makes the real enemy hostile again and charges the penalty once, as the
+		// sleeping-civilian branch does.
 		if(LifeScript.civilianDeadCount >=1){
 			
 			missionMonitor.missionStatString = statusString1;
 			AgentNavMeshScript.playerSeenCount = 0;
+			if(realEnemyAgent.noLooking)
+				GameDataScript.debitTechPoints(5000);
 			realEnemyAgent.noLooking = false;
 			realEnemyAgent.noAttacking = false;
 		} else {

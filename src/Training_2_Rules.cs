@@ -66,7 +66,7 @@ public class Training_2_Rules : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if (AgentNavMeshScript.playerSeenCount>0) {
+		if (AgentNavMeshScript.playerSeenCount>0 && !ExtractionPointScript.isExtracted) {
 			missionMonitor.missionStatString =failString1;
 		}
 

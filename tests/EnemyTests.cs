@@ -185,6 +185,8 @@ public class EnemyTests : GameTest
 		});
 		ring2.life = ring2.remainingLife = 5000;
 		ring2.armor = 3;
+		// Shot as it reaches the tank: it goes off once.
+		bomb.gameObject.SendMessage("BulletHitStrong", 100000f);
 		bomb.transform.position = new Vector3(59, 0, 0);
 		Seconds(0.6f);
 		Assert.True(bomb.isDead);

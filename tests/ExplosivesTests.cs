@@ -59,6 +59,8 @@ public class ExplosivesTests : GameTest
 		Field();
 		C4EBombScript tank = Mission.Bomb("Gaz_tank", new Vector3(0.5f, 0, 0.5f));
 		Engine.Step();
+		// Two hits in a step blow it up once.
+		tank.gameObject.SendMessage("BulletHit", 5f);
 		tank.gameObject.SendMessage("BulletHit", 5f);
 		Seconds(0.2f);
 		Assert.Equal(1, C4EBombScript.gazTankExplosionsCount);
@@ -83,8 +85,10 @@ public class ExplosivesTests : GameTest
 		cryoTank.soundTagBomb = Engine.Prefab("soundTag").transform;
 		LifeScript frozen = Enemy("AI_Enemy_frozen", new Vector3(44, 0, 0));
 		cryo.SendMessage("BulletHit", 5f);
+		cryo.SendMessage("BulletHit", 5f);
 		Seconds(0.5f);
 		Assert.True(frozen.isFreezehit);
+		Assert.Equal(10000f - 10f, frozen.remainingLife);
 		Assert.Equal("Freeze01", frozen.animation.Current);
 	}
 
@@ -109,6 +113,11 @@ public class ExplosivesTests : GameTest
 		button.Press();
 		Seconds(2f);
 		button.Release();
+		// Let go with the finger dragged off the button, it stops the same.
+		button.Press();
+		Engine.Step();
+		button.Release(false);
+		Assert.False(BombDefusalScript.isDefusing);
 		Seconds(1.5f);
 		Assert.False(bomb.isStopped);
 

@@ -92,12 +92,14 @@ public class MissionMonitorTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 
 		// The next mission's controls are on, and its soldiers, facing away, don't chase the player seen before.
-		PlayMission("Training", "Training_2");
+		monitor = PlayMission("Training", "Training_2");
 		AgentNavMeshScript soldier = Mission.Soldier("AI_Enemy_1", new Vector3(-10, 0, 5));
 		soldier.transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
 		InputManager.SetJoystickAxis(1, 1f);
 		Seconds(2f);
 		InputManager.SetJoystickAxis(1, 0f);
+		// The last mission's cutscene time is not taken off this one's.
+		Assert.Equal(2f, monitor.elapsedTime, 0);
 		Assert.True(Player.transform.position.z > 5f);
 		Assert.False(soldier.isOnAlertPursuit);
 		Restart();
@@ -123,6 +125,16 @@ public class MissionMonitorTests : GameTest
 		Seconds(4.1f);
 		Assert.True(Kit.Get(Hud + "/FAILEDDialog").activeSelf);
 		Assert.True(GameDataScript.isEndGame);
+
+		// Killed once the mission is won, the result stands alone.
+		PlayMission("Training", "Training_1");
+		Player.transform.position = new Vector3(0, 0, 13);
+		Seconds(0.5f);
+		Assert.True(GameDataScript.isEndGame);
+		Player.SendMessage("MeleeHitStrong", 100000f);
+		Seconds(4.1f);
+		Assert.True(Kit.Get(Hud + "/RESULTDialog").activeSelf);
+		Assert.False(Kit.Get(Hud + "/FAILEDDialog").activeSelf);
 	}
 
 	[Fact]
@@ -440,6 +452,8 @@ public class MissionHudTests : GameTest
 		PlayMission("Training", "Training_2");
 		Seconds(2f);
 		Assert.StartsWith("00:02.", Kit.TextOf(Hud + "/topHUD/clock/text"));
+		Assert.Equal("02:00.0", HudGameTimer.getTimerString(119.96f));
+		Assert.Equal("02:00.0", MissionMonitor.getTimerString(119.96f));
 		GameDataScript.mainPlayer.SendMessage("MeleeHitStrong", 257f);
 		Seconds(3f);
 		Assert.InRange(Kit.Get(Hud + "/topHUD/lifeLine").transform.localScale.x, 0.49f, 0.51f);
@@ -475,6 +489,68 @@ public class MissionRulesSlipTests : GameTest
 		Assert.False(LifeScript.isPlayerOnPursuit);
 	}
 
+	static string Music { get { return GameObject.Find("GameMusic").audio.clip.name; } }
+
+	[Fact]
+	public void KillingTheWrongSoldierCostsTheStakeOnce()
+	{
+		GameDataScript.creditTechPoints(7000);
+		Training_13_Rules rules = PlayMission("Training", "Training_13").GetComponent<Training_13_Rules>();
+		GameObject lookAlike = new[] { rules.enemy1, rules.enemy2, rules.enemy3 }.First(soldier => soldier.name.StartsWith("AI_Civilian_"));
+		lookAlike.SendMessage("MeleeHitStrong", 1000f);
+		Engine.Step(3);
+		Assert.Equal(5000, GameDataScript.getRemainingTechPoints());
+	}
+
+	[Fact]
+	public void TheFirstCrewmanInATankBringsTheChase()
+	{
+		C2_Mission_18_Rules rules = PlayMission("Chapter2", "Mission_18").GetComponent<C2_Mission_18_Rules>();
+		rules.panzer4TankA.tankOperators = rules.panzer4TankB.tankOperators = 0;
+		Engine.Step(2);
+		Assert.NotEqual("chaseMusic", Music);
+		rules.operatorA_1.transform.position = rules.tankALocation.position;
+		Engine.Step(2);
+		Assert.Equal(1, rules.panzer4TankA.tankOperators);
+		Assert.Equal("chaseMusic", Music);
+	}
+
+	[Fact]
+	public void TheOfficerIsNotExtractedWhileThePlayerIsPursued()
+	{
+		C3_Mission_5_Rules rules = PlayMission("Chapter3", "Mission_5").GetComponent<C3_Mission_5_Rules>();
+		rules.seenPrisonerTrigger.isTriggered = true;
+		LifeScript.isPlayerOnPursuit = true;
+		rules.alliedOfficer.transform.position = new Vector3(0, 0, 12);
+		Engine.Step(2);
+		Assert.False(ExtractionPointScript.isExtracted);
+		LifeScript.isPlayerOnPursuit = false;
+		Engine.Step(2);
+		Assert.True(ExtractionPointScript.isExtracted);
+	}
+
+	[Fact]
+	public void WithAllDownTheChaseEndsForGood()
+	{
+		PlayMission("Chapter1", "Mission_13");
+		AgentNavMeshScript.playerSeenCount = TZombieAgentScript.playerSeenCount = 1;
+		Engine.Step();
+		Assert.Equal("chaseMusic", Music);
+		LifeScript.monsterDeadCount = 6;
+		Engine.Step(2);
+		Assert.Equal("gameNormal", Music);
+		Assert.Equal(0, AgentNavMeshScript.playerSeenCount);
+
+		PlayMission("Chapter1", "Mission_9");
+		TZombieAgentScript.playerSeenCount = 1;
+		Engine.Step();
+		LifeScript.enemyDeadCount = 6;
+		// The normal music settles and fades in.
+		Seconds(2f);
+		Assert.Equal("gameNormal", Music);
+		Assert.True(GameObject.Find("GameMusic").audio.volume > 0.01f);
+	}
+
 	[Fact]
 	public void TextsSayWhatHappened()
 	{
@@ -484,6 +560,19 @@ public class MissionRulesSlipTests : GameTest
 		civilian.gameObject.SendMessage("MeleeHitStrong", 1000f);
 		Engine.Step();
 		Assert.Equal("Civilians have died.\n Mission failed.", monitor.missionStatString);
+		// The text springs in once and stays at full size.
+		Seconds(1f);
+		Assert.Equal(1f, Kit.Get("/HUDCamera/topHUD/MissionStatText").transform.localScale.x, 2);
 		Assert.StartsWith("Mission 11 - Low Fly Zone", C3_Mission_11_Rules.descriptionStringMain);
+
+		// Spotted, then the enemy stunned: the mission is complete and says nothing more.
+		monitor = PlayMission("Training", "Training_2");
+		AgentNavMeshScript.playerSeenCount = 1;
+		Engine.Step();
+		Assert.Contains("spotted", monitor.missionStatString);
+		LifeScript.enemySleepingCount = 1;
+		Engine.Step(2);
+		Assert.True(ExtractionPointScript.isExtracted);
+		Assert.Equal("", monitor.missionStatString);
 	}
 }
