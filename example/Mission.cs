@@ -199,10 +199,9 @@ public static class Mission
 		RpgCharachterScript character = player.GetComponent<RpgCharachterScript>();
 		character.meleeRhandPrefab = MeleeHand("MeleeRhand");
 		character.meleeLhandPrefab = MeleeHand("MeleeLhand");
-		// The loadout model holds the gauges disabled: their Awake runs, their HUD bars are not there.
 		bool inMission = Application.loadedLevelName != "CharacterScene";
-		player.Add<PlayerLifeGuageScript>().enabled = inMission;
-		player.Add<PlayerBatteryGuageScript>().enabled = inMission;
+		player.Add<PlayerLifeGuageScript>();
+		player.Add<PlayerBatteryGuageScript>();
 
 		GameObject texture = Kit.Obj("/MainPlayer/texture");
 		texture.Add<Renderer>();

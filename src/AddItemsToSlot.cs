@@ -115,6 +115,8 @@ public class AddItemsToSlot : MonoBehaviour {
         // The clone is named with "(Clone)", which is why updateAmmoCounts matches both names. The
         // clone starts at scale 1.4 and springs to 1.
         GameObject slotItem = Instantiate(gameObject, targetSlot.transform.position, Quaternion.identity) as GameObject;
+        // The copy in the slot is on the slot too, so a tap on it reaches the slot, not a new one.
+        slotItem.GetComponent<AddItemsToSlot>().isOnSlot = true;
         slotItem.transform.localScale = new Vector3(1.4f, 1.4f, 1.0f);
 
         iTween.ScaleTo(slotItem, iTween.Hash("x", 1, "y", 1, "easetype", "spring", "time", 0.3f, "islocal", true, "ignoretimescale", true));

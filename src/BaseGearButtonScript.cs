@@ -379,6 +379,13 @@ public class BaseGearButtonScript : MonoBehaviour {
 	/// </summary>
 	private void setArmorItemsData(int armorIndex){
 		GameDataScript.selected_SlotItemsList = new System.Collections.Generic.List<string>(GameDataScript.getArmorItems(armorIndex).Split('-'));
+		// Slots past the end of a shorter list are emptied too.
+		foreach (RemoveItemsFromSlot slot in GameObject.Find("/Main Camera/HUDCamera/gearsPanel/Slots").GetComponentsInChildren<RemoveItemsFromSlot>()) {
+			if (slot.isSlotTaken == true) {
+				Destroy(slot.slotItem);
+				slot.isSlotTaken = false;
+			}
+		}
 		int i = 0;
 		foreach (string slotItemStr in GameDataScript.selected_SlotItemsList) {
 			// The slot objects here are numbered from 0, while the slot1 to slot15 fields are
@@ -522,6 +529,7 @@ public class BaseGearButtonScript : MonoBehaviour {
         private void setSlotItem(int slotNum, GameObject weaponButton){
                 GameObject slotObject = GameObject.Find("/Main Camera/HUDCamera/gearsPanel/Slots/Slot"+slotNum);
                 GameObject gameObj = (GameObject) Instantiate(weaponButton, slotObject.transform.position,Quaternion.identity);
+                gameObj.GetComponent<AddItemsToSlot>().isOnSlot = true;
                 gameObj.transform.parent = slotObject.transform;
                 gameObj.renderer.material.color = Color.white;
                 

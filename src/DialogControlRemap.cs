@@ -21,6 +21,8 @@ public class DialogControlRemap : MonoBehaviour {
 	}
 	
 	public void showDialog(string buttonToMap) {
+		// A hide still pending from the last remap would shrink and move this one away.
+		StopAllCoroutines();
 		buttonToMapText.text = "Remapping \"" + buttonToMap + "\"";
 		keyPressedText.text = "Press a new key...";
 	

@@ -582,7 +582,9 @@ public static class GameDataScript
 		
 		public static string getTimerString(float timerSec){
 			
-			// Whole minutes and the remaining seconds. For example, 125.5 gives "02:05.5".
+			// Whole minutes and the remaining seconds. For example, 125.5 gives "02:05.5". Rounded to
+			// the tenth shown first, so 119.96 gives "02:00.0".
+			timerSec = Mathf.Round(timerSec * 10f) / 10f;
 			int minute = (int)timerSec/60;
 			float second = (((timerSec/60f) - minute) *60);
 			string finalStr = minute.ToString("00")+":"+second.ToString("00.0");
@@ -1073,7 +1075,8 @@ public static class GameDataScript
 				{
 					string missionNumString = ChapterMissionKey+i;
 					missionPlaytime += PlayerPrefs.GetInt("MissionUnlocked_"+ChapterString+missionNumString, 0).ToString()+",";
-					missionCompleteTime+= PlayerPrefs.GetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), 0).ToString()+",";
+					// Written with a '.' whatever the device's culture, as the list is split on ','.
+					missionCompleteTime+= PlayerPrefs.GetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), 0).ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
 				}
 				
 				// Field 7 holds the chapters joined by '-', each a comma list of 20 unlock flags,
@@ -1245,10 +1248,9 @@ public static class GameDataScript
 					string missionNumString = ChapterMissionKey+i;
 					
 					PlayerPrefs.SetInt( "MissionUnlocked_"+(ChapterString)+missionNumString, int.Parse(missionPlaytime[i-1].ToString()));
-					// A clear time is parsed with the current culture's float format. The writer
-					// also used the current culture, so a record only round-trips between devices
-					// that format decimals the same way.
-					PlayerPrefs.SetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), float.Parse(missionCompleteTime[i-1].ToString()));
+					// A clear time is read with a '.' as written, so a record round-trips between
+					// devices whatever their culture.
+					PlayerPrefs.SetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), float.Parse(missionCompleteTime[i-1].ToString(), System.Globalization.CultureInfo.InvariantCulture));
 					}
 				}
 				j++;

@@ -16,6 +16,8 @@ public class GameProgress  {
 	
 	public GameProgress ()
 	{
+		// Fresh progress counts its playing time from now.
+		mLoadedTime = DateTime.Now;
 	}
 	
 	/// <summary>

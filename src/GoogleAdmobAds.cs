@@ -162,6 +162,9 @@ public class GoogleAdmobAds : MonoBehaviour
 		string adUnitId = "ca-app-pub-0000000000000000/0000000000";
 		#endif
 		
+		// The closed one is let go before the next is made.
+		if(interstitial!=null)
+			interstitial.Destroy();
 		// Initialize an InterstitialAd.
 		interstitial = new InterstitialAd(adUnitId);
 		// Register for ad events.

@@ -66,8 +66,8 @@ public class GunSelectionScript : MonoBehaviour
 		}
 		else if(selectedGunIndex==1)
 		{
-			// Skipped if already active so an already-shown gun is not hidden and shown again.
-			if(!gun1Model.activeInHierarchy)
+			// Skipped if already shown and selected, so it is not hidden and shown again.
+			if(!gun1Model.activeInHierarchy||selectedGunModel!=gun1Model.transform)
 			{
 				deactivateOtherGunModels();
 				gun1Model.SetActive(true);
@@ -79,7 +79,7 @@ public class GunSelectionScript : MonoBehaviour
 		}
 		else if(selectedGunIndex==2)
 		{
-			if(!gun2Model.activeInHierarchy)
+			if(!gun2Model.activeInHierarchy||selectedGunModel!=gun2Model.transform)
 			{
 				deactivateOtherGunModels();
 				gun2Model.SetActive(true);
@@ -92,7 +92,7 @@ public class GunSelectionScript : MonoBehaviour
 		}
 		else if(selectedGunIndex==3)
 		{
-			if(!gun3Model.activeInHierarchy)
+			if(!gun3Model.activeInHierarchy||selectedGunModel!=gun3Model.transform)
 			{
 				deactivateOtherGunModels();
 				gun3Model.SetActive(true);
@@ -107,7 +107,7 @@ public class GunSelectionScript : MonoBehaviour
 		{
 			// gun4Model may be unassigned, so it is checked for null first.
 			if(gun4Model!=null)
-				if(!gun4Model.activeInHierarchy)
+				if(!gun4Model.activeInHierarchy||selectedGunModel!=gun4Model.transform)
 				{
 					deactivateOtherGunModels();
 					gun4Model.SetActive(true);
@@ -194,7 +194,7 @@ public class GunSelectionScript : MonoBehaviour
 		// shows none.
 		if(GameDataScript.gun1bulletSetting.getState()==1&&GameDataScript.gun1bulletSetting.isOn)
 		{
-			if(!gun1SuppModel.activeInHierarchy)
+			if(!gun1SuppModel.activeInHierarchy||gun1LaserModel.activeInHierarchy)
 			{
 				deactivateGun1Accs();
 				gun1SuppModel.SetActive(true);

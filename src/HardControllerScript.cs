@@ -54,7 +54,8 @@ public class HardControllerScript : MonoBehaviour{
 	// Use this for initialization
 	void Start () {
 		XControlSetup.LoadControlSettings(0);
-		InvokeSelectedButton(selectedButton);
+		if(selectedButton!=null)
+			InvokeSelectedButton(selectedButton);
 	}
 
 	
@@ -96,13 +97,12 @@ public class HardControllerScript : MonoBehaviour{
 			Debug.Log("GetButtonDown Submit");
 		}
 		
-		// Bomb button is pressed on Submit down and clicked again on Submit up, so it sees a hold;
-		// this check throws if selectedButton is null.
-		if(InputManager.GetButtonDown("Submit", PlayerID.One) && selectedButton.name.Equals("buttons_Bomb1")){
+		// Bomb button is pressed on Submit down and clicked again on Submit up, so it sees a hold.
+		if(InputManager.GetButtonDown("Submit", PlayerID.One) && selectedButton!=null && selectedButton.name.Equals("buttons_Bomb1")){
 			selectedButton.GetComponent<PlaceBombButtonScript>().ButtonDown();
 		}
 
-		if(InputManager.GetButtonUp("Submit", PlayerID.One) && ((selectedButton.name.Equals("buttons_Bomb1")))){
+		if(InputManager.GetButtonUp("Submit", PlayerID.One) && selectedButton!=null && ((selectedButton.name.Equals("buttons_Bomb1")))){
 			SubmitButtonInvoke();
 		}
 		

@@ -28,7 +28,8 @@ public class HideAndroidButtons : MonoBehaviour {
 		AndroidJavaObject window = currentActivity.Call<AndroidJavaObject>("getWindow");
 		decorView = window.Call<AndroidJavaObject>("getDecorView");
 		
-		TurnImmersiveModeOn();
+		// Android takes view changes only on its UI thread.
+		currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(TurnImmersiveModeOn));
 	}
 
 	public void TurnImmersiveModeOn() 

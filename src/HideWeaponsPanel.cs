@@ -39,9 +39,8 @@ public class HideWeaponsPanel : MonoBehaviour {
 	private void Clicked(tk2dUIItem clickedUIItem)
 	{
 
-		// This compares the world x, but the move uses local x. The pane only moves while its
-		// world x is right of -3.2.
-		if(weaponsSelectionPane.position.x > -3.2)
+		// The pane only moves while its local x, the one the move sets, is right of -3.2.
+		if(weaponsSelectionPane.localPosition.x > -3.2)
 		{
 			iTween.MoveTo(weaponsSelectionPane.gameObject, iTween.Hash("x",-7.6,"islocal",true,"ignoretimescale",true));
 		}

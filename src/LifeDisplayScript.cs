@@ -56,9 +56,7 @@ public class LifeDisplayScript : MonoBehaviour {
 			regenStartTime = GameDataScript.getRegenStartTime();
 			if(regenStartTime>0)
 			{
-				// Abs keeps the delta from going negative when the time-of-month value is lower
-				// than the stored one.
-				int deltaTime = Mathf.Abs(getCurrentTimeSec()-regenStartTime);
+				int deltaTime = getElapsedTimeSec(regenStartTime);
 				int tmpCount = remainingLife + deltaTime/4;
 				if(tmpCount >= maxLife)
 				{
@@ -97,7 +95,7 @@ public class LifeDisplayScript : MonoBehaviour {
 			battRegenStartTime = GameDataScript.getBattRegenStartTime();
 			if(battRegenStartTime>0)
 			{
-				int deltaTime = Mathf.Abs(getCurrentTimeSec()-battRegenStartTime);
+				int deltaTime = getElapsedTimeSec(battRegenStartTime);
 				int tmpCount = remainingBattery + deltaTime/7;
 				if(tmpCount >= maxBattery)
 				{
@@ -124,6 +122,21 @@ public class LifeDisplayScript : MonoBehaviour {
 		        +(System.DateTime.Now.Hour*3600)
 		        +(System.DateTime.Now.Minute*60)
 		        +(System.DateTime.Now.Second));
+	}
+
+	/// <summary>
+	/// Seconds since a time of the month that getCurrentTimeSec gave. One later in the month than
+	/// now was taken in the month before, so that month's length is added.
+	/// </summary>
+	int getElapsedTimeSec(int startTime)
+	{
+		int deltaTime = getCurrentTimeSec() - startTime;
+		if(deltaTime < 0)
+		{
+			System.DateTime lastMonth = System.DateTime.Now.AddMonths(-1);
+			deltaTime += System.DateTime.DaysInMonth(lastMonth.Year, lastMonth.Month)*24*3600;
+		}
+		return deltaTime;
 	}
 
 	/// <summary>

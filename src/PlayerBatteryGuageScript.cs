@@ -56,6 +56,11 @@ public class PlayerBatteryGuageScript : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 		
+		// CharacterScene has no HUD bar.
+		if(Application.loadedLevelName.Equals("CharacterScene")){
+			return;
+		}
+		
 		// Eases the bar toward the target at a rate independent of frame time.
 		scaleLerpValue	= Mathf.Lerp(scaleLerpValue,battScale,Time.deltaTime*4);
 		batteryBar.localScale 	= new Vector3(scaleLerpValue,1,1);

@@ -37,6 +37,10 @@ public class PlayerLifeGuageScript : MonoBehaviour {
 		maxLife			= GameDataScript.getMaxLife();
 		playerLife		= gameObject.GetComponent<LifeScript>();
 		playerLife.setLife(GameDataScript.getRemainingLife(),GameDataScript.getTotalArmor(GameDataScript.selectedArmorIndex));
+		// CharacterScene has no HUD bars to show it on.
+		if(Application.loadedLevelName.Equals("CharacterScene")){
+			return;
+		}
 		
 		remainingLife	= playerLife.life;
 		float xScale	= remainingLife / maxLife;
@@ -53,6 +57,9 @@ public class PlayerLifeGuageScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
+		if(Application.loadedLevelName.Equals("CharacterScene")){
+			return;
+		}
 		
 		float battScale 	= playerLife.remainingLife / maxLife;
 		

@@ -56,7 +56,7 @@ public class RemoveItemsFromSlot : MonoBehaviour {
 	private void Clicked(tk2dUIItem clickedUIItem) {
 		//remove the item from the slot if there is any on it
 		//means squping out weapon button pane
-		if(weaponsSelectionPane.position.x < -3.2f) {  //moveCoor + width
+		if(weaponsSelectionPane.localPosition.x < -3.2f) {  //moveCoor + width
 			Hashtable hash = new Hashtable();
 			hash.Add("x", -3.1f);
 			hash.Add("islocal", true);
@@ -65,7 +65,7 @@ public class RemoveItemsFromSlot : MonoBehaviour {
 			
 			// Only one side pane is shown at a time, so showing weapons pushes the ammo pane back
 			// out.
-			if(getAmmoPane.position.x > -3.2f){
+			if(getAmmoPane.localPosition.x > -3.2f){
 				Hashtable hash2 = new Hashtable();
 				hash2.Add("x", -7.6f);
 				hash2.Add("islocal", true);

@@ -38,13 +38,13 @@ public class ShowHideGetAmmoScript : MonoBehaviour {
 	
 	private void Clicked(tk2dUIItem clickedUIItem) {
 		// A pane at exactly -3.2 matches neither branch and stays where it is.
-		if(getAmmoPane.position.x > -3.2f) {  //moveCoor + width
+		if(getAmmoPane.localPosition.x > -3.2f) {  //moveCoor + width
 			Hashtable hash = new Hashtable();
 			hash.Add("x", -7.6f);
 			hash.Add("islocal", true);
 			hash.Add("ignoretimescale", true);
 			iTween.MoveTo(getAmmoPane.gameObject, hash);
-		} else if(getAmmoPane.position.x < -3.2f) {
+		} else if(getAmmoPane.localPosition.x < -3.2f) {
 			Hashtable hash = new Hashtable();
 			hash.Add("x", -3.1f);
 			hash.Add("islocal", true);
@@ -53,7 +53,7 @@ public class ShowHideGetAmmoScript : MonoBehaviour {
 		}
 
 		//if going to purchase or upgrade, weapons should go away
-		if(equipWeaponsPane.position.x > -3.2f){
+		if(equipWeaponsPane.localPosition.x > -3.2f){
 			Hashtable hash2 = new Hashtable();
 			hash2.Add("x", -7.6f);
 			hash2.Add("islocal", true);

@@ -57,7 +57,7 @@ public class ShowUpgradesPanelScript : MonoBehaviour {
 	
 	private void showHideUpgradePanel(){
 		//if going to purchase or upgrade, weapons should go away
-		if(weaponsEquipPane.position.x > -3.2f){
+		if(weaponsEquipPane.localPosition.x > -3.2f){
 			Hashtable hash2 = new Hashtable();
 			hash2.Add("x", -7.6f);
 			hash2.Add("islocal", true);
@@ -65,7 +65,7 @@ public class ShowUpgradesPanelScript : MonoBehaviour {
 			iTween.MoveTo(weaponsEquipPane.gameObject, hash2);
 		}
 		
-		if(ammoGetPane.position.x > -3.2f){
+		if(ammoGetPane.localPosition.x > -3.2f){
 			Hashtable hash3 = new Hashtable();
 			hash3.Add("x", -7.6f);
 			hash3.Add("islocal", true);

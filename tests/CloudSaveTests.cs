@@ -67,8 +67,11 @@ public class CloudSaveTests : GameTest
 		Restart();
 	}
 
+	readonly System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+
 	public override void Dispose()
 	{
+		System.Globalization.CultureInfo.CurrentCulture = culture;
 		base.Dispose();
 		if (System.IO.Directory.Exists(dataDir + "-other")) System.IO.Directory.Delete(dataDir + "-other", true);
 	}
@@ -76,6 +79,8 @@ public class CloudSaveTests : GameTest
 	[Fact]
 	public void TheCloudRecordRestoresEveryField()
 	{
+		// On devices that write decimals with a comma.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		FillEveryField();
 		byte[] record = GameDataScript.GetAllPrefsData();
 		NewDevice();

@@ -115,8 +115,11 @@ public class RemapTests : GameTest
 		Assert.Equal("JoystickButton3", dialog.keyPressedText.text);
 		Assert.Equal(KeyCode.JoystickButton3, InputManager.GetAxisConfiguration("Gamepad", "Submit").positive);
 
+		// Straight on to the next key: the last one's closing does not take this dialog away.
 		Kit.Tap(Pad + "button_B");
-		Engine.Step(2);
+		Seconds(1.1f);
+		Assert.Equal(0f, dialog.transform.localPosition.x);
+		Assert.Equal(1f, dialog.transform.localScale.x, 2);
 		Hold(KeyCode.Backspace);
 		Assert.Equal(KeyCode.None, InputManager.GetAxisConfiguration("Gamepad", "Cancel").positive);
 

@@ -67,8 +67,8 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("MissionMonitor").GetComponent<MissionMonitor>();
 	}
 
-	/// <summary>A field of a mission: its HUD, controls and music, and the player where given.</summary>
-	protected static GameObject PlayerOnField(string chapter, string mission, Vector3 playerAt)
+	/// <summary>A field of a mission: its HUD, controls and music, and the player where given, as the scene holds him.</summary>
+	protected static GameObject PlayerOnField(string chapter, string mission, Vector3 playerAt, Action<GameObject> asHeld = null)
 	{
 		GameDataScript.selectedChapterString = chapter;
 		GameDataScript.selectedMissionString = mission;
@@ -80,6 +80,7 @@ public abstract class GameTest : IDisposable
 			Mission.GameState();
 			Mission.Music();
 			player = Mission.Player(playerAt);
+			asHeld?.Invoke(player);
 		});
 		Engine.Step();
 		return player;

@@ -32,6 +32,7 @@ public class LoadoutArmorTests : GameTest
 	{
 		GameDataScript.setUnlockArmor(1);
 		GameDataScript.setUnlockedGun1Addons(1);
+		GameDataScript.setUnlockedGun2Addons(1);
 		GameDataScript.setArmorItems(0, new System.Collections.Generic.List<string> { "zero", "buttons_Gun1" });
 		OpenLoadout();
 		RemoveItemsFromSlot slot = Kit.Get(Hud + "/gearsPanel/Slots/Slot1").GetComponent<RemoveItemsFromSlot>();
@@ -40,6 +41,17 @@ public class LoadoutArmorTests : GameTest
 		Engine.Step();
 		Assert.False(slot.isSlotTaken);
 		Assert.Equal(0, slot.transform.childCount);
+
+		// The base armour's list, now shorter, stops before the heavy armour's second item: it goes too.
+		Kit.Tap(Hud + "/WeaponsSelection/guns/buttons_Gun1");
+		Kit.Tap(Hud + "/WeaponsSelection/guns/buttons_Gun2");
+		RemoveItemsFromSlot second = Kit.Get(Hud + "/gearsPanel/Slots/Slot2").GetComponent<RemoveItemsFromSlot>();
+		Assert.True(second.isSlotTaken);
+		GameDataScript.setArmorItems(0, new System.Collections.Generic.List<string> { "zero" });
+		Kit.Tap(Hud + "/baseArmor/buttons_Armor0");
+		Engine.Step();
+		Assert.False(second.isSlotTaken);
+		Assert.Equal(0, second.transform.childCount);
 	}
 
 	[Fact]
@@ -62,6 +74,15 @@ public class LoadoutArmorTests : GameTest
 		Engine.Focus(false);
 		Engine.Focus(true);
 		Assert.Equal(112, GameDataScript.getRemainingLife());
+
+		// Back a month less an hour later: the clock of the month has wrapped.
+		PlayerPrefs.SetInt("PlayerMaxLife", 10000000);
+		GameDataScript.setRegenStartTime(GameDataScript.getCurrentTimeSec() + 3600);
+		Engine.Focus(false);
+		Engine.Focus(true);
+		System.DateTime lastMonth = System.DateTime.Now.AddMonths(-1);
+		int away = System.DateTime.DaysInMonth(lastMonth.Year, lastMonth.Month) * 24 * 3600 - 3600;
+		Assert.InRange(GameDataScript.getRemainingLife(), 112 + away / 4 - 1, 112 + away / 4 + 1);
 	}
 
 	[Fact]
@@ -122,6 +143,19 @@ public class MissionGearTests : GameTest
 		Assert.True(Kit.Get("/MainPlayer/gun1Supp").activeSelf);
 		Tap("gearsPanel2_B1/buttons_Gun1_Bullet2");
 		Assert.False(Kit.Get("/MainPlayer/gun1Laser").activeSelf);
+
+	}
+
+	[Fact]
+	public void AGunModelShownAlreadyIsTakenAndTheOthersHidden()
+	{
+		GameDataScript.setArmorItems(0, new System.Collections.Generic.List<string> { "zero", "buttons_Gun1" });
+		GameObject player = PlayerOnField("Chapter1", "Mission_2", Vector3.zero, _ => {
+			Kit.Get("/MainPlayer/gun1").SetActive(true);
+			Kit.Get("/MainPlayer/gun2").SetActive(true);
+		});
+		Assert.Same(Kit.Get("/MainPlayer/gun1").transform, player.GetComponent<GunSelectionScript>().selectedGunModel);
+		Assert.False(Kit.Get("/MainPlayer/gun2").activeSelf);
 	}
 
 	[Fact]

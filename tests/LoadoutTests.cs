@@ -28,6 +28,8 @@ public class LoadoutTests : GameTest
 			GameDataScript.getArmorItems(0));
 		Assert.Equal("buttons_Gun1(Clone)", Kit.Get(Hud + "/gearsPanel/Slots/Slot1").transform.Cast<Transform>().First().name);
 		Assert.False(Kit.Get(gun1).GetComponent<tk2dUIItem>().Tap());
+		// The copy in the slot takes no tap of its own: it fills no other slot.
+		Assert.False(Kit.Get(Hud + "/gearsPanel/Slots/Slot1/buttons_Gun1(Clone)").GetComponent<tk2dUIItem>().Tap());
 
 		Kit.Tap(Hud + "/gearsPanel/Slots/Slot1");
 		Engine.Step();
@@ -133,6 +135,14 @@ public class LoadoutTests : GameTest
 	public void PanesSlideInAndOutAndADragTurnsTheModel()
 	{
 		OpenLoadout();
+		// Wherever the camera that holds the HUD stands.
+		Kit.Get("/Main Camera").transform.localPosition = new Vector3(-2f, 3.3f, -16.89f);
+		Kit.Tap(Hud + "/gearsPanel/Slots/Slot2");
+		Seconds(1.1f);
+		Assert.Equal(new Vector3(-3.1f, 0, 0), Kit.Get(Hud + "/WeaponsSelection").transform.localPosition);
+		Kit.Tap(Hud + "/WeaponsSelection/closeButton");
+		Seconds(1.1f);
+		Assert.Equal(new Vector3(-7.6f, 0, 0), Kit.Get(Hud + "/WeaponsSelection").transform.localPosition);
 		foreach (var (button, pane, shown, hidden) in new[] {
 			("/AmmoButton", "/AmmoSelection", new Vector3(-3.1f, 0, 0), new Vector3(-7.6f, 0, 0)),
 			("/UpgradesButton", "/WeaponsUpgrades", new Vector3(0, 0, 0), new Vector3(0, -6f, 0)),

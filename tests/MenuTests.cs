@@ -66,6 +66,7 @@ public class LaunchTests : GameTest
 		Assert.True(AudioListener.pause);
 
 		first.Close();
+		Assert.True(first.Destroyed);
 		Assert.NotSame(first, InterstitialAd.Latest);
 		Assert.True(InterstitialAd.Latest.IsLoaded());
 		Assert.False(AudioListener.pause);

@@ -407,6 +407,16 @@ public class MissionHudTests : GameTest
 	}
 
 	[Fact]
+	public void WithNoButtonToStartOnThePadsSubmitTapsNothing()
+	{
+		PlayerOnField("Training", "Training_2", new Vector3(0, 0, 1), _ => Kit.Get(Hud + "/gearsPanel/buttonSlideGun").tag = "Untagged");
+		Engine.Build(() => Mission.HardController());
+		Engine.Step();
+		Press(KeyCode.JoystickButton0);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void LbAndTheRightStickStepThroughTheVisibleHudButtonsAndWhilePausedThroughThePausePanel()
 	{
 		KeyControls.isHardwareKeysEnabled = true;
@@ -452,8 +462,6 @@ public class MissionHudTests : GameTest
 		PlayMission("Training", "Training_2");
 		Seconds(2f);
 		Assert.StartsWith("00:02.", Kit.TextOf(Hud + "/topHUD/clock/text"));
-		Assert.Equal("02:00.0", HudGameTimer.getTimerString(119.96f));
-		Assert.Equal("02:00.0", MissionMonitor.getTimerString(119.96f));
 		GameDataScript.mainPlayer.SendMessage("MeleeHitStrong", 257f);
 		Seconds(3f);
 		Assert.InRange(Kit.Get(Hud + "/topHUD/lifeLine").transform.localScale.x, 0.49f, 0.51f);

@@ -118,6 +118,17 @@ public class SaveDataTests : GameTest
 		GameDataScript.selectedMissionString = "Training_4";
 		Assert.Equal("TRAINING 04", GameDataScript.getMissionString());
 		Assert.Equal("02:05.5", GameDataScript.getTimerString(125.5f));
+		// A time just short of a minute rounds up into it.
+		Assert.Equal("02:00.0", GameDataScript.getTimerString(119.96f));
+		Assert.Equal("02:00.0", HudGameTimer.getTimerString(119.96f));
+		Assert.Equal("02:00.0", MissionMonitor.getTimerString(119.96f));
+	}
+
+	[Fact]
+	public void GameProgressCountsPlayingTimeFromItsLoad()
+	{
+		Assert.True(GameProgress.LoadFromDisk().TotalPlayingTime < TimeSpan.FromMinutes(1));
+		Assert.True(GameProgress.FromString("v1:5:1000").TotalPlayingTime < TimeSpan.FromMinutes(1));
 	}
 
 	[Fact]

@@ -62,7 +62,10 @@ namespace GoogleMobileAds.Api
 		/// <summary>The interstitials created, latest last; the one on screen is Open.</summary>
 		public static InterstitialAd Latest { get; private set; }
 		public bool Open { get; private set; }
+		/// <summary>Let go by the game: the service frees it.</summary>
+		public bool Destroyed { get; private set; }
 		public InterstitialAd(string adUnitId) : base(adUnitId) { Latest = this; }
+		public void Destroy() { Destroyed = true; }
 		public bool IsLoaded() { return loaded; }
 		public void Show()
 		{

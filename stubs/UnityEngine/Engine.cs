@@ -179,9 +179,14 @@ namespace UnityEngine
 			if (mb.enabled && !mb.onEnableCalled && mb.gameObject.activeInHierarchy) { mb.onEnableCalled = true; Invoke(mb, "OnEnable", null); }
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			coroutines.RemoveAll(c => c.owner == owner);
+		}
+
 		static void Sleep(MonoBehaviour mb)
 		{
-			coroutines.RemoveAll(c => c.owner == mb);
+			StopCoroutines(mb);
 			if (mb.onEnableCalled) { mb.onEnableCalled = false; Invoke(mb, "OnDisable", null); }
 		}
 
