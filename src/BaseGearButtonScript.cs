@@ -379,7 +379,8 @@ public class BaseGearButtonScript : MonoBehaviour {
 	/// </summary>
 	private void setArmorItemsData(int armorIndex){
 		GameDataScript.selected_SlotItemsList = new System.Collections.Generic.List<string>(GameDataScript.getArmorItems(armorIndex).Split('-'));
-		// Slots past the end of a shorter list are emptied too.
+		// Every slot's item is destroyed first, so loading a new armor never stacks a second copy
+		// on top of it, and slots past the end of a shorter list are emptied too.
 		foreach (RemoveItemsFromSlot slot in GameObject.Find("/Main Camera/HUDCamera/gearsPanel/Slots").GetComponentsInChildren<RemoveItemsFromSlot>()) {
 			if (slot.isSlotTaken == true) {
 				Destroy(slot.slotItem);
@@ -390,17 +391,6 @@ public class BaseGearButtonScript : MonoBehaviour {
 		foreach (string slotItemStr in GameDataScript.selected_SlotItemsList) {
 			// The slot objects here are numbered from 0, while the slot1 to slot15 fields are
 			// numbered from 1.
-			GameObject slotToFill = GameObject.Find("/Main Camera/HUDCamera/gearsPanel/Slots/Slot"+i);
-			if (slotToFill != null) {
-				RemoveItemsFromSlot itemRemoveInstance = slotToFill.GetComponent<RemoveItemsFromSlot>();
-				// Any item already placed in this slot is destroyed first, so loading a new armor
-				// never stacks a second copy on top of it.
-				if (itemRemoveInstance.isSlotTaken == true) {
-					Destroy(itemRemoveInstance.slotItem);
-					itemRemoveInstance.isSlotTaken = false;
-				}
-			}
-			
 			if (slotItemStr.Equals("buttons_Gun1")){
 				GameObject weaponButton = GameObject.Find("/Main Camera/HUDCamera/WeaponsSelection/guns/buttons_Gun1");
 				setSlotItem(i, weaponButton);
