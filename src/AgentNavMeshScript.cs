@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class AgentNavMeshScript : MonoBehaviour
 {
-    private UnityEngine.NavMeshAgent destination;
     private RpgCharachterScript playerObject;
     private GunSelectionScript gunSelection;
 
@@ -28,7 +27,7 @@ public class AgentNavMeshScript : MonoBehaviour
 	private Transform hidingPoint;
 	
     [HideInInspector]
-    public UnityEngine.NavMeshAgent agent;
+    public NavMeshAgent agent;
 
     private LifeScript agentLife;
     private Transform patrolPoint = null;
@@ -48,7 +47,7 @@ public class AgentNavMeshScript : MonoBehaviour
     private string targetTagName = "Player";
     private int melleeAttackPauseCount = 20;
     private int attackedWait = 10;
-    private UnityEngine.NavMeshAgent targetAgent;
+    private NavMeshAgent targetAgent;
     public bool showDebugTargetTrail = true;
     private LineRenderer targetTrail;
     private float targetDistance = 0f;
@@ -67,9 +66,9 @@ public class AgentNavMeshScript : MonoBehaviour
     public static int playerSeenCount = 0; //to count how many time enmy AI has seen player
     public static int civilianSeenCount = 0; //to count how many time civilian AI has seen player
     private bool isPlayerSeen = false; //to flag that this current AI has seen player
-    private static UnityEngine.Transform enemyLastKnownPosition;
+    private static Transform enemyLastKnownPosition;
 
-    public static UnityEngine.Transform targetLastKnownPosition = null;
+    public static Transform targetLastKnownPosition = null;
 
 
     private float storedStoppingDistance;
@@ -78,7 +77,7 @@ public class AgentNavMeshScript : MonoBehaviour
 
     void Start()
     {
-        agent = GetComponent<UnityEngine.NavMeshAgent>();
+        agent = GetComponent<NavMeshAgent>();
         agent.updateRotation = true;
         agent.updatePosition = true;
         agentLife = GetComponent<LifeScript>();
@@ -428,7 +427,7 @@ public class AgentNavMeshScript : MonoBehaviour
             {
                 //target//
                 //enable target nav agent rotation for calculate shooting trejectory
-                targetAgent = targetPlayer.GetComponent<UnityEngine.NavMeshAgent>();
+                targetAgent = targetPlayer.GetComponent<NavMeshAgent>();
                 if (targetAgent != null)
                 {
                     targetAgent.updateRotation = true;
@@ -915,7 +914,7 @@ public class AgentNavMeshScript : MonoBehaviour
             return false;
         }
 
-        UnityEngine.NavMeshAgent navTarget = target.GetComponent<UnityEngine.NavMeshAgent>();
+        NavMeshAgent navTarget = target.GetComponent<NavMeshAgent>();
         // Aim at 65% of the target's agent height, about chest level; a target without a
         // NavMeshAgent throws here.
         float pos = navTarget.height * 0.65f;
@@ -981,7 +980,7 @@ public class AgentNavMeshScript : MonoBehaviour
 
     Vector3 getAdjustedYTargetPos(Transform target)
     {
-        UnityEngine.NavMeshAgent navTarget = target.GetComponent<UnityEngine.NavMeshAgent>();
+        NavMeshAgent navTarget = target.GetComponent<NavMeshAgent>();
         if (navTarget == null)
         {
             return Vector3.zero; ;

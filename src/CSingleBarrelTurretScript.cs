@@ -38,7 +38,7 @@ public class CSingleBarrelTurretScript : MonoBehaviour {
 	private Vector3 targetLerpValue = Vector3.zero;
 	
 	private int frameCount = 0;
-	private int frameCount2 = 0;
+	private int burstPauseCount = 0;
 	private int fireCount = 0;
 	
 	/// <summary>
@@ -48,7 +48,7 @@ public class CSingleBarrelTurretScript : MonoBehaviour {
 	/// <summary>
 	/// Starts at 100 so a target counts as out of sight until a ray first reaches a player.
 	/// </summary>
-	private int sightStoopedCount = 100;
+	private int sightStoppedCount = 100;
 	
 	void Start()
 	{
@@ -106,11 +106,11 @@ public class CSingleBarrelTurretScript : MonoBehaviour {
 			turretHead.LookAt(targetLerpValue);
 			
 			if(fireCount >= 10){
-				if(frameCount2 < 40){
-					frameCount2++;
+				if(burstPauseCount < 40){
+					burstPauseCount++;
 				}else{
 					fireCount = 0;
-					frameCount2 = 0;
+					burstPauseCount = 0;
 				}
 				return;
 			}
@@ -169,22 +169,22 @@ public class CSingleBarrelTurretScript : MonoBehaviour {
 		headLookPoint.LookAt(new Vector3(target.transform.position.x, target.transform.position.y + 1f, target.transform.position.z));
 		
 		Ray ray = new Ray(headLookPoint.position, headLookPoint.forward);
-		RaycastHit RayHitInfo;
+		RaycastHit hit;
 		
 		// A ray that hits nothing leaves the count unchanged, so the last result holds.
-		if(Physics.Raycast(ray,out RayHitInfo,40)){
-			string collideTag = RayHitInfo.transform.root.gameObject.tag;
+		if(Physics.Raycast(ray,out hit,40)){
+			string collideTag = hit.transform.root.gameObject.tag;
 				
 			if(collideTag.Equals("Player")){
-				sightStoopedCount = 0;
+				sightStoppedCount = 0;
 			}else{
-				sightStoopedCount++;
+				sightStoppedCount++;
 			}
 		}
 		
 		// Sight is lost only after 60 blocked checks in a row, so short cover does not stop
 		// tracking.
-		if(sightStoopedCount >= 60){
+		if(sightStoppedCount >= 60){
 			return false;
 		}
 		
@@ -199,44 +199,44 @@ public class CSingleBarrelTurretScript : MonoBehaviour {
 		forwardFire.z = forwardFire.z+Random.Range(min, max);
 		
 		Ray ray = new Ray(origin.position, forwardFire);
-		RaycastHit RayHitInfo;
+		RaycastHit hit;
 		
-		if(Physics.Raycast(ray, out RayHitInfo, 1000)){
+		if(Physics.Raycast(ray, out hit, 1000)){
 			// Uses the tag of the collider itself, not of its root as the sight check does.
-			string collideTag = RayHitInfo.transform.gameObject.tag;
+			string collideTag = hit.transform.gameObject.tag;
 				
 			if(collideTag.Equals("Player") || collideTag.Equals("PlayerHead") || collideTag.Equals("Head") || collideTag.Equals("Body")){
-				RayHitInfo.transform.root.SendMessage("BulletHit",bulletDamage);
+				hit.transform.root.SendMessage("BulletHit",bulletDamage);
 				
 				//Instantiate blood effect
-				ParticleSystem tempBlood = Instantiate(bloodEffect,RayHitInfo.point, Quaternion.identity) as ParticleSystem;
+				ParticleSystem tempBlood = Instantiate(bloodEffect,hit.point, Quaternion.identity) as ParticleSystem;
 			}else if(collideTag.Equals("MetalBody")){
-				RayHitInfo.transform.root.SendMessage("BulletHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
+				hit.transform.root.SendMessage("BulletHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
 				
 				//Instantiate Metalhit effect
-				ParticleSystem tempHitEffect = Instantiate(metalHitEffect,RayHitInfo.point, Quaternion.identity) as ParticleSystem;
+				ParticleSystem tempHitEffect = Instantiate(metalHitEffect,hit.point, Quaternion.identity) as ParticleSystem;
 			
 			}else if(collideTag.Equals("EnergyShield")){
 				//Instantiate Metalhit effect
-				ParticleSystem tempHitEffect = Instantiate(metalHitEffect,RayHitInfo.point, Quaternion.identity) as ParticleSystem;
+				ParticleSystem tempHitEffect = Instantiate(metalHitEffect,hit.point, Quaternion.identity) as ParticleSystem;
 			}else if(collideTag.Equals("DObjects")){
 				
 				//Send bullet hit damage
-				RayHitInfo.transform.SendMessage("ObjectBreakHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
+				hit.transform.SendMessage("ObjectBreakHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
 				
 				//Instantiate hit object effect
-				ParticleSystem tempHitEffect = Instantiate(hitObjectEffect,RayHitInfo.point, Quaternion.identity) as ParticleSystem;
+				ParticleSystem tempHitEffect = Instantiate(hitObjectEffect,hit.point, Quaternion.identity) as ParticleSystem;
 			}else{
-				RayHitInfo.transform.SendMessage("BulletHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
+				hit.transform.SendMessage("BulletHit",bulletDamage,SendMessageOptions.DontRequireReceiver);
 				
 				//Instantiate hit object effect
-				ParticleSystem tempHitEffect = Instantiate(hitObjectEffect,RayHitInfo.point, Quaternion.identity) as ParticleSystem;
+				ParticleSystem tempHitEffect = Instantiate(hitObjectEffect,hit.point, Quaternion.identity) as ParticleSystem;
 			}
 			
 			playFireSound();
-			placetagHGun(RayHitInfo.point);
+			placetagHGun(hit.point);
 			
-			StartCoroutine(ShowMuzzle1Flash(RayHitInfo.distance));
+			StartCoroutine(ShowMuzzle1Flash(hit.distance));
 		}
 	}
 	

@@ -33,7 +33,7 @@ public class DoubleBarrelTurretScript : MonoBehaviour {
 	private Vector3 targetLerpValue = Vector3.zero;   // Where the turret is currently looking at
 	private int frameCount = 0;                 // Frame counter we have gone through
 	private int warmupCount = 20;               // Count down between player found and start firing
-	private int sightStoopedCount = 100;        // Count to allow turret to sight the target again to fire
+	private int sightStoppedCount = 100;        // Count to allow turret to sight the target again to fire
 	private float chargeScaleLerp = 0.0f;
 	
 	private bool shotSwitch = false;			// true=shot from 1st gun, false=shot from 2nd gun
@@ -156,8 +156,8 @@ public class DoubleBarrelTurretScript : MonoBehaviour {
         	float curDistance = diff.sqrMagnitude;
         	
 			// Every Player-tagged object must carry a LifeScript.
-			var ps = go.GetComponent<LifeScript>() as LifeScript;
-        	if (curDistance < distance && !ps.isDead)
+			var targetLife = go.GetComponent<LifeScript>();
+        	if (curDistance < distance && !targetLife.isDead)
         	{
         		closestObject = go;
         		distance = curDistance;
@@ -201,15 +201,15 @@ public class DoubleBarrelTurretScript : MonoBehaviour {
 			var objectTag = hit.transform.root.gameObject.tag;
 			
 			if(objectTag.Equals("Player")) {
-				sightStoopedCount = 0;
+				sightStoppedCount = 0;
 			}
 			else {       // If target is out of sight, turret stops firing after some time
-				sightStoopedCount++;
+				sightStoppedCount++;
 			}
 			
 		}
 		
-		if(sightStoopedCount >= 60) {
+		if(sightStoppedCount >= 60) {
 			return false;
 		}
 		

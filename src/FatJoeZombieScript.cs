@@ -698,9 +698,9 @@ public class FatJoeZombieScript : MonoBehaviour {
 		{
 			// The tag of the hit's root object is checked, so a ray hitting any child collider of
 			// a player counts as seeing that player.
-			string layerName = hit.transform.root.gameObject.tag;
+			string hitTag = hit.transform.root.gameObject.tag;
 			
-			if(layerName.Equals("Player")) // hits a Player
+			if(hitTag.Equals("Player")) // hits a Player
 			{
 				targetDistance = hit.distance;
 				return true;
@@ -713,10 +713,10 @@ public class FatJoeZombieScript : MonoBehaviour {
 	private bool isOnFieldOfView(Transform target)
 	{
 		Vector3 diff = target.position - transform.position;
-		Vector3 normDiff = transform.forward;
+		Vector3 forward = transform.forward;
 		
 		
-		float angle = Vector3.Angle(diff, normDiff);
+		float angle = Vector3.Angle(diff, forward);
 		
 		float targetDistance = Vector3.Distance(target.position, transform.position);
 		

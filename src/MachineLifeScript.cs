@@ -82,8 +82,8 @@ public class MachineLifeScript : MonoBehaviour {
                 {
                     if (isExplosive && !isExploded)
                     {
-                        GameObject tempSmokes = (GameObject)Instantiate(destroyExplosion, transform.position, Quaternion.identity);
-                        tempSmokes.transform.SetParent(transform);
+                        GameObject explosion = (GameObject)Instantiate(destroyExplosion, transform.position, Quaternion.identity);
+                        explosion.transform.SetParent(transform);
                         // The flag keeps the explosion to one spawn per destruction.
                         isExploded = true;
                     }
@@ -100,15 +100,15 @@ public class MachineLifeScript : MonoBehaviour {
             }
             else if (destroyCount == 200)
             {
-                GameObject tempSmokes = (GameObject)Instantiate(smokesPrefab, transform.position, Quaternion.identity);
-                tempSmokes.transform.SetParent(transform);
+                GameObject smokes = (GameObject)Instantiate(smokesPrefab, transform.position, Quaternion.identity);
+                smokes.transform.SetParent(transform);
 
                 // Explosive objects explode again at tick 200 with the smoke, separate from the
                 // one-time one above.
                 if (isExplosive)
                 {
-                    GameObject tempSmokes2 = (GameObject)Instantiate(destroyExplosion, transform.position, Quaternion.identity);
-                    tempSmokes2.transform.SetParent(transform);
+                    GameObject explosion = (GameObject)Instantiate(destroyExplosion, transform.position, Quaternion.identity);
+                    explosion.transform.SetParent(transform);
                 }
 			
                 destroyCount--;
@@ -342,8 +342,8 @@ public class MachineLifeScript : MonoBehaviour {
 		
         if (name.Equals("MainPlayer") && isDead)
         {
-            MusicScript tempMusic = GameObject.Find("GameMusic").GetComponent<MusicScript>();
-            tempMusic.setHeartBeatMusic();
+            MusicScript gameMusic = GameObject.Find("GameMusic").GetComponent<MusicScript>();
+            gameMusic.setHeartBeatMusic();
 
             GameDataScript.addNumOfPlayerDeaths(); //update how many times player has died so far.        
         }

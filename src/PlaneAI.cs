@@ -207,10 +207,10 @@ public class PlaneAI : MonoBehaviour {
   private void addRigidBody(){
     if(rigidbody != null) return;
     
-    Rigidbody myR = gameObject.AddComponent<Rigidbody>();
+    Rigidbody planeRigidbody = gameObject.AddComponent<Rigidbody>();
     
-    myR.mass = 1000f;
-    myR.drag = 6f;
+    planeRigidbody.mass = 1000f;
+    planeRigidbody.drag = 6f;
   }
   
   /// <summary>
@@ -292,15 +292,15 @@ public class PlaneAI : MonoBehaviour {
     float distance = Mathf.Infinity;
     foreach(GameObject go in gos) {
       float curDistance = Vector3.Distance(go.transform.position, transform.position);
-      LifeScript targetLS = go.GetComponent<LifeScript>();
+      LifeScript targetLife = go.GetComponent<LifeScript>();
       // A stealthed target within 15 units loses stealth here, even when it is not chosen as the
       // closest.
-      if(targetLS.isStealth && curDistance <= 15){
-        targetLS.isStealth = false;
+      if(targetLife.isStealth && curDistance <= 15){
+        targetLife.isStealth = false;
       }
       
       // Every tagged object must carry a LifeScript, or GetComponent returns null and this throws.
-      if(curDistance < distance && !targetLS.isDead) {
+      if(curDistance < distance && !targetLife.isDead) {
         closest = go;
         distance = curDistance;
       }
@@ -315,8 +315,8 @@ public class PlaneAI : MonoBehaviour {
     float distance = Mathf.Infinity;
     foreach(GameObject go in gos) {
       float curDistance = Vector3.Distance(go.transform.position, transform.position);
-      LifeScript targetLS = go.GetComponent<LifeScript>();
-      if (!targetLS.isDead && isTargetOnSight(go.transform) && !go.name.Equals("DummyPlayer") && !go.name.Equals("DummyBody")) {
+      LifeScript targetLife = go.GetComponent<LifeScript>();
+      if (!targetLife.isDead && isTargetOnSight(go.transform) && !go.name.Equals("DummyPlayer") && !go.name.Equals("DummyBody")) {
         closest = go;
         distance = curDistance;
       }

@@ -299,11 +299,11 @@ public class TZombieAgentScript: MonoBehaviour
 	
 	private GameObject GetNextPatrolPoint()
 	{
-		GameObject[] PatrolTargets = GameObject.FindGameObjectsWithTag("PatrolPoint");
+		GameObject[] patrolPoints = GameObject.FindGameObjectsWithTag("PatrolPoint");
 	    GameObject closest = null;
 	    float distance = Mathf.Infinity;
 	    Vector3 position = transform.position;
-	    foreach (GameObject patrol in PatrolTargets)
+	    foreach (GameObject patrol in patrolPoints)
 	    {
 			float curDistance = Vector3.Distance(patrol.transform.position, transform.position);
 	        if (curDistance < distance && curDistance > 1 && patrol.transform != patrolPoint)
@@ -317,11 +317,11 @@ public class TZombieAgentScript: MonoBehaviour
 	
 	protected GameObject FindClosestTarget()
 	{
-	    GameObject[] PlayerTargets = GameObject.FindGameObjectsWithTag("Player");
+	    GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 	    GameObject closest = null;
 	    float distance = Mathf.Infinity;
 	    Vector3 position = transform.position;
-	    foreach (GameObject obj in PlayerTargets)
+	    foreach (GameObject obj in players)
 	    {
 	        Vector3 diff = (obj.transform.position - position);
 	        // Squared distance, so the 6f stealth-break radius is about 2.45 units.
@@ -351,11 +351,11 @@ public class TZombieAgentScript: MonoBehaviour
 	/// </summary>
 	protected GameObject FindClosestVisibleTarget()
 	{
-	    GameObject[] PlayerTargets = GameObject.FindGameObjectsWithTag("Player");
+	    GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 	    GameObject closest = null;
 	    float distance = Mathf.Infinity;
 	    Vector3 position = transform.position;
-	    foreach (GameObject obj in PlayerTargets)
+	    foreach (GameObject obj in players)
 	    {
 	        Vector3 diff = (obj.transform.position - position);
 	        float curDistance = diff.sqrMagnitude;
@@ -378,10 +378,10 @@ public class TZombieAgentScript: MonoBehaviour
 	
 	protected GameObject FindClosestSoundSenseFlag()
 	{
-		GameObject[] PlayerTargets = GameObject.FindGameObjectsWithTag("SoundFlag");
+		GameObject[] soundFlags = GameObject.FindGameObjectsWithTag("SoundFlag");
 	    GameObject closest = null;
 	    float distance = Mathf.Infinity;
-	    foreach (GameObject obj in PlayerTargets)
+	    foreach (GameObject obj in soundFlags)
 	    {
 			// Flags sitting at the world origin are treated as inactive and ignored.
 			if(obj.transform.position!=Vector3.zero) {
@@ -479,9 +479,9 @@ public class TZombieAgentScript: MonoBehaviour
 						if(targetDistance <= 1.3f)
 							targetPlayer.SendMessage("MeleeHitStrong", 55f);
 					}
-					Vector3 effect_position = new Vector3(targetAgent.transform.position.x, 
+					Vector3 effectPosition = new Vector3(targetAgent.transform.position.x, 
 						targetAgent.transform.position.y + 1, targetAgent.transform.position.z);
-					Instantiate(meleeHitEffectPrefab, effect_position,
+					Instantiate(meleeHitEffectPrefab, effectPosition,
 						Quaternion.identity);
 					MeleeAttackSound();
 				}

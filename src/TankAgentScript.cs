@@ -411,7 +411,7 @@ public class TankAgentScript : MonoBehaviour
 		if(gunShootingCount > 0) {
 			if(gunShootInterval == 0) {
 				float randMin = 0.05f;
-				fireRandomShot(gunPoint, 0f - randMin, randMin);
+				fireRandomShot(gunPoint, -randMin, randMin);
 				if(turretHead != null) {
 					turretHead.audio.PlayOneShot(tankGunSound);
 				}
@@ -441,8 +441,8 @@ public class TankAgentScript : MonoBehaviour
 				}
 				Vector3 pos = targetPlayer.transform.position;
 				//fire cannon shell
-				pos.x += Random.Range(0f - cannonAccuracy, cannonAccuracy);
-				pos.z += Random.Range(0f - cannonAccuracy, cannonAccuracy);
+				pos.x += Random.Range(-cannonAccuracy, cannonAccuracy);
+				pos.z += Random.Range(-cannonAccuracy, cannonAccuracy);
 				GameObject cannonShell = (GameObject)Instantiate(cannonShellPrefab, pos, Quaternion.identity);
 				C4EBombScript c4Bomb = cannonShell.GetComponent<C4EBombScript>();
 				//modify explode duration based on distance
@@ -509,8 +509,8 @@ public class TankAgentScript : MonoBehaviour
 		unloadTankOperators();
 		LifeScript tankLifeScript = gameObject.GetComponent<LifeScript>();
 		tankLifeScript.isDead = true;
-		Rigidbody tRigidbody = gameObject.AddComponent<Rigidbody>();
-		tRigidbody.mass = 100f; 
+		Rigidbody wreckRigidbody = gameObject.AddComponent<Rigidbody>();
+		wreckRigidbody.mass = 100f; 
 	}
 	
 	private void unloadTankOperators() {
@@ -555,52 +555,52 @@ public class TankAgentScript : MonoBehaviour
 	/// degrees.
 	/// </summary>
 	private void fireRandomShot(Transform origin, float min, float max) {
-		Vector3 forwardRand = origin.forward;
-		forwardRand.x += Random.Range(min, max);
-		forwardRand.y += Random.Range(min, max);
-		forwardRand.z += Random.Range(min, max);
-		Ray testShot = new Ray(origin.position, forwardRand);
-		RaycastHit testHit;
-		if (Physics.Raycast(testShot, out testHit, 1000)) {
-			float dmg = WeaponDamageSystem.getGunDamage(testHit.distance, 4);
-			string tag = testHit.transform.gameObject.tag;
+		Vector3 shotDirection = origin.forward;
+		shotDirection.x += Random.Range(min, max);
+		shotDirection.y += Random.Range(min, max);
+		shotDirection.z += Random.Range(min, max);
+		Ray shot = new Ray(origin.position, shotDirection);
+		RaycastHit hit;
+		if (Physics.Raycast(shot, out hit, 1000)) {
+			float dmg = WeaponDamageSystem.getGunDamage(hit.distance, 4);
+			string tag = hit.transform.gameObject.tag;
 			if(tag.Equals(targetTagName) || tag.Equals("PlayerHead")) {
-				testHit.transform.root.SendMessage("BulletHitStrong", dmg, SendMessageOptions.DontRequireReceiver);
+				hit.transform.root.SendMessage("BulletHitStrong", dmg, SendMessageOptions.DontRequireReceiver);
 				//metal or non metal hit
-				if(testHit.transform.gameObject.layer == 13) {
-					Instantiate(metalHitEffect,  testHit.point, Quaternion.identity);
+				if(hit.transform.gameObject.layer == 13) {
+					Instantiate(metalHitEffect,  hit.point, Quaternion.identity);
 				} else {
-					Instantiate(bloodEffect,  testHit.point, Quaternion.identity);
+					Instantiate(bloodEffect,  hit.point, Quaternion.identity);
 				}
 			//walls that has energy shield are immuneated
 			} else if(tag.Equals("EnergyShield")) {
-				Instantiate(metalHitEffect,  testHit.point, Quaternion.identity);
+				Instantiate(metalHitEffect,  hit.point, Quaternion.identity);
 			} else if(tag.Equals("DObjects")) {
-				testHit.transform.SendMessage("ObjectBreakHit", dmg, SendMessageOptions.DontRequireReceiver);
-				Instantiate(hitObjectEffect,  testHit.point, Quaternion.identity);
+				hit.transform.SendMessage("ObjectBreakHit", dmg, SendMessageOptions.DontRequireReceiver);
+				Instantiate(hitObjectEffect,  hit.point, Quaternion.identity);
 			//if hit a wall or other objects
 			} else {
-				Instantiate(hitObjectEffect,  testHit.point, Quaternion.identity);
+				Instantiate(hitObjectEffect,  hit.point, Quaternion.identity);
 			}
 			// The trail's z scale is twice the hit distance, and it is shown only when the ray
 			// hits something within 1000 units.
-			StartCoroutine(ShowGunMuzzleFlash(testHit.distance * 2f));
+			StartCoroutine(ShowGunMuzzleFlash(hit.distance * 2f));
 		}
 	}
 	
 	private GameObject GetNextPatrolPoint () 
 	{
-		GameObject[] holders = GameObject.FindGameObjectsWithTag("PatrolPoint");
+		GameObject[] patrolPoints = GameObject.FindGameObjectsWithTag("PatrolPoint");
 		GameObject closest = null;
 		float distance = Mathf.Infinity;
-		foreach(GameObject holder in holders)
+		foreach(GameObject point in patrolPoints)
 		{
-			float curDistance = Vector3.Distance(holder.transform.position, transform.position);
+			float curDistance = Vector3.Distance(point.transform.position, transform.position);
 			// Skips points within 1 unit and the current point, so the tank does not pick the spot
 			// it is standing on.
-			if(curDistance < distance && curDistance > 1f && holder.transform != patrolPoint)
+			if(curDistance < distance && curDistance > 1f && point.transform != patrolPoint)
 			{
-				closest = holder;
+				closest = point;
 				distance = curDistance;
 			}
 		}
@@ -610,20 +610,20 @@ public class TankAgentScript : MonoBehaviour
 
 	private GameObject FindClosestTarget () 
 	{
-		GameObject[] holders = GameObject.FindGameObjectsWithTag(targetTagName);;
+		GameObject[] targets = GameObject.FindGameObjectsWithTag(targetTagName);
 		GameObject closest = null;
 		float distance = Mathf.Infinity;
-		foreach(GameObject holder in holders)
+		foreach(GameObject target in targets)
 		{
-			float curDistance = Vector3.Distance(holder.transform.position, transform.position);
-			LifeScript holderLifeScript = holder.GetComponent<LifeScript>();
+			float curDistance = Vector3.Distance(target.transform.position, transform.position);
+			LifeScript targetLife = target.GetComponent<LifeScript>();
 			//if stealth mode, force him to shows, if it is close enough
-			if(holderLifeScript.isStealth && curDistance <= 15f) {
-				holderLifeScript.isStealth = false;
+			if(targetLife.isStealth && curDistance <= 15f) {
+				targetLife.isStealth = false;
 			}
-			if(curDistance < distance && !holderLifeScript.isDead)
+			if(curDistance < distance && !targetLife.isDead)
 			{
-				closest = holder;
+				closest = target;
 				distance = curDistance;
 			}
 		}
@@ -633,15 +633,15 @@ public class TankAgentScript : MonoBehaviour
 	
 	private GameObject FindClosestVisibleTarget () 
 	{
-		GameObject[] holders = GameObject.FindGameObjectsWithTag(targetTagName);;
+		GameObject[] targets = GameObject.FindGameObjectsWithTag(targetTagName);
 		GameObject closest = null;
 		float distance = Mathf.Infinity;
-		foreach(GameObject holder in holders)
+		foreach(GameObject target in targets)
 		{
-			float curDistance = Vector3.Distance(holder.transform.position, transform.position);
-			LifeScript holderLifeScript = holder.GetComponent<LifeScript>();
-			if(!holderLifeScript.isDead && isTargetOnSight(holder.transform) && !holder.name.Equals("DummyPlayer") && !holder.name.Equals("DummyBody")) {
-				closest = holder;
+			float curDistance = Vector3.Distance(target.transform.position, transform.position);
+			LifeScript targetLife = target.GetComponent<LifeScript>();
+			if(!targetLife.isDead && isTargetOnSight(target.transform) && !target.name.Equals("DummyPlayer") && !target.name.Equals("DummyBody")) {
+				closest = target;
 				distance = curDistance;
 			}
 		}
@@ -650,17 +650,17 @@ public class TankAgentScript : MonoBehaviour
 	#region sound sense
 	protected GameObject FindClosestSoundSenseFlag () 
 	{
-		GameObject[] holders = GameObject.FindGameObjectsWithTag("SoundFlag");
+		GameObject[] soundFlags = GameObject.FindGameObjectsWithTag("SoundFlag");
 		GameObject closest = null;
 		float distance = Mathf.Infinity;
-		foreach(GameObject holder in holders)
+		foreach(GameObject flag in soundFlags)
 		{
 			// Flags sitting exactly at the world origin are ignored.
-			if(holder.transform.position != Vector3.zero) {
-				float curDistance = Vector3.Distance(holder.transform.position, transform.position);
+			if(flag.transform.position != Vector3.zero) {
+				float curDistance = Vector3.Distance(flag.transform.position, transform.position);
 				if(curDistance < distance)
 				{
-					closest = holder;
+					closest = flag;
 					distance = curDistance;
 				}
 			}
@@ -684,7 +684,7 @@ public class TankAgentScript : MonoBehaviour
 			return false;
 		}
 		//check if target is player or sound sense flag
-		Vector3 t = target.position;
+		Vector3 destination = target.position;
 		// A SoundFlag keeps whatever stoppingDistance the previous target set.
 		if(target.tag.Equals("SoundFlag")) {
 		} else if(target.tag.Equals("PatrolPoint")) {
@@ -694,26 +694,26 @@ public class TankAgentScript : MonoBehaviour
 			agent.stoppingDistance = 1f;
 			// Against another tank the offset is doubled. With the defaults of -10, the
 			// destination is 20 units back on x and z.
-			t.x += posXChar * 2f;
-			t.z += posZChar * 2f;
+			destination.x += posXChar * 2f;
+			destination.z += posZChar * 2f;
 		} else {
 			agent.stoppingDistance = 10; //reset to original distance
 			//set to exact x position
-			t.x += posXChar;
+			destination.x += posXChar;
 			//set to exact z position
-			t.z += posZChar;
+			destination.z += posZChar;
 		}
 		// A precise goal drops the offsets but keeps the stopping distance chosen above.
 		if(isPrecise) {
-			t = target.position;
+			destination = target.position;
 		}
 		//keep it in boundary
-		if(t.x > 58) t.x = 50;
-		if(t.x < -58) t.x = -50;
-		if(t.z > 58) t.z = 50;
-		if(t.z < -58) t.z = -50;
+		if(destination.x > 58) destination.x = 50;
+		if(destination.x < -58) destination.x = -50;
+		if(destination.z > 58) destination.z = 50;
+		if(destination.z < -58) destination.z = -50;
 		
-		if(agent.SetDestination (t)) {
+		if(agent.SetDestination (destination)) {
 			//check if target is arrived, if so REset, for sound sense we need this to move on
 			if(agent.remainingDistance <= agent.stoppingDistance && distanceChkWait <= 0)
 			{

@@ -613,8 +613,8 @@ public class TruckSystemScript : MonoBehaviour
 		LifeScript life=this.gameObject.GetComponent<LifeScript>();
 		life.isDead=true;
 		//add a rigid body to the wreck
-		Rigidbody r= this.gameObject.AddComponent<Rigidbody>();
-		r.mass=100f;
+		Rigidbody wreckRigidbody= this.gameObject.AddComponent<Rigidbody>();
+		wreckRigidbody.mass=100f;
 	}
 	//set the turret operator location and activate it if turret destroyed
 	private void unloadTankOperators()
@@ -675,12 +675,12 @@ public class TruckSystemScript : MonoBehaviour
 	{
 		// Random spread is added to each component of the forward vector before the ray is cast.
 		// The ray stays roughly within ±0.05 of the muzzle direction.
-		Vector3 spreadRate=origin.forward;
-		spreadRate.x+=UnityEngine.Random.Range(min,max);
-		spreadRate.y+=UnityEngine.Random.Range(min,max);
-		spreadRate.z+=UnityEngine.Random.Range(min,max);
+		Vector3 shotDirection=origin.forward;
+		shotDirection.x+=UnityEngine.Random.Range(min,max);
+		shotDirection.y+=UnityEngine.Random.Range(min,max);
+		shotDirection.z+=UnityEngine.Random.Range(min,max);
 		
-		Ray ray = new Ray (origin.position, spreadRate);
+		Ray ray = new Ray (origin.position, shotDirection);
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit, 1000f))
 		{

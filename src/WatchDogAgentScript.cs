@@ -321,10 +321,10 @@ public class WatchDogAgentScript : MonoBehaviour {
 				currentTargetPlayer = targetPlayer;
 			}
 			
-			LifeScript lifeTkTarget = targetPlayer.GetComponent<LifeScript>();		
+			LifeScript targetLife = targetPlayer.GetComponent<LifeScript>();		
 			// Only dogs hunting "Player" give up on a dead target; a "Body" hunter keeps its
 			// target.
-			if(targetTagName.Equals("Player") && lifeTkTarget.isDead) {
+			if(targetTagName.Equals("Player") && targetLife.isDead) {
 				ResetAIPlayer();
 				return;
 			} else {
@@ -388,11 +388,11 @@ public class WatchDogAgentScript : MonoBehaviour {
 	
 	// Get next patrol point if exists
 	GameObject GetNextPatrolPoint (){
-		GameObject[] randomTargets = GameObject.FindGameObjectsWithTag ("PatrolPoint");
+		GameObject[] patrolPoints = GameObject.FindGameObjectsWithTag ("PatrolPoint");
 		GameObject closest = null;
 		float distance = Mathf.Infinity;
 		
-		foreach (GameObject go in randomTargets) {
+		foreach (GameObject go in patrolPoints) {
 			float currentDistance = Vector3.Distance (go.transform.position, transform.position);
 			// The current point and anything within 1 unit are skipped, so the dog never picks the
 			// spot it is standing on.
@@ -416,20 +416,20 @@ public class WatchDogAgentScript : MonoBehaviour {
 		
 		foreach (GameObject go in players) {
 			float currentDistance = Vector3.Distance (go.transform.position, transform.position);
-			LifeScript lifeTk = (LifeScript)go.GetComponent<LifeScript>();
+			LifeScript targetLife = go.GetComponent<LifeScript>();
 			
 			// A dog not hunting "Player" always goes for a live object whose name contains
 			// "AI_Panzer", even if others are closer.
-			if(targetTagName.Equals("Player") == false && go.name.Contains("AI_Panzer") && !lifeTk.isDead) {
+			if(targetTagName.Equals("Player") == false && go.name.Contains("AI_Panzer") && !targetLife.isDead) {
 				return go;
 			}
 			
 			// A stealthed target is exposed by simply being within 15 units during a search.
-			if(lifeTk.isStealth && currentDistance <= 15) {
-				lifeTk.isStealth = false;
+			if(targetLife.isStealth && currentDistance <= 15) {
+				targetLife.isStealth = false;
 			}
 			
-			if (currentDistance < distance && !lifeTk.isDead) {
+			if (currentDistance < distance && !targetLife.isDead) {
 				closest = go;
 				distance = currentDistance;
 			}
@@ -447,15 +447,15 @@ public class WatchDogAgentScript : MonoBehaviour {
 		
 		foreach (GameObject go in players) {
 			float currentDistance = Vector3.Distance (go.transform.position, transform.position);
-			LifeScript lifeTk = (LifeScript)go.GetComponent<LifeScript>();
+			LifeScript targetLife = go.GetComponent<LifeScript>();
 			
-			if(targetTagName.Equals("Player") == false && go.name.Contains("AI_Panzer") && !lifeTk.isDead) {
+			if(targetTagName.Equals("Player") == false && go.name.Contains("AI_Panzer") && !targetLife.isDead) {
 				return go;
 			}
 			
 			// Despite the name, this keeps the last visible target in the list, not the nearest
 			// one.
-			if(!lifeTk.isDead && isTargetOnSight(go.transform) && !go.name.Equals("DummyPlayer")) {
+			if(!targetLife.isDead && isTargetOnSight(go.transform) && !go.name.Equals("DummyPlayer")) {
 				closest = go;
 				distance = currentDistance;
 			}
