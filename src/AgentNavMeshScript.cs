@@ -472,7 +472,7 @@ public class AgentNavMeshScript : MonoBehaviour
                 {
                     // Beyond the gun's engagement range the agent closes in; inside it, it stops
                     // and fights from there.
-                    float engagementRange = WeaponDamageSystem.getGunRange(gunSelection.selectedGunIndex, this.visibilityDistance); ;
+                    float engagementRange = WeaponDamageSystem.getGunRange(gunSelection.selectedGunIndex, this.visibilityDistance);
                     float targetDist = Vector3.Distance(transform.position, targetPlayer.transform.position);
 
                     if (targetDist >= engagementRange)
@@ -570,7 +570,7 @@ public class AgentNavMeshScript : MonoBehaviour
         if (targetLastKnownPosition != null)
         {
             isOnAlertPursuit = true; //run to player
-            targetPlayer = targetLastKnownPosition.gameObject; ;
+            targetPlayer = targetLastKnownPosition.gameObject;
         }
     }
 
@@ -983,7 +983,7 @@ public class AgentNavMeshScript : MonoBehaviour
         NavMeshAgent navTarget = target.GetComponent<NavMeshAgent>();
         if (navTarget == null)
         {
-            return Vector3.zero; ;
+            return Vector3.zero;
         }
 
         float pos = navTarget.height * 0.65f;

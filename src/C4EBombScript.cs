@@ -51,7 +51,7 @@ public class C4EBombScript : MonoBehaviour
 	
 	private BombDefusalDialog defuseDialog;
 	
-	private DetonatorForce bombForceGO;
+	private DetonatorForce bombForce;
 
 
     void Awake()
@@ -230,13 +230,13 @@ public class C4EBombScript : MonoBehaviour
 		if(isIgnitor){
 			// Ignitor prefabs must carry a DetonatorForce; other explosion prefabs may leave it
 			// out.
-			bombForceGO = explosion.GetComponent<DetonatorForce>();
-			bombForceGO.radius = bombRange+1; //+1 to offset scale
+			bombForce = explosion.GetComponent<DetonatorForce>();
+			bombForce.radius = bombRange+1; //+1 to offset scale
 		}else{
-			bombForceGO = explosion.GetComponent<DetonatorForce>();
+			bombForce = explosion.GetComponent<DetonatorForce>();
 			
-			if(bombForceGO != null){				
-				bombForceGO.radius = bombRange+1; //+1 to offset scale
+			if(bombForce != null){				
+				bombForce.radius = bombRange+1; //+1 to offset scale
 			}
 		}
 		
@@ -390,10 +390,10 @@ public class C4EBombScript : MonoBehaviour
 		Vector3 direction = targetPoint-pivotPoint;
 		
 		Ray ray = new Ray(pivotPoint, direction);
-		RaycastHit RayHitInfo;
+		RaycastHit hit;
 
-		if(Physics.Raycast(ray, out RayHitInfo, 200)){
-			string collideTag = RayHitInfo.transform.root.gameObject.tag;
+		if(Physics.Raycast(ray, out hit, 200)){
+			string collideTag = hit.transform.root.gameObject.tag;
 			
 			if(collideTag.Equals(targetTag)){
 				return true;

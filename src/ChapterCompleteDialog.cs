@@ -23,7 +23,7 @@ public class ChapterCompleteDialog : MonoBehaviour
 	public void UpdateInfo ()
 	{	
 		//Retrieve time for this chapter
-		float chapterTime = GameDataScript.getChapterTotalTime(GameDataScript.selectedChapterString, numOfMissions);;
+		float chapterTime = GameDataScript.getChapterTotalTime(GameDataScript.selectedChapterString, numOfMissions);
 		// Completion time is summed over the chapter's missions.
 		timeCompletedText.text = "TOTAL TIME: " + MissionMonitor.getTimerString(chapterTime);
 		

@@ -36,7 +36,7 @@ public class CryoTankScript : MonoBehaviour {
 	private bool isDefuseUIShown = false;
 	private BombDefusalDialog defuseDialog = null;
 	
-	private DetonatorForce bombForceGO = null;
+	private DetonatorForce bombForce = null;
 	
 	// Use this for initialization
 	void  Awake () {
@@ -211,14 +211,14 @@ public class CryoTankScript : MonoBehaviour {
 		
 		
 		if(isIgnitor) {
-			bombForceGO = flames.GetComponent<DetonatorForce>();
+			bombForce = flames.GetComponent<DetonatorForce>();
 			// The blast force reaches one unit beyond the freeze range.
-			bombForceGO.radius = bombRange + 1.0f;
+			bombForce.radius = bombRange + 1.0f;
 		}
 		else {
-			bombForceGO = flames.GetComponent<DetonatorForce>();
-			if(bombForceGO != null) {
-				bombForceGO.radius = bombRange + 1.0f;
+			bombForce = flames.GetComponent<DetonatorForce>();
+			if(bombForce != null) {
+				bombForce.radius = bombRange + 1.0f;
 			}
 		}
 		
@@ -293,7 +293,7 @@ public class CryoTankScript : MonoBehaviour {
 			
 			float distance = Vector3.Distance(go.transform.position, transform.position);
 			
-			var bodyScript = go.GetComponent<LifeScript>() as LifeScript;
+			var bodyScript = go.GetComponent<LifeScript>();
 			
 			// Dummy bodies, dead bodies and bodies without a LifeScript are skipped.
 			if(bodyScript != null && (!go.name.Contains("Dummy")) && distance <= bombRange && !bodyScript.isDead) {
@@ -311,7 +311,7 @@ public class CryoTankScript : MonoBehaviour {
         foreach (GameObject go in players) {
 			
 			float distance = Vector3.Distance(go.transform.position, transform.position);
-			var playerScript = go.GetComponent<LifeScript>() as LifeScript;
+			var playerScript = go.GetComponent<LifeScript>();
 			
 			// Every Player-tagged object must carry a LifeScript, because this pass has no null
 			// check.

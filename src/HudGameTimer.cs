@@ -21,7 +21,6 @@ public class HudGameTimer : MonoBehaviour {
 		timerSec = Mathf.Round(timerSec * 10f) / 10f;
 		int min= (int)timerSec/60;
 		float sec= (timerSec/60 - min)*60;
-		string timerString=min.ToString("00")+":"+sec.ToString("00.0");
-		return timerString;
+		return min.ToString("00")+":"+sec.ToString("00.0");
 	}
 }

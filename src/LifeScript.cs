@@ -132,8 +132,8 @@ public class LifeScript : MonoBehaviour {
             {
                 // The puddle sits under the head, just above the root height to avoid clipping the
                 // floor.
-                Vector3 bpPostion = new Vector3(headCollider.transform.position.x, transform.position.y + 0.01f, headCollider.transform.position.z);
-                Instantiate(bloodPuddlePrefab, bpPostion, Quaternion.identity);
+                Vector3 bloodPuddlePosition = new Vector3(headCollider.transform.position.x, transform.position.y + 0.01f, headCollider.transform.position.z);
+                Instantiate(bloodPuddlePrefab, bloodPuddlePosition, Quaternion.identity);
                 // Decrementing here keeps the countdown moving past 200.
                 destroyCount--;
             }
@@ -423,8 +423,8 @@ public class LifeScript : MonoBehaviour {
             isEMPhit = true;
             gameObject.SendMessage("EMPHitAnim", 0.2f);
 
-            PlayerSFXScript tempPscript = GetComponent<PlayerSFXScript>();
-            tempPscript.PlayEmpEffect();
+            PlayerSFXScript playerSounds = GetComponent<PlayerSFXScript>();
+            playerSounds.PlayEmpEffect();
         }
     }
 
@@ -457,8 +457,6 @@ public class LifeScript : MonoBehaviour {
             FreezehitDurationCount = FreezehitDuration;
             isFreezehit = true;
             gameObject.SendMessage("FreezeHitAnim", 0.01f);
-
-            PlayerSFXScript tempPscript = GetComponent<PlayerSFXScript>();
         }
     }
 	
@@ -554,14 +552,14 @@ public class LifeScript : MonoBehaviour {
         }
 
         gameObject.SendMessage("DeadAnim", speed);
-        NavMeshAgent tempNma = gameObject.GetComponent<NavMeshAgent>();
+        NavMeshAgent navAgent = gameObject.GetComponent<NavMeshAgent>();
         // The object must carry a NavMeshAgent, or this throws.
-        tempNma.enabled = false;
+        navAgent.enabled = false;
 		
         if (name.Equals("MainPlayer") && gameObject.layer == 10 && isDead)
         {
-            MusicScript tempMusic = GameObject.Find("GameMusic").GetComponent<MusicScript>();            
-            tempMusic.setHeartBeatMusic();
+            MusicScript gameMusic = GameObject.Find("GameMusic").GetComponent<MusicScript>();            
+            gameMusic.setHeartBeatMusic();
 
             GameDataScript.addNumOfPlayerDeaths(); //update player deaths            
         }

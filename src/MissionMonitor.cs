@@ -28,10 +28,10 @@ public class MissionMonitor : MonoBehaviour {
 	private GameObject topHud;
 	private tk2dTextMesh timerText;
 	private tk2dTextMesh missionStatText;
-	private ExtractionPointScript extractionSctipt;
+	private ExtractionPointScript extractionScript;
 	private MusicScript gameMusic;
 	private GameObject defuseDialog;
-	private GameObject ArmorDialog;
+	private GameObject armorDialog;
 
 	public float timeSecBonusLimit;
 	public int timeBonusTP;
@@ -64,12 +64,12 @@ public class MissionMonitor : MonoBehaviour {
 	/// throws here.
 	/// </summary>
 	void Awake(){
-		extractionSctipt = extractionPointObj.GetComponent<ExtractionPointScript> ();
+		extractionScript = extractionPointObj.GetComponent<ExtractionPointScript> ();
 		gameMusic = GameObject.Find ("GameMusic").GetComponent<MusicScript>();
 		defuseDialog =GameObject.Find ("/HUDCamera/BOMBDEFUSALDialog/");
 		gearsPanel = GameObject.Find("/HUDCamera/gearsPanel/");
 		topHud = GameObject.Find("/HUDCamera/topHUD/");
-		ArmorDialog = GameObject.Find("HUDArmorPlayer");
+		armorDialog = GameObject.Find("HUDArmorPlayer");
 		timerText = GameObject.Find("/HUDCamera/topHUD/TimeText/").GetComponent<tk2dTextMesh>();
 		missionStatText =  GameObject.Find("/HUDCamera/topHUD/MissionStatText").GetComponent<tk2dTextMesh>();
 	}
@@ -150,7 +150,7 @@ public class MissionMonitor : MonoBehaviour {
 					missionDescrText.text = missionDescriptionString;
 					StartCoroutine (DisableGameHud (1.0f));
 					StartCoroutine (ShowFailDialog (4.0f));
-					extractionSctipt.enableExtraction (false);
+					extractionScript.enableExtraction (false);
 
 					// isFailDialogON ensures the coroutines and the banner start only once, even
 					// though this branch runs every frame.
@@ -195,7 +195,7 @@ public class MissionMonitor : MonoBehaviour {
 				missionDescrText.text = missionDescriptionString;
 				StartCoroutine (DisableGameHud (1.0f));
 				StartCoroutine (ShowFailDialog (4.0f));
-				extractionSctipt.enableExtraction (false);
+				extractionScript.enableExtraction (false);
 
 				isFailDialogON = true;
 
@@ -211,7 +211,7 @@ public class MissionMonitor : MonoBehaviour {
 			{
 				StartCoroutine (DisableGameHud (1.0f));
 				StartCoroutine (ShowResultDialog (3.0f));
-				extractionSctipt.enableExtraction (false);
+				extractionScript.enableExtraction (false);
 				
 				GameDataScript.isEndGame = true;
 				// Other components on this object must handle "MsgUnlockNextStage". SendMessage
@@ -277,8 +277,8 @@ public class MissionMonitor : MonoBehaviour {
 		topHud.SetActive (false);
 		defuseDialog.SetActive (false);
 		// The armor HUD may be absent from the scene, but the other panels must exist.
-		if(ArmorDialog != null)
-			ArmorDialog.SetActive (false);
+		if(armorDialog != null)
+			armorDialog.SetActive (false);
 
 		RpgCharacterControlScript controls = screenControls.GetComponent<RpgCharacterControlScript>();
 
@@ -290,14 +290,14 @@ public class MissionMonitor : MonoBehaviour {
 
 	public void disableExtractionPoint()
 	{
-		extractionSctipt.enableExtraction (false);
+		extractionScript.enableExtraction (false);
 	}
 
 	public void enableExtractionPoint()
 	{
 		// Extraction is never re-enabled after the mission has ended.
 		if (!GameDataScript.isEndGame) {
-			extractionSctipt.enableExtraction (true);
+			extractionScript.enableExtraction (true);
 		}
 	}
 
@@ -519,10 +519,7 @@ public class MissionMonitor : MonoBehaviour {
 		// decimal place.
 		float sec = (timerSec/60.0f - minute)*60.0f;
 		
-		
-		string timerString = minute.ToString("00") + ":" + sec.ToString("00.0");
-		
-		return timerString;
+		return minute.ToString("00") + ":" + sec.ToString("00.0");
 	}
 
 

@@ -38,7 +38,7 @@ public class MissionResultDialog : MonoBehaviour {
 		if (MissionMonitor.isNewBestTime) {
 			newBestTimeString = "(BEST TIME) ";
 			timeBonusText.color = Color.yellow;
-			StartCoroutine(PlaynewRecordMusic(1.5f));
+			StartCoroutine(PlayNewRecordMusic(1.5f));
 		}
 		timeBonusText.text = newBestTimeString + "(" + MissionMonitor.getTimerString(missionMonitor.elapsedTime) + ")  " + timeBonus.ToString() + " TP";
 		
@@ -49,10 +49,10 @@ public class MissionResultDialog : MonoBehaviour {
 
 		int noKillBonus = getNoKillBonus();
 		totalTechPoints += noKillBonus;
-		int numoOfAllEnemies = missionMonitor.numOfEnemies + missionMonitor.numOfExtraEnemies;
+		int numOfAllEnemies = missionMonitor.numOfEnemies + missionMonitor.numOfExtraEnemies;
 		// Shows the total enemies and the number left alive. For example, 5 total with 2 killed
 		// shows "(5/3)".
-		noKillBonusText.text = "(" + numoOfAllEnemies + "/" + (numoOfAllEnemies - LifeScript.enemyDeadCount) +")  " 
+		noKillBonusText.text = "(" + numOfAllEnemies + "/" + (numOfAllEnemies - LifeScript.enemyDeadCount) +")  " 
 									+ noKillBonus.ToString() + " TP";
 
 		int totalStealth = stealthBonus ();
@@ -85,7 +85,7 @@ public class MissionResultDialog : MonoBehaviour {
 
 	}
 
-	System.Collections.IEnumerator PlaynewRecordMusic(float sec) {
+	System.Collections.IEnumerator PlayNewRecordMusic(float sec) {
 		yield return new WaitForSeconds (sec);
 
 		MusicScript gameMusic = GameObject.Find ("GameMusic").GetComponent<MusicScript>();

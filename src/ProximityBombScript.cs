@@ -31,7 +31,7 @@ public class ProximityBombScript : MonoBehaviour {
 	
 	public Transform soundTagBomb;
 	private bool isDefuseUIShown=false;
-	private DetonatorForce bombForceGO;
+	private DetonatorForce bombForce;
 	
 	/// <summary>
 	/// Static, so this counts across all bombs and is never reset here. Only objects named exactly
@@ -178,13 +178,13 @@ public class ProximityBombScript : MonoBehaviour {
 			explosionGO = (GameObject)Instantiate(explosionEffectPrefab, gameObject.transform.position, Quaternion.identity);
 		}
 		if(isIgnitor){
-			bombForceGO = explosionGO.GetComponent<DetonatorForce>();
+			bombForce = explosionGO.GetComponent<DetonatorForce>();
 			// The force radius is one unit wider than the damage range, so 10 becomes 11.
-			bombForceGO.radius = bombRange+1.0f;
+			bombForce.radius = bombRange+1.0f;
 		}else{
-			bombForceGO = explosionGO.GetComponent<DetonatorForce>();
-			if(bombForceGO != null){
-				bombForceGO.radius = bombRange+1.0f;	
+			bombForce = explosionGO.GetComponent<DetonatorForce>();
+			if(bombForce != null){
+				bombForce.radius = bombRange+1.0f;	
 			}
 		}
 		

@@ -562,7 +562,7 @@ public class TankAgentScript : MonoBehaviour
 		Ray shot = new Ray(origin.position, shotDirection);
 		RaycastHit hit;
 		if (Physics.Raycast(shot, out hit, 1000)) {
-			float dmg = WeaponDamageSystem.getGunDamage(hit.distance, 4);
+			float dmg = WeaponDamageSystem.getGunDamage(hit.distance, GearSetting.GEAR4);
 			string tag = hit.transform.gameObject.tag;
 			if(tag.Equals(targetTagName) || tag.Equals("PlayerHead")) {
 				hit.transform.root.SendMessage("BulletHitStrong", dmg, SendMessageOptions.DontRequireReceiver);

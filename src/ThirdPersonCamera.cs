@@ -15,7 +15,7 @@ public class ThirdPersonCamera : MonoBehaviour {
 
 	void Start () {
 		if(showDebugTargetTrail) {
-			targetTrail = ((GameObject)lookPoint.gameObject).AddComponent<LineRenderer>();
+			targetTrail = lookPoint.gameObject.AddComponent<LineRenderer>();
 			targetTrail.SetPosition(0, lookPoint.position);
 			targetTrail.SetPosition(1, lookPoint.position);
 			targetTrail.SetWidth(0.01F, 0.01F);

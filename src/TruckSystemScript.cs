@@ -684,7 +684,7 @@ public class TruckSystemScript : MonoBehaviour
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit, 1000f))
 		{
-			float damage=WeaponDamageSystem.getGunDamage(hit.distance,4);
+			float damage=WeaponDamageSystem.getGunDamage(hit.distance,GearSetting.GEAR4);
 			string hitTag=hit.transform.gameObject.tag;
 			// The damage message goes to the hit object's root, so a child collider still damages
 			// its owner.

@@ -46,22 +46,22 @@ public class WeaponDamageSystem {
 	/// </summary>
 	public static float getGunRange(int gunNumber, float visibilityDistance) {
 		float calcRange = visibilityDistance;
-		if(gunNumber == 4){
+		if(gunNumber == GearSetting.GEAR4){
 			if(calcRange > 14f) {
 				calcRange = 14f;
 			}
 		}
-		else if(gunNumber == 3) {
+		else if(gunNumber == GearSetting.GEAR3) {
 			if(calcRange > 12f) {
 				calcRange = 12f;
 			}
 		}
-		else if(gunNumber == 2) {
+		else if(gunNumber == GearSetting.GEAR2) {
 			if(calcRange > 17f) {
 				calcRange = 17f;
 			}
 		}
-		else if(gunNumber == 1) {
+		else if(gunNumber == GearSetting.GEAR1) {
 			if(calcRange > 14f) {
 				calcRange = 14f;
 			}
