@@ -23,7 +23,7 @@ public class C2_Mission_4_Rules : MonoBehaviour {
 	
 	private MissionMonitor missMonitor;
 
-	private bool isAssasinated = false;
+	private bool isAssassinated = false;
 
 	private string chapterString = "Chapter2";
 	private string missionString = "Mission_4";
@@ -66,14 +66,14 @@ public class C2_Mission_4_Rules : MonoBehaviour {
 	}
 
 	void Update () {
-		// The target becomes null once destroyed. isAssasinated stops the message and coroutine
+		// The target becomes null once destroyed. isAssassinated stops the message and coroutine
 		// from restarting every frame, and the return skips chase music for that one frame only.
-		if(targetAssainate == null && isAssasinated == false) {
+		if(targetAssainate == null && isAssassinated == false) {
 			missionMonitor.missionStatString = statusString1;
 			// The status message is cleared after 8 seconds.
 			StartCoroutine(DisableMissionStat(8f));
 			missionMonitor.enableExtractionPoint();
-			isAssasinated = true;
+			isAssassinated = true;
 			return;
 		}
 

@@ -36,8 +36,8 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 	private PlaneAI planeAI;
 	
 	// Values used to simulate sharp change of pathing.
-	private float lastpathLerpY;
-	private float lastpathYValue;
+	private float lastPathLerpY;
+	private float lastPathYValue;
 	
 	private string statusString1 = "Mission Complete!";
 	private string statusString2 = "The truck got away.\n Mission Failed!";
@@ -71,8 +71,8 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 		planeAI = planeCargo.GetComponent<PlaneAI>();
 		
 		// Declared values used to simulate sharp change in pathing.
-		lastpathLerpY = 41.0f;
-		lastpathYValue = 41.0f;
+		lastPathLerpY = 41.0f;
+		lastPathYValue = 41.0f;
 	}
 	
 	// Use this for initialization
@@ -92,17 +92,17 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 	{		
 		// Eases toward the target at a rate of deltaTime*2, so a drop from 41 to -65 takes a few
 		// seconds rather than a single frame.
-		lastpathLerpY = Mathf.Lerp(lastpathLerpY, lastpathYValue, Time.deltaTime * 2.0f);
+		lastPathLerpY = Mathf.Lerp(lastPathLerpY, lastPathYValue, Time.deltaTime * 2.0f);
 		// The X and Z of node 4 are fixed; only Y is animated.
-		planeDriver.path.SetNodeLocalPosition(4,new Vector3(-356, lastpathLerpY, -100));
+		planeDriver.path.SetNodeLocalPosition(4,new Vector3(-356, lastPathLerpY, -100));
 						
 		// Once the plane is past 1200 on the path with node 4 still at 40 or higher, the mission
 		// fails and the rest of Update is skipped each frame.
 		if(planeDriver.location >= 1200.0f)
 		{
-			Vector3 middleY = pathPlane1.GetNodePosition(4);
+			Vector3 middleNode = pathPlane1.GetNodePosition(4);
 			
-			if(middleY.y >= 40.0f)
+			if(middleNode.y >= 40.0f)
 			{
 				missionMonitor.missionStatString = "Plane got away,\nMission failed";
 				return;
@@ -112,11 +112,11 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 		// The propeller must be both dead and still active; null references are skipped.
 		if(leftProppeler != null && leftProppeler.isDead == true && leftProppeler.gameObject.activeInHierarchy == true)
 		{
-			lastpathYValue = -65;
+			lastPathYValue = -65;
 		}
 		else if(rightProppeler != null && rightProppeler.isDead == true && rightProppeler.gameObject.activeInHierarchy == true)
 		{
-			lastpathYValue = -65;
+			lastPathYValue = -65;
 		}
 		// The threshold of -64 is just above the -65 target, so completion fires once the lerp has
 		// almost settled.
@@ -179,15 +179,15 @@ public class C3_Mission_11_Rules : MonoBehaviour {
 	{
 		plane.SetActive(true);
 		
-		PlaneAI pAI = plane.GetComponent<PlaneAI>();
-		pAI.gameObject.SetActive(true);
-		pAI.planeDriver.location = location;
-		pAI.planeDriver.path = path;
+		PlaneAI vehicleAI = plane.GetComponent<PlaneAI>();
+		vehicleAI.gameObject.SetActive(true);
+		vehicleAI.planeDriver.location = location;
+		vehicleAI.planeDriver.path = path;
 		
-		pAI.isRunning = true;
+		vehicleAI.isRunning = true;
 	}
 	
-	private void Change()
+	private void addRigidBody()
 	{
 		// Returns early if a Rigidbody is already present, so repeated calls do not add a second
 		// one.

@@ -37,8 +37,8 @@ public class C3_Mission_16_Rules : MonoBehaviour
 	private int numOfCivilians=1;
 	private int numOfEnemiesDisabled=0;
 	private PlaneAI planeAI;
-	private float lastpathLerpY;
-	private float lastpathYValue;
+	private float lastPathLerpY;
+	private float lastPathYValue;
 	private LifeScript pilotLife;
 
 	//Use this for initialization
@@ -60,8 +60,8 @@ public class C3_Mission_16_Rules : MonoBehaviour
 		planeDriver=planeCargo.GetComponent<WhiteCat.PathDriver>();
 		planeAI=planeCargo.GetComponent<PlaneAI>();
 		// Both values start at 41 so the lerp below begins at rest.
-		lastpathLerpY=41;
-		lastpathYValue=41;
+		lastPathLerpY=41;
+		lastPathYValue=41;
 		pilotLife=pilotAgent.GetComponent<LifeScript>();
 	}
 
@@ -82,9 +82,9 @@ public class C3_Mission_16_Rules : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Eases lastpathLerpY toward lastpathYValue at a rate scaled by frame time. With deltaTime
+		// Eases lastPathLerpY toward lastPathYValue at a rate scaled by frame time. With deltaTime
 		// 0.02 it covers 4% of the gap per frame.
-		lastpathLerpY=Mathf.Lerp(lastpathLerpY,lastpathYValue,Time.deltaTime*2);
+		lastPathLerpY=Mathf.Lerp(lastPathLerpY,lastPathYValue,Time.deltaTime*2);
 		// The failure check runs first, so a plane that has escaped overrides every later rule,
 		// including a dead pilot.
 		if(planeDriver.location>=900)
@@ -166,21 +166,21 @@ public class C3_Mission_16_Rules : MonoBehaviour
 	void enableVehicle(GameObject plane,WhiteCat.Path path,float location)
 	{
 		plane.SetActive(true);
-		PlaneAI ai=plane.GetComponent<PlaneAI>();
-		if(ai.isRunning==true)
+		PlaneAI vehicleAI=plane.GetComponent<PlaneAI>();
+		if(vehicleAI.isRunning==true)
 		{
 			return;
 		}
-		ai.gameObject.SetActive(true);
-		ai.planeDriver.location=location;
-		ai.planeDriver.path=path;
-		ai.isRunning=true;
+		vehicleAI.gameObject.SetActive(true);
+		vehicleAI.planeDriver.location=location;
+		vehicleAI.planeDriver.path=path;
+		vehicleAI.isRunning=true;
 	}
 	/// <summary>
 	/// Adds a heavy, high-drag rigidbody to this object once. If one already exists, nothing is
 	/// added.
 	/// </summary>
-	void Change()
+	void addRigidBody()
 	{
 		if(gameObject.rigidbody!=null)
 			return;

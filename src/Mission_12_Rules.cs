@@ -75,10 +75,10 @@ public class Mission_12_Rules : MonoBehaviour {
 		
 		// With 6 monsters and 4 dead this shows 2; it goes below zero if more than 6 deaths are
 		// counted.
-		int remainingMon = numOfMonsters - LifeScript.monsterDeadCount;
+		int remainingMonsters = numOfMonsters - LifeScript.monsterDeadCount;
 		// Overwritten every frame, so any other status text set on the monitor is replaced
 		// straight away.
-		missionMonitor.missionStatString = "Remaining Mutants: " + remainingMon;
+		missionMonitor.missionStatString = "Remaining Mutants: " + remainingMonsters;
 		
 		// Uses an exact match, so a dead count that skips past 6 never completes the mission.
 		if (LifeScript.monsterDeadCount == numOfMonsters){

@@ -100,9 +100,9 @@ public class Training_12_Rules : MonoBehaviour
 			AgentNavMeshScript.playerSeenCount = 0;
 				realEnemyAgent.noLooking = false;
 
-				RpgCharachterScript nurseMessages = realEnemyAgent.gameObject.GetComponent<RpgCharachterScript>();
+				RpgCharachterScript realEnemyChar = realEnemyAgent.gameObject.GetComponent<RpgCharachterScript>();
 				// A RpgCharachterScript must exist on the chosen soldier, or this throws.
-				nurseMessages.isHappy = true;
+				realEnemyChar.isHappy = true;
 			}
 		}else{
 		// One enemy, asleep or dead, completes the mission directly through isExtracted.

@@ -117,8 +117,8 @@ public class Training_13_Rules : MonoBehaviour
 			AgentNavMeshScript.playerSeenCount = 0;
 				realEnemyAgent.noLooking = false;
 
-				RpgCharachterScript nurseMessages = realEnemyAgent.gameObject.GetComponent<RpgCharachterScript>();
-				nurseMessages.isHappy = true;
+				RpgCharachterScript realEnemyChar = realEnemyAgent.gameObject.GetComponent<RpgCharachterScript>();
+				realEnemyChar.isHappy = true;
 				// Points are taken straight away, before the mission ends.
 				GameDataScript.debitTechPoints(5000);
 			}

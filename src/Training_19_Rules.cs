@@ -34,7 +34,7 @@ public class Training_19_Rules : MonoBehaviour {
 	/// When set, the no-shot bonus cannot be added again. Awake sets it when the mission already
 	/// has a clear time, so a replay earns no bonus.
 	/// </summary>
-	private bool isBonusAccuired;
+	private bool isBonusAcquired;
 	//-------------- Message for UI-----------------------------------
 	public static string panelString = "Training 19\nTurrets";
     public static string descriptionStringMain =  "Training 19 - Turrets\n\n" 
@@ -52,7 +52,7 @@ public class Training_19_Rules : MonoBehaviour {
 
 		if (GameDataScript.getMissionClearTime(chapterString, missionString) > 0) {
 			// A recorded clear time above 0 means the mission was cleared before.
-			isBonusAccuired = true;
+			isBonusAcquired = true;
 		} 
 	}
 	// Use this for initialization
@@ -74,10 +74,10 @@ public class Training_19_Rules : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The bonus goes to the monitor's timeBonusTP, which the result dialog pays.
-		if (ExtractionPointScript.isExtracted && MissionMonitor.playerGunShots == 0 && !isBonusAccuired) {
+		if (ExtractionPointScript.isExtracted && MissionMonitor.playerGunShots == 0 && !isBonusAcquired) {
 			missionMonitor.timeBonusTP +=techPointBonus;
 			Debug.Log("Bonus Acquired");
-			isBonusAccuired=true;
+			isBonusAcquired=true;
 		} else if(MissionMonitor.playerGunShots > 0) {
 			missionMonitor.missionStatString = statusString1;
 		}
