@@ -90,7 +90,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				setStartButton(true);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		} else if (selectedBaseArmor == 2 && name.Equals("buttons_Armor2")) {
@@ -103,7 +103,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				setStartButton(true);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		} else if (selectedBaseArmor == 3 && name.Equals("buttons_Armor3")) {
@@ -116,7 +116,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				setStartButton(true);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		}
@@ -176,7 +176,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				GameDataScript.setSelectedBaseArmor(1);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		} else if (name.Equals("buttons_Armor2")) {
@@ -192,7 +192,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				GameDataScript.setSelectedBaseArmor(2);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		} else if (name.Equals("buttons_Armor3")) {
@@ -208,7 +208,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 				GameDataScript.setSelectedBaseArmor(3);
 			} else {
 				lockedText.gameObject.SetActive(true);
-				disabeAllSlots();
+				disableAllSlots();
 				setStartButton(false);
 			}
 		}
@@ -266,7 +266,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 	/// Red with disabled colliders marks a slot as unusable; enableSlots relies on this to reset
 	/// all 15 before re-enabling the first num.
 	/// </summary>
-	private void disabeAllSlots() {
+	private void disableAllSlots() {
 		slot1.renderer.material.color = Color.red;
 		slot2.renderer.material.color = Color.red;
 		slot3.renderer.material.color = Color.red;
@@ -307,7 +307,7 @@ public class BaseGearButtonScript : MonoBehaviour {
 	private void enableSlots(int num) {
 		GameDataScript.selectedAvailableSlot = num;
 		
-		disabeAllSlots();
+		disableAllSlots();
 		availableSlot.text = "AVAILABLE SLOTS (" + num.ToString() + ")";
 		if (num >= 1) {
 			slot1.renderer.material.color = Color.white;
@@ -527,9 +527,9 @@ public class BaseGearButtonScript : MonoBehaviour {
                 sourceButton.isOnSlot = true;
                 weaponButton.renderer.material.color = Color.grey;
                 
-                RemoveItemsFromSlot slotfunction = slotObject.GetComponent<RemoveItemsFromSlot>();
-                slotfunction.isSlotTaken = true;
-                slotfunction.slotItem = gameObj;
-                slotfunction.sourceItem = weaponButton;
+                RemoveItemsFromSlot slotRemover = slotObject.GetComponent<RemoveItemsFromSlot>();
+                slotRemover.isSlotTaken = true;
+                slotRemover.slotItem = gameObj;
+                slotRemover.sourceItem = weaponButton;
         }
 }

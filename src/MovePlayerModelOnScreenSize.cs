@@ -9,11 +9,11 @@ public class MovePlayerModelOnScreenSize : MonoBehaviour {
 	void Start () {
 
 
-		float tempR = (float)Screen.height/(float)Screen.width;
+		float ratioScreen = (float)Screen.height/(float)Screen.width;
 
 		// A height/width ratio of 0.562645 (about 16:9 landscape) gives no shift. For example, 4:3
 		// gives (0.75 - 0.5626) * 2.5, which is about 0.47.
-		float diff = (tempR - 0.562645f) * 2.5f;
+		float diff = (ratioScreen - 0.562645f) * 2.5f;
 
 		transform.localPosition = new Vector3 (diff, transform.localPosition.y, transform.localPosition.z);
 		

@@ -28,7 +28,7 @@ public class SGearSelectionScript : MonoBehaviour {
 	
 	private float healFactor = 1.0f;
 	private int skyEyeCounter = 100;
-	private int skyEyerechargeCounter = 1000;
+	private int skyEyeRechargeCounter = 1000;
 	
 	
 	void  Awake(){
