@@ -990,8 +990,7 @@ public class AgentNavMeshScript : MonoBehaviour
 
 
         //Aim at Target//
-        Vector3 targetPoint = new Vector3(target.transform.position.x, target.transform.position.y + pos, target.transform.position.z);
-        return targetPoint;
+        return new Vector3(target.transform.position.x, target.transform.position.y + pos, target.transform.position.z);
     }
 
     public void SoundSenseMsg(int allertLevel)

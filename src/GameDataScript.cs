@@ -86,7 +86,7 @@ public static class GameDataScript
 			Debug.Log("SavePlayerPrefs Commit");
 
 			// SAVE TO CLOUD
-			GameManager.Instance.OpenSavedGameForWritting(cloudDataFileName);
+			GameManager.Instance.OpenSavedGameForWriting(cloudDataFileName);
 		}
 		
 		public static void setSavedTimeStamp(System.DateTime timeStamp){
@@ -372,23 +372,23 @@ public static class GameDataScript
 		
 		// Stealth Tracking Data---Start
 		
-		public static void addEnemyAgenSleep(int value){
-			int dataValue = getEnemyAgenSleep();
+		public static void addEnemyAgentSleep(int value){
+			int dataValue = getEnemyAgentSleep();
 			PlayerPrefs.SetInt("EnemyAgentSleep", (value+dataValue));
 		}
 		
-		public static int getEnemyAgenSleep(){
+		public static int getEnemyAgentSleep(){
 			
 			return (PlayerPrefs.GetInt("EnemyAgentSleep", 0));
 			
 		}
 		
-		public static void addEnemyAgenKills(int value){
-			int dataValue = getEnemyAgenKills();
+		public static void addEnemyAgentKills(int value){
+			int dataValue = getEnemyAgentKills();
 			PlayerPrefs.SetInt("EnemyAgentKills", (value+dataValue));
 		}
 		
-		public static int getEnemyAgenKills(){
+		public static int getEnemyAgentKills(){
 			
 			return (PlayerPrefs.GetInt("EnemyAgentKills", 0));
 			
@@ -477,22 +477,22 @@ public static class GameDataScript
 			// matches no item.
 			List<string> attachedItems = new List<string>(armorItems.Split(new char[] { '-' }));
 			
-			int SelectedGun = 0;
+			int selectedGun = 0;
 			
 			// Gun
 			if(attachedItems.Contains("buttons_Gun3")){
 				// gunSetting and the other settings must have been created by initGearSettings
 				// first.
 				gunSetting.setState(3);
-				SelectedGun = 3;
+				selectedGun = 3;
 			}
 			if(attachedItems.Contains("buttons_Gun2")){
 				gunSetting.setState(2);
-				SelectedGun = 2;
+				selectedGun = 2;
 			}
 			if(attachedItems.Contains("buttons_Gun1")){
 				gunSetting.setState(1);
-				SelectedGun = 1;
+				selectedGun = 1;
 			}
 			
 			if(attachedItems.Contains("buttons_Gun1_Bullet3")){
@@ -538,7 +538,7 @@ public static class GameDataScript
 				gearSetting.setState(1);
 			}			
 			
-			return SelectedGun;
+			return selectedGun;
 		}
 		
 		/// <summary>
@@ -587,9 +587,7 @@ public static class GameDataScript
 			timerSec = Mathf.Round(timerSec * 10f) / 10f;
 			int minute = (int)timerSec/60;
 			float second = (((timerSec/60f) - minute) *60);
-			string finalStr = minute.ToString("00")+":"+second.ToString("00.0");
-			
-			return finalStr;
+			return minute.ToString("00")+":"+second.ToString("00.0");
 	
 		}
 		
@@ -726,13 +724,13 @@ public static class GameDataScript
 			PlayerPrefs.SetInt("PlayerRemainingBattery",value);
 		}
 		
-		public static int getmaxBattery(){
+		public static int getMaxBattery(){
 			return PlayerPrefs.GetInt("PlayerMaxBattery", 500 ); 
 		}
 		
 		public static void setMaxBattery(int value){
 			
-			int maxBattery = getmaxBattery();
+			int maxBattery = getMaxBattery();
 			// The new maximum can only stay the same or go down, never above the stored one.
 			if(value>=maxBattery){
 				value = maxBattery;
@@ -1046,8 +1044,8 @@ public static class GameDataScript
 			
 			//Missions
 			
-			string chapterTotalPlaytime = string.Empty;
-			string totalPlaytime = string.Empty;
+			string chapterUnlocks = string.Empty;
+			string chapterClearTimes = string.Empty;
 
 			// Each entry is "ChapterName-missionKeyPrefix". Keys are built as
 			// "MissionUnlocked_"+ChapterName+prefix+n, for example
@@ -1063,33 +1061,33 @@ public static class GameDataScript
 
 			foreach (string chapter in chapters) {
 				
-				string ChapterString =  chapter.Split(new char[] { '-' })[0];
-				string ChapterMissionKey = chapter.Split(new char[] { '-' })[1];
+				string chapterName =  chapter.Split(new char[] { '-' })[0];
+				string missionKeyPrefix = chapter.Split(new char[] { '-' })[1];
 				
-				string missionPlaytime = string.Empty;
-				string missionCompleteTime = string.Empty;
+				string missionUnlocks = string.Empty;
+				string missionClearTimes = string.Empty;
 				
 				// Every chapter is saved as exactly 20 missions. Missions that do not exist are
 				// stored as 0, which keeps the per-chapter layout fixed.
 				for(int i=1; i<=20; ++i)
 				{
-					string missionNumString = ChapterMissionKey+i;
-					missionPlaytime += PlayerPrefs.GetInt("MissionUnlocked_"+ChapterString+missionNumString, 0).ToString()+",";
+					string missionNumString = missionKeyPrefix+i;
+					missionUnlocks += PlayerPrefs.GetInt("MissionUnlocked_"+chapterName+missionNumString, 0).ToString()+",";
 					// Written with a '.' whatever the device's culture, as the list is split on ','.
-					missionCompleteTime+= PlayerPrefs.GetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), 0).ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
+					missionClearTimes+= PlayerPrefs.GetFloat("MissionClearTime_"+(chapterName)+(missionNumString), 0).ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
 				}
 				
 				// Field 7 holds the chapters joined by '-', each a comma list of 20 unlock flags,
 				// for example "1,1,0,...-0,0,...".
-				chapterTotalPlaytime += missionPlaytime.TrimEnd(new char[] { ',' }) +"-";
-				totalPlaytime += missionCompleteTime.TrimEnd(new char[] { ',' })+"-";
+				chapterUnlocks += missionUnlocks.TrimEnd(new char[] { ',' }) +"-";
+				chapterClearTimes += missionClearTimes.TrimEnd(new char[] { ',' })+"-";
 				
 			}
-			cloudDataVars[7] = chapterTotalPlaytime.TrimEnd(new char[] { '-' });
+			cloudDataVars[7] = chapterUnlocks.TrimEnd(new char[] { '-' });
 
 			cloudDataVars[8]= getLastSelectedMission();
 			// Field 9 uses the same layout as field 7, but holds the best clear times in seconds.
-			cloudDataVars[9]= totalPlaytime.TrimEnd(new char[] { '-' });
+			cloudDataVars[9]= chapterClearTimes.TrimEnd(new char[] { '-' });
 			cloudDataVars[10]=PlayerPrefs.GetInt("EnemyAgentSleep", 0).ToString();
 			cloudDataVars[11]=PlayerPrefs.GetInt("EnemyAgentKills", 0).ToString();
 			cloudDataVars[12]=PlayerPrefs.GetInt("MonsterKills", 0).ToString();
@@ -1192,9 +1190,7 @@ public static class GameDataScript
 			// Fields are joined with ';' and the whole record is UTF-8 encoded. No field may
 			// contain ';' itself, or ParseCloudData will read every later field from the wrong
 			// index.
-			byte[] dataSave = getByteArray(cloudDataVars, ';');
-			
-			return dataSave;
+			return getByteArray(cloudDataVars, ';');
 		}
 		
 
@@ -1219,8 +1215,8 @@ public static class GameDataScript
 			
 			PlayerPrefs.SetInt("RunSwipeDisplay_", int.Parse(cloudData[6]));
 			
-			string[] chapterPlaytime = cloudData[7].Split(new char[] { '-' });
-			string[] chapterTotalPlaytime = cloudData[9].Split(new char[] { '-' });
+			string[] chapterUnlocks = cloudData[7].Split(new char[] { '-' });
+			string[] chapterClearTimes = cloudData[9].Split(new char[] { '-' });
 
 			
 			string[] chapters = new string[]{ 
@@ -1234,23 +1230,23 @@ public static class GameDataScript
 			foreach (var chapter in chapters) {
 				
 				
-				string ChapterString =  chapter.Split(new char[] { '-' })[0];
-				string ChapterMissionKey = chapter.Split(new char[] { '-' })[1];
+				string chapterName =  chapter.Split(new char[] { '-' })[0];
+				string missionKeyPrefix = chapter.Split(new char[] { '-' })[1];
 				
-				string[] missionPlaytime = chapterPlaytime[j].Split(new char[] { ',' });
-				string[] missionCompleteTime =chapterTotalPlaytime[j].Split(new char[] { ',' });
+				string[] missionUnlocks = chapterUnlocks[j].Split(new char[] { ',' });
+				string[] missionClearTimes =chapterClearTimes[j].Split(new char[] { ',' });
 			
 				// A chapter's missions are restored only when its unlock list has at least 18
 				// entries. The loop below still reads index 19, so it expects the full 20 that
 				// GetAllPrefsData writes.
-				if(missionPlaytime.Length >= 18){
+				if(missionUnlocks.Length >= 18){
 					for(int i=1; i<=20; ++i){
-					string missionNumString = ChapterMissionKey+i;
+					string missionNumString = missionKeyPrefix+i;
 					
-					PlayerPrefs.SetInt( "MissionUnlocked_"+(ChapterString)+missionNumString, int.Parse(missionPlaytime[i-1].ToString()));
+					PlayerPrefs.SetInt( "MissionUnlocked_"+(chapterName)+missionNumString, int.Parse(missionUnlocks[i-1]));
 					// A clear time is read with a '.' as written, so a record round-trips between
 					// devices whatever their culture.
-					PlayerPrefs.SetFloat("MissionClearTime_"+(ChapterString)+(missionNumString), float.Parse(missionCompleteTime[i-1].ToString(), System.Globalization.CultureInfo.InvariantCulture));
+					PlayerPrefs.SetFloat("MissionClearTime_"+(chapterName)+(missionNumString), float.Parse(missionClearTimes[i-1], System.Globalization.CultureInfo.InvariantCulture));
 					}
 				}
 				j++;
@@ -1352,9 +1348,7 @@ public static class GameDataScript
 			finalString = finalString.TrimEnd(new char[] { separator });
 			 
 			
-			byte[] data = Encoding.UTF8.GetBytes(finalString);  
-			
-			return data;
+			return Encoding.UTF8.GetBytes(finalString);
 		}
 		
 		public static string[] getStringArray(byte[] bArray, char separator){
@@ -1362,8 +1356,6 @@ public static class GameDataScript
 			string convertedString = Encoding.UTF8.GetString(bArray);	
 			// This splits on every separator, so empty fields are kept and positions are
 			// preserved.
-			string[] finalResult = convertedString.Split( new char[] {separator});
-				
-				return finalResult;
+			return convertedString.Split( new char[] {separator});
 		}
 }

@@ -165,13 +165,13 @@ public class GameManager
 				// Index 1 after splitting on '=' is the timestamp that SaveGameGPG appended after
 				// "Enemy Gates Saved =".
 				DateTime cloudSavedTime = DateTime.Parse (game.Description.Split (new char[]{ '=' }) [1]);
-				DateTime LocalSavedTime = GameDataScript.getSavedTimeStamp ();
+				DateTime localSavedTime = GameDataScript.getSavedTimeStamp ();
 				// A newer cloud copy is read in, a newer local copy is uploaded, and equal times
 				// need no transfer.
-				if (DateTime.Compare (cloudSavedTime, LocalSavedTime) > 0) {
+				if (DateTime.Compare (cloudSavedTime, localSavedTime) > 0) {
 					GameManager.Instance.LoadGameDataGPG (game);
 					Debug.Log ("GPG Use Cloud Data");
-				} else if (DateTime.Compare (cloudSavedTime, LocalSavedTime) < 0) {
+				} else if (DateTime.Compare (cloudSavedTime, localSavedTime) < 0) {
 					GameDataScript.SavePlayerPrefsCommit ();
 					Debug.Log ("GPG Use Local Data");
 				} else {
@@ -184,28 +184,28 @@ public class GameManager
 		}
 	}
 	
-	public void OpenSavedGameForWritting (string filename)
+	public void OpenSavedGameForWriting (string filename)
 	{
 		// Does nothing when signed out.
 		if (Authenticated == false) {
 			return;
 		}
 		ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-		savedGameClient.OpenWithAutomaticConflictResolution (filename, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, OpenSavedGameForWrittingOpened);
+		savedGameClient.OpenWithAutomaticConflictResolution (filename, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, OpenSavedGameForWritingOpened);
 	}
 	
-	public void OpenSavedGameForWrittingOpened (SavedGameRequestStatus status, ISavedGameMetadata game)
+	public void OpenSavedGameForWritingOpened (SavedGameRequestStatus status, ISavedGameMetadata game)
 	{
 		if (status == SavedGameRequestStatus.Success) {
 			// handle reading or writing of saved game.
-			Debug.Log ("GPG OpenSavedGameForWritting! " + game.Description);
+			Debug.Log ("GPG OpenSavedGameForWriting! " + game.Description);
 			
 			// The whole local prefs snapshot is the save payload.
 			byte[] bytes = GameDataScript.GetAllPrefsData();
 			SaveGameGPG (game, bytes);
 		} else {
 			// handle error
-			Debug.Log ("GPG OpenSavedGameForWritting ERROR!");
+			Debug.Log ("GPG OpenSavedGameForWriting ERROR!");
 		}
 	}
 	

@@ -176,11 +176,11 @@ public class HardControllerScript : MonoBehaviour{
 		float x = InputManager.GetAxis("Horizontal", PlayerID.One);
 		float y = InputManager.GetAxis("Vertical", PlayerID.One);
 		
-		Vector2 v= new Vector2(x, y);
-		Vector2 ctrlright= Vector2.zero;
+		Vector2 leftStick= new Vector2(x, y);
+		Vector2 rightStick= Vector2.zero;
 		// A left stick fully pushed right or up clears the shooting flag, though only after RB, YB
 		// and XB have been handled this frame.
-		if(Mathf.Clamp(v.x,0,1)==1 || Mathf.Clamp(v.y,0,1)==1){
+		if(Mathf.Clamp(leftStick.x,0,1)==1 || Mathf.Clamp(leftStick.y,0,1)==1){
 			isKeyForShooting=false;
 		}
 		
@@ -203,11 +203,10 @@ public class HardControllerScript : MonoBehaviour{
 		}else{
 			float controllerValue_x=InputManager.GetAxis("Horizontal_AnalogR", PlayerID.One);
 			float controllerValue_z=InputManager.GetAxis("Vertical_AnalogR", PlayerID.One);			
-			ctrlright=new Vector2(controllerValue_x,controllerValue_z);
+			rightStick=new Vector2(controllerValue_x,controllerValue_z);
 		}
 
-		Vector2 ctrlleft=v;
-		charControlScript.ControlByGamePad(ctrlleft,ctrlright);
+		charControlScript.ControlByGamePad(leftStick,rightStick);
 				
 		if(InputManager.GetButton("DPAD_LEFT", PlayerID.One)){
 			moveCursor(1);

@@ -122,22 +122,22 @@ public class KeyControls : MonoBehaviour {
         // with the parent.
         transform.parent = null;
 
-        GameObject tempButton = this.getClosestButton(direction,0.4f);
+        GameObject nearest = this.getClosestButton(direction,0.4f);
 
-        if (tempButton == null)
+        if (nearest == null)
         {
             // With no candidate at all, fall back to the first button; buttonList must not be
             // empty.
-            tempButton = buttonList[0];
+            nearest = buttonList[0];
         }
 
-		if(tempButton == selectedButton){
+		if(nearest == selectedButton){
 			// The narrow band found nothing new, so retry with a wider band of 4.0 to reach
 			// buttons off the same row or column.
-			tempButton = this.getClosestButton(direction,4.0f);
+			nearest = this.getClosestButton(direction,4.0f);
 		}
 	
-		selectedButton = tempButton;
+		selectedButton = nearest;
 
         this.GotoSelectedButton();		
 	}
@@ -148,8 +148,8 @@ public class KeyControls : MonoBehaviour {
     /// </summary>
     private GameObject getClosestButton(int direction,float spacingCheck)
     {
-        GameObject tempButton = selectedButton;
-        float tempMin = Mathf.Infinity;
+        GameObject closestButton = selectedButton;
+        float minDistance = Mathf.Infinity;
     
         float xLimit=0;
         float yLimit=0;
@@ -178,24 +178,24 @@ public class KeyControls : MonoBehaviour {
    
         for (int i = 0; i < buttonList.Length; i++)
         {
-            GameObject tempObj = buttonList[i];
-            float dist = Vector3.Distance(transform.position, tempObj.transform.position);
+            GameObject candidate = buttonList[i];
+            float dist = Vector3.Distance(transform.position, candidate.transform.position);
         
-            bool isStrictDirection = this.CheckButtonLimits(direction, xLimit, yLimit, spacingCheck,tempObj);
+            bool isStrictDirection = this.CheckButtonLimits(direction, xLimit, yLimit, spacingCheck,candidate);
     
             if (direction == 0)
             {
                 isStrictDirection = true;
             }
         
-            if (dist < tempMin && tempObj != selectedButton && isStrictDirection && ButtonClickable(tempObj) && tempObj.activeInHierarchy)
+            if (dist < minDistance && candidate != selectedButton && isStrictDirection && ButtonClickable(candidate) && candidate.activeInHierarchy)
             {           
-                tempMin = dist;
-                tempButton = tempObj;
+                minDistance = dist;
+                closestButton = candidate;
             }
         }
     
-        return tempButton;
+        return closestButton;
     }
 
     /// <summary>
@@ -204,41 +204,40 @@ public class KeyControls : MonoBehaviour {
     /// </summary>
     private bool CheckButtonLimits(int direction,float xLimit, float yLimit, float spacingCheck,GameObject button)
     {
-        bool flag=false;
+        bool valid=false;
         float x = button.transform.position.x;
         float y = button.transform.position.y;
-        float spacing = spacingCheck;
     
         if (direction == 1)
         {
-            if (x < xLimit && y < yLimit + spacing && y > yLimit - spacing)
+            if (x < xLimit && y < yLimit + spacingCheck && y > yLimit - spacingCheck)
             {
-                flag = true;
+                valid = true;
             }
         }
         else if (direction == 2)
         {
-            if (x > xLimit && y < yLimit + spacing && y > yLimit - spacing)
+            if (x > xLimit && y < yLimit + spacingCheck && y > yLimit - spacingCheck)
             {
-                flag = true;
+                valid = true;
             }
         }
         else if (direction == 3)
         {
-            if (y < yLimit && x < xLimit + spacing && x > xLimit - spacing)
+            if (y < yLimit && x < xLimit + spacingCheck && x > xLimit - spacingCheck)
             {
-                flag = true;
+                valid = true;
             }
         }
         else if (direction == 4)
         {
-            if (y > yLimit && x < xLimit + spacing && x > xLimit - spacing)
+            if (y > yLimit && x < xLimit + spacingCheck && x > xLimit - spacingCheck)
             {
-                flag = true;
+                valid = true;
             }
         }
     
-        return flag;
+        return valid;
     }   
 	
 	/// <summary>
@@ -324,11 +323,11 @@ public class KeyControls : MonoBehaviour {
             return false;
         }
 
-        Ray tempRay = new Ray(rayCastPoint.transform.position, button.transform.position - rayCastPoint.transform.position);
-        RaycastHit tempHit;
+        Ray ray = new Ray(rayCastPoint.transform.position, button.transform.position - rayCastPoint.transform.position);
+        RaycastHit hit;
         // A button counts as clickable only if the first thing hit from rayCastPoint has the same
         // name, so covered buttons are skipped.
-        if (Physics.Raycast(tempRay, out tempHit, 1000) && tempHit.transform.gameObject.name.Equals(button.name))
+        if (Physics.Raycast(ray, out hit, 1000) && hit.transform.gameObject.name.Equals(button.name))
         {
             return true;
         }

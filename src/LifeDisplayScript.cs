@@ -57,10 +57,10 @@ public class LifeDisplayScript : MonoBehaviour {
 			if(regenStartTime>0)
 			{
 				int deltaTime = getElapsedTimeSec(regenStartTime);
-				int tmpCount = remainingLife + deltaTime/4;
-				if(tmpCount >= maxLife)
+				int regenLife = remainingLife + deltaTime/4;
+				if(regenLife >= maxLife)
 				{
-					tmpCount = maxLife;
+					regenLife = maxLife;
 					GameDataScript.setRegenStartTime(0);
 				}
 				else
@@ -68,7 +68,7 @@ public class LifeDisplayScript : MonoBehaviour {
 					// The time counted here is not counted again by the next catch-up.
 					GameDataScript.setRegenStartTime(getCurrentTimeSec() - deltaTime%4);
 				}
-				GameDataScript.setRemainingLife(tmpCount); 
+				GameDataScript.setRemainingLife(regenLife); 
 				Debug.Log ("regenStartTime " + regenStartTime + " deltaTime " + deltaTime);
 			}
 		}
@@ -87,7 +87,7 @@ public class LifeDisplayScript : MonoBehaviour {
 	void initBattRegen()
 	{
 		battRegenPickCounter = battRegenPickCount; 
-		int maxBattery = GameDataScript.getmaxBattery();
+		int maxBattery = GameDataScript.getMaxBattery();
 		int remainingBattery = GameDataScript.getRemainingBattery ();
 		
 		if(remainingBattery < maxBattery)
@@ -96,17 +96,17 @@ public class LifeDisplayScript : MonoBehaviour {
 			if(battRegenStartTime>0)
 			{
 				int deltaTime = getElapsedTimeSec(battRegenStartTime);
-				int tmpCount = remainingBattery + deltaTime/7;
-				if(tmpCount >= maxBattery)
+				int regenBattery = remainingBattery + deltaTime/7;
+				if(regenBattery >= maxBattery)
 				{
-					tmpCount = maxBattery;
+					regenBattery = maxBattery;
 					GameDataScript.setBattRegenStartTime(0);
 				}
 				else
 				{
 					GameDataScript.setBattRegenStartTime(getCurrentTimeSec() - deltaTime%7);
 				}
-				GameDataScript.setRemainingBattery(tmpCount); 
+				GameDataScript.setRemainingBattery(regenBattery); 
 				Debug.Log ("battRegenStartTime " + battRegenStartTime + " deltaTime " + deltaTime);
 			}
 		}
@@ -226,7 +226,7 @@ public class LifeDisplayScript : MonoBehaviour {
 	{
 		if(battRegenPickCounter==0)
 		{
-			int maxBattery = GameDataScript.getmaxBattery();
+			int maxBattery = GameDataScript.getMaxBattery();
 			int remainingBattery = GameDataScript.getRemainingBattery ();
 			int startTime =  GameDataScript.getBattRegenStartTime();
 			
@@ -268,7 +268,7 @@ public class LifeDisplayScript : MonoBehaviour {
 	{
 		int battery = GameDataScript.getRemainingBattery ();
 		batteryText.text = battery.ToString ();
-		int maxBattery = GameDataScript.getmaxBattery ();
+		int maxBattery = GameDataScript.getMaxBattery ();
 		
 		// A floor of 10 keeps a sliver of the bar visible. For example, 3 of 100 shows as 0.1.
 		if(battery<10)
@@ -276,16 +276,16 @@ public class LifeDisplayScript : MonoBehaviour {
 			battery = 10;
 		}
 		
-		float temp = (float)battery/(float)maxBattery;
+		float battScale = (float)battery/(float)maxBattery;
 		
 		// A non-positive max battery would give a zero or negative ratio. This clamps such values
 		// to 0.
-		if(temp <= 0)
+		if(battScale <= 0)
 		{
-			temp = 0;
+			battScale = 0;
 		}
 		
-		battScaleG = temp;
+		battScaleG = battScale;
 	}
 
 	public void setlifeNum()
@@ -307,14 +307,14 @@ public class LifeDisplayScript : MonoBehaviour {
 			life = 5;
 		}
 		
-		float temp = (float)life/(float)maxLife;
+		float lifeScale = (float)life/(float)maxLife;
 
-		if(temp <= 0)
+		if(lifeScale <= 0)
 		{
-			temp = 0;
+			lifeScale = 0;
 		}
 		
-		lifeScaleG = temp;
+		lifeScaleG = lifeScale;
 	}
 
 	IEnumerator delaySleep(float sec){

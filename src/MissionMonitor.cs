@@ -367,7 +367,7 @@ public class MissionMonitor : MonoBehaviour {
 		}
 
 		if ((int)GameDataScript.mainPlayer.GetComponent<PlayerBatteryGuageScript>().remainingCharge < 
-		    GameDataScript.getmaxBattery()) {
+		    GameDataScript.getMaxBattery()) {
 			GameDataScript.setBattRegenStartTime (GameDataScript.getCurrentTimeSec ());
 		}
 

@@ -33,7 +33,7 @@ public class PlayerBatteryGuageScript : MonoBehaviour {
 		
 		if(!Application.loadedLevelName.Equals("CharacterScene")){
 			remainingCharge		= GameDataScript.getRemainingBattery();
-			maxCharge			= GameDataScript.getmaxBattery();
+			maxCharge			= GameDataScript.getMaxBattery();
 			batteryBar	 		= GameObject.Find("/HUDCamera/topHUD/battLine").transform;
 		}
 	}

@@ -63,13 +63,13 @@ public class RecoverHealthBattScript : MonoBehaviour {
 		}else if(name.Equals("chargeButton"))
 		{
 			int currRemBattery = GameDataScript.getRemainingBattery ();
-			int maxBattery = GameDataScript.getmaxBattery ();
+			int maxBattery = GameDataScript.getMaxBattery ();
 			int cost = 1000;
 			
 			if( currRemBattery < maxBattery && iTechPoints >= cost)
 			{
 				GameDataScript.debitTechPoints (cost);
-				GameDataScript.setRemainingBattery (GameDataScript.getmaxBattery ());
+				GameDataScript.setRemainingBattery (GameDataScript.getMaxBattery ());
 				tk2dButtonSound.playSoundUp ();
 			}else{
 				tk2dButtonSound.playSoundError ();

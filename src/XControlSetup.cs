@@ -309,7 +309,7 @@ public class XControlSetup : MonoBehaviour {
 	
 	private bool HandleJoystickButtonScan(ScanResult result) {
 		if (result.scanFlags == ScanFlags.Key || result.scanFlags == ScanFlags.JoystickButton) {
-			if (!IsJoytickButtonValid(result.key)) {
+			if (!IsJoystickButtonValid(result.key)) {
 				return false;
 			}
 			// KeyCode.None here means the scan timed out without input.
@@ -385,7 +385,7 @@ public class XControlSetup : MonoBehaviour {
 	/// In button mode, keyboard keys are rejected except None and Backspace, which are needed for
 	/// timeout and clearing. Every other mode returns false.
 	/// </summary>
-	private bool IsJoytickButtonValid(KeyCode key) {
+	private bool IsJoystickButtonValid(KeyCode key) {
 		bool result = true;
 		if (m_rebindType == RebindType.GamepadButton) {
 			if (key < KeyCode.JoystickButton0 && key != KeyCode.None && key != KeyCode.Backspace ) {

@@ -99,7 +99,7 @@ public class CloudSaveTests : GameTest
 		Assert.True(GameDataScript.getLockedMission("Chapter3", "Mission_8"));
 		Assert.Equal(95.5f, GameDataScript.getMissionClearTime("Chapter2", "Mission_20"));
 		Assert.Equal("Chapter1Mission_4", GameDataScript.getLastSelectedMission());
-		Assert.Equal(new[] { 11, 12, 13, 14 }, new[] { GameDataScript.getEnemyAgenSleep(), GameDataScript.getEnemyAgenKills(),
+		Assert.Equal(new[] { 11, 12, 13, 14 }, new[] { GameDataScript.getEnemyAgentSleep(), GameDataScript.getEnemyAgentKills(),
 			GameDataScript.getMonsterKills(), GameDataScript.getExplosivesBlown() });
 		Assert.Equal(2, GameDataScript.getSelectedBaseArmor());
 		GameDataScript.selectedMissionString = "Mission_1";
@@ -108,7 +108,7 @@ public class CloudSaveTests : GameTest
 		Assert.Equal(new[] { 123456, 4321, 777 }, new[] { GameDataScript.getOverallTechPoints(), GameDataScript.getRemainingTechPoints(),
 			GameDataScript.getLastFreeCreditTime() });
 		Assert.Equal(new[] { 250, 600, 99, 150, 450, 98, 3 }, new[] { GameDataScript.getRemainingLife(), GameDataScript.getMaxLife(),
-			GameDataScript.getRegenStartTime(), GameDataScript.getRemainingBattery(), GameDataScript.getmaxBattery(),
+			GameDataScript.getRegenStartTime(), GameDataScript.getRemainingBattery(), GameDataScript.getMaxBattery(),
 			GameDataScript.getBattRegenStartTime(), GameDataScript.getTotalBombs() });
 		Assert.Equal(new[] { 21, 22, 23, 24 }, new[] { GameDataScript.getGUN1_TotalAmmo(), GameDataScript.getGUN1_Tranq_TotalAmmo(),
 			GameDataScript.getGUN2_TotalAmmo(), GameDataScript.getGUN3_TotalAmmo() });

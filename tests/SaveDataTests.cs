@@ -99,9 +99,9 @@ public class SaveDataTests : GameTest
 		GameDataScript.setRemainingLife(-5);
 		Assert.Equal(1, GameDataScript.getRemainingLife());
 		GameDataScript.setMaxBattery(900);
-		Assert.Equal(500, GameDataScript.getmaxBattery());
+		Assert.Equal(500, GameDataScript.getMaxBattery());
 		GameDataScript.setMaxBattery(300);
-		Assert.Equal(300, GameDataScript.getmaxBattery());
+		Assert.Equal(300, GameDataScript.getMaxBattery());
 	}
 
 	[Fact]
