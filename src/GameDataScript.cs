@@ -483,59 +483,59 @@ public static class GameDataScript
 			if(attachedItems.Contains("buttons_Gun3")){
 				// gunSetting and the other settings must have been created by initGearSettings
 				// first.
-				gunSetting.setState(3);
+				gunSetting.setState(GearSetting.GEAR3);
 				selectedGun = 3;
 			}
 			if(attachedItems.Contains("buttons_Gun2")){
-				gunSetting.setState(2);
+				gunSetting.setState(GearSetting.GEAR2);
 				selectedGun = 2;
 			}
 			if(attachedItems.Contains("buttons_Gun1")){
-				gunSetting.setState(1);
+				gunSetting.setState(GearSetting.GEAR1);
 				selectedGun = 1;
 			}
 			
 			if(attachedItems.Contains("buttons_Gun1_Bullet3")){
-				gun1bulletSetting.setState(3);
+				gun1bulletSetting.setState(GearSetting.GEAR3);
 			}
 			if(attachedItems.Contains("buttons_Gun1_Bullet2")){
-				gun1bulletSetting.setState(2);
+				gun1bulletSetting.setState(GearSetting.GEAR2);
 			}
 			if(attachedItems.Contains("buttons_Gun1_Bullet1")){
-				gun1bulletSetting.setState(1);
+				gun1bulletSetting.setState(GearSetting.GEAR1);
 			}
 			
 			
 			if(attachedItems.Contains("buttons_Gun2_Bullet3")){
-				gun2bulletSetting.setState(3);
+				gun2bulletSetting.setState(GearSetting.GEAR3);
 			}
 			if(attachedItems.Contains("buttons_Gun2_Bullet2")){
-				gun2bulletSetting.setState(2);
+				gun2bulletSetting.setState(GearSetting.GEAR2);
 			}
 			if(attachedItems.Contains("buttons_Gun2_Bullet1")){
-				gun2bulletSetting.setState(1);
+				gun2bulletSetting.setState(GearSetting.GEAR1);
 			}
 			
 			
 			if(attachedItems.Contains("buttons_Gun3_Bullet3")){
-				gun3bulletSetting.setState(3);
+				gun3bulletSetting.setState(GearSetting.GEAR3);
 			}
 			if(attachedItems.Contains("buttons_Gun3_Bullet2")){
-				gun3bulletSetting.setState(2);
+				gun3bulletSetting.setState(GearSetting.GEAR2);
 			}
 			if(attachedItems.Contains("buttons_Gun3_Bullet1")){
-				gun3bulletSetting.setState(1);
+				gun3bulletSetting.setState(GearSetting.GEAR1);
 			}
 			
 			// Special Gear
 			if(attachedItems.Contains("buttons_Gear3")){
-				gearSetting.setState(3);
+				gearSetting.setState(GearSetting.GEAR3);
 			}
 			if(attachedItems.Contains("buttons_Gear2")){
-				gearSetting.setState(2);
+				gearSetting.setState(GearSetting.GEAR2);
 			}
 			if(attachedItems.Contains("buttons_Gear1")){
-				gearSetting.setState(1);
+				gearSetting.setState(GearSetting.GEAR1);
 			}			
 			
 			return selectedGun;

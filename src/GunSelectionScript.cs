@@ -165,21 +165,21 @@ public class GunSelectionScript : MonoBehaviour
 	public void setGunModels()				//To be called from Gears Scripts
 	{
 		// Only states 1 to 3 switch guns; any other state keeps the current model.
-		if(GameDataScript.gunSetting.getState()==1)
+		if(GameDataScript.gunSetting.getState()==GearSetting.GEAR1)
 		{
 			if(!gun1Model.activeInHierarchy)
 			{
 				setGun1();
 			}
 		}
-		else if(GameDataScript.gunSetting.getState()==2)
+		else if(GameDataScript.gunSetting.getState()==GearSetting.GEAR2)
 		{
 			if(!gun2Model.activeInHierarchy)
 			{
 				setGun2();
 			}
 		}
-		else if(GameDataScript.gunSetting.getState()==3)
+		else if(GameDataScript.gunSetting.getState()==GearSetting.GEAR3)
 		{
 			if(!gun3Model.activeInHierarchy)
 			{
@@ -192,7 +192,7 @@ public class GunSelectionScript : MonoBehaviour
 	{
 		// State 1 shows the suppressor, state 2 the laser plus the suppressor, and state 3 or off
 		// shows none.
-		if(GameDataScript.gun1bulletSetting.getState()==1&&GameDataScript.gun1bulletSetting.isOn)
+		if(GameDataScript.gun1bulletSetting.getState()==GearSetting.GEAR1&&GameDataScript.gun1bulletSetting.isOn)
 		{
 			if(!gun1SuppModel.activeInHierarchy||gun1LaserModel.activeInHierarchy)
 			{
@@ -200,7 +200,7 @@ public class GunSelectionScript : MonoBehaviour
 				gun1SuppModel.SetActive(true);
 			}
 		}
-		else if(GameDataScript.gun1bulletSetting.getState()==2&&GameDataScript.gun1bulletSetting.isOn)
+		else if(GameDataScript.gun1bulletSetting.getState()==GearSetting.GEAR2&&GameDataScript.gun1bulletSetting.isOn)
 		{
 			if(!gun1LaserModel.activeInHierarchy)
 			{
@@ -209,7 +209,7 @@ public class GunSelectionScript : MonoBehaviour
 				gun1SuppModel.SetActive(true);
 			}
 		}
-		else if(GameDataScript.gun1bulletSetting.getState()==3||!GameDataScript.gun1bulletSetting.isOn)
+		else if(GameDataScript.gun1bulletSetting.getState()==GearSetting.GEAR3||!GameDataScript.gun1bulletSetting.isOn)
 		{
 			deactivateGun1Accs();
 		}

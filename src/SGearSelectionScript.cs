@@ -224,13 +224,13 @@ public class SGearSelectionScript : MonoBehaviour {
 	/// </summary>
 	public void  gearActivate( bool active  ){
 		
-		if ( GameDataScript.gearSetting.getState() == 1 ){
+		if ( GameDataScript.gearSetting.getState() == GearSetting.GEAR1 ){
 			setGear1( active);
 		}
-		else if ( GameDataScript.gearSetting.getState() == 2 ){
+		else if ( GameDataScript.gearSetting.getState() == GearSetting.GEAR2 ){
 			setGear2( active);
 		}
-		else if (GameDataScript.gearSetting.getState() == 3)
+		else if (GameDataScript.gearSetting.getState() == GearSetting.GEAR3)
 		{
 			setGear3(active);
 		}
