@@ -99,12 +99,12 @@ public class HudArmorPlayerScript : MonoBehaviour {
 		lifeBar.renderer.material.color=Color.white;
 
 		PlayerBatteryGuageScript origGuage=PlayerArmorManager.origPlayer.GetComponent<PlayerBatteryGuageScript>();
-		PlayerBatteryGuageScript ArmorGuage=PlayerArmorManager.activeArmor.GetComponent<PlayerBatteryGuageScript>();
-		ArmorGuage.enabled=true;
+		PlayerBatteryGuageScript armorGuage=PlayerArmorManager.activeArmor.GetComponent<PlayerBatteryGuageScript>();
+		armorGuage.enabled=true;
 		// Battery charge and selected gun carry over to the armour so the switch does not reset
 		// them.
-		ArmorGuage.remainingCharge=origGuage.remainingCharge;
-		ArmorGuage.UpdateCharge();
+		armorGuage.remainingCharge=origGuage.remainingCharge;
+		armorGuage.UpdateCharge();
 
 		activeArmorGuns.selectedGunIndex=origPlayerGuns.selectedGunIndex;
 		activeArmorGuns.setGunModels();
@@ -137,8 +137,8 @@ public class HudArmorPlayerScript : MonoBehaviour {
 		origPlayerGuns.selectedGunIndex=activeArmorGuns.selectedGunIndex;
 		origPlayerGuns.setGunModels();
 
-		PlayerBatteryGuageScript ArmorGuage=PlayerArmorManager.activeArmor.GetComponent<PlayerBatteryGuageScript>();
-		ArmorGuage.enabled=false;
+		PlayerBatteryGuageScript armorGuage=PlayerArmorManager.activeArmor.GetComponent<PlayerBatteryGuageScript>();
+		armorGuage.enabled=false;
 	}
 
 	public void EnterEjectButton(){

@@ -173,12 +173,12 @@ public class MissionSelectionsScript : MonoBehaviour {
 	/// </summary>
 	void createMissionPanel(string bName, string title, string description, Color panelColor) {
 		// instantiate the panel object
-		GameObject newUserObject = Instantiate(missionPanelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-		newUserObject.name = bName;
-		newUserObject.transform.parent = contentObj.transform;
+		GameObject newPanel = Instantiate(missionPanelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		newPanel.name = bName;
+		newPanel.transform.parent = contentObj.transform;
 		// Panels start 5 units below their final y and are tweened up into place by
 		// MovePanelEffect.
-		newUserObject.transform.localPosition = new Vector3(xPos,(yPos-5.0f),0);
+		newPanel.transform.localPosition = new Vector3(xPos,(yPos-5.0f),0);
 		
 		// get panel number int
 		string[] bSplit1 = bName.Split(new char[]{'-'});
@@ -200,17 +200,17 @@ public class MissionSelectionsScript : MonoBehaviour {
 		}
 		
 		// hidden on slidein
-		iTween.FadeTo(newUserObject, iTween.Hash("a",0, "time",0, "islocal",true, "ignoretimescale",true, "includechildren",false));
+		iTween.FadeTo(newPanel, iTween.Hash("a",0, "time",0, "islocal",true, "ignoretimescale",true, "includechildren",false));
 		// Move in panel effect
-		StartCoroutine(MovePanelEffect(panelSlideTime,newUserObject,yPos));
+		StartCoroutine(MovePanelEffect(panelSlideTime,newPanel,yPos));
 		// Staggers the next panel; the first waits 1.0 s, the tenth 1.9 s.
 		panelSlideTime += 0.1f;
 		
 		// Set Panel button custom script
-		missionPanelButton script = newUserObject.GetComponent<missionPanelButton>();
+		missionPanelButton script = newPanel.GetComponent<missionPanelButton>();
 		
 		// set panel number circle color
-		SpriteRenderer panelSpriteRenderer = newUserObject.GetComponent<SpriteRenderer>();
+		SpriteRenderer panelSpriteRenderer = newPanel.GetComponent<SpriteRenderer>();
 		panelSpriteRenderer.color = panelColor;
 		
 		// set panel texts
@@ -239,7 +239,7 @@ public class MissionSelectionsScript : MonoBehaviour {
 			script.setSelected(true);
 			scrollYPos = scrollPosition(panelNum);
 			// set keycontrol location
-			setKeySelection(newUserObject);
+			setKeySelection(newPanel);
 		}
 		
 		// increments
@@ -248,7 +248,7 @@ public class MissionSelectionsScript : MonoBehaviour {
 		// set keycontrol button reference
 		int keyCursorIndexNum = int.Parse(missionString.Split(new char[]{'_'})[1])-1;
 		// Slot is the mission number minus one, so Mission_1 goes to index 0.
-		keyCursor.buttonList[keyCursorIndexNum] = newUserObject;
+		keyCursor.buttonList[keyCursorIndexNum] = newPanel;
 
 	}
 	

@@ -37,20 +37,20 @@ public class SquareBackButton : MonoBehaviour {
 	/// main. In any other scene only the sound plays.
 	/// </summary>
 	void Clicked(tk2dUIItem clickedUIItem) {
-		LoadingScreen LSControl = loadingScreenObj.GetComponent<LoadingScreen>();
+		LoadingScreen loadingScreen = loadingScreenObj.GetComponent<LoadingScreen>();
 		
 		// The back button action is by screen
 		if(Application.loadedLevelName.Equals("CharacterScene")) {
-			LSControl.LoadNoScreen("MissionSelectScene");
+			loadingScreen.LoadNoScreen("MissionSelectScene");
 		}
 		else if(Application.loadedLevelName.Equals("MissionSelectScene")) {
-			LSControl.LoadNoScreen("ChaptersScene");
+			loadingScreen.LoadNoScreen("ChaptersScene");
 		}
 		else if(Application.loadedLevelName.Equals("ChaptersScene")) {
 			// Static flag set before leaving the chapters screen so the main scene can tell it was
 			// reached by going back.
 			isBackButton = true;
-			LSControl.LoadNoScreen("MainScene");
+			loadingScreen.LoadNoScreen("MainScene");
 		}
 		
 		// play soundup
