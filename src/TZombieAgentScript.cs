@@ -327,15 +327,15 @@ public class TZombieAgentScript: MonoBehaviour
 	        // Squared distance, so the 6f stealth-break radius is about 2.45 units.
 	        float curDistance = diff.sqrMagnitude;
 		
-			LifeScript aimingPlayerLifeScript = obj.GetComponent<LifeScript>();
+			LifeScript targetLife = obj.GetComponent<LifeScript>();
 					
 			// Coming this close clears the player's stealth flag for good, and the search itself
 			// does it, even if this zombie never looks at that player again.
-			if(aimingPlayerLifeScript.isStealth && curDistance <= 6f)
-				aimingPlayerLifeScript.isStealth = false;
+			if(targetLife.isStealth && curDistance <= 6f)
+				targetLife.isStealth = false;
 					
-	        if (curDistance < distance && !aimingPlayerLifeScript.isDead 
-				&& !aimingPlayerLifeScript.isStealth)
+	        if (curDistance < distance && !targetLife.isDead 
+				&& !targetLife.isStealth)
 	        {
 	            closest = obj;
 	            distance = curDistance;
@@ -360,13 +360,13 @@ public class TZombieAgentScript: MonoBehaviour
 	        Vector3 diff = (obj.transform.position - position);
 	        float curDistance = diff.sqrMagnitude;
 		
-			LifeScript aimingPlayerLifeScript = obj.GetComponent<LifeScript>();
+			LifeScript targetLife = obj.GetComponent<LifeScript>();
 					
-			if(aimingPlayerLifeScript.isStealth && curDistance <= 6f)
-				aimingPlayerLifeScript.isStealth = false;
+			if(targetLife.isStealth && curDistance <= 6f)
+				targetLife.isStealth = false;
 					
-	        if (!aimingPlayerLifeScript.isDead && isTargetOnSight(obj.transform) &&
-					!obj.name.Equals("DummyPlayer") && !aimingPlayerLifeScript.isStealth)
+	        if (!targetLife.isDead && isTargetOnSight(obj.transform) &&
+					!obj.name.Equals("DummyPlayer") && !targetLife.isStealth)
 	        {
 	            closest = obj;
 	            distance = curDistance;
